@@ -1,0 +1,52 @@
+using UnityEngine;
+
+public class DistanceTest : MonoBehaviour
+{
+    private Collider2D contactCollider;
+    private LayerMask mask = -1;
+
+    private void Start()
+    {
+        this.contactCollider = this.GetComponent<Collider2D>();
+        this.mask = (LayerMask)Physics2D.GetLayerCollisionMask(this.gameObject.layer);
+    }
+
+    /// <summary>
+    /// Each frame, pushes this object out of any overlapping colliders on layers it collides with.
+    /// </summary>
+    private void Update()
+    {
+        Vector3 vector3 = (Vector3)this.contactDistance();
+        this.transform.position += vector3;
+    }
+
+    private Vector2 contactDistance()
+    {
+        Collider2D[] colliders = new Collider2D[20];
+        // Only the first 20 overlaps are considered.
+        int collider2D = this.contactCollider.OverlapCollider(new ContactFilter2D()
+        {
+            useLayerMask = true, layerMask = this.mask
+        }, colliders);
+        Vector2 vector2 = new Vector2(0.0f, 0.0f);
+        string str = string.Empty;
+        for (int index = 0; index < collider2D; ++index)
+        {
+            Collider2D collider = colliders[index];
+            ColliderDistance2D colliderDistance2D = collider.Distance(this.contactCollider);
+            if ((double)colliderDistance2D.distance < 0.0)
+            {
+                // The pointA-to-pointB vector is used as the push for this overlap; the pushes
+                // from all overlaps are summed.
+                Vector2 vector1 = colliderDistance2D.pointA - colliderDistance2D.pointB;
+                Debug.DrawLine((Vector3)colliderDistance2D.pointA, (Vector3)colliderDistance2D.pointB, Color.green,
+                    0.1f);
+                vector2 += vector1;
+                str = str + "_" + collider.transform.name;
+            }
+        }
+
+        Debug.Log((object)str);
+        return vector2;
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class OnlineGameplayReconnectController : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    /// <summary>
+    /// Creates the popup named "Reconnect Popup" and returns its controller.
+    /// </summary>
+    public static OnlineGameplayReconnectController ShowPopup()
+    {
+        OnlineGameplayReconnectController con = UniGOFunc.InstantiatePopup<OnlineGameplayReconnectController>("Reconnect Popup");
+        return con;
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Does nothing at present.
+/// </summary>
+public class ShopChestController : MonoBehaviour
+{
+    public ShopChestController()
+    {
+        
+    }
+
+    void Start()
+    {
+
+    }
+}

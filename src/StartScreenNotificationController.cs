@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public static class StartScreenNotificationController
+{
+    /// <summary>
+    /// Queue entries index this array, so reordering or removing entries changes which offer every
+    /// stored queue points at.
+    /// </summary>
+    public static StartScreenNotificationController.NotificationInfo[] Notifications = new NotificationInfo[6]
+    {
+        new()
+        {
+            NotificationPrefKey = "N_SP",
+            ShowNotification = (count => SalePopupController.showSalePopup(false)),
+            NotificationCount = () => SalePopupController.isHasSale() ? 1 : 0,
+        },
+        new()
+        {
+            NotificationPrefKey = "N_RA",
+            ShowNotification = (count => RemoveAdsPopupController.ShowPopup()),
+            NotificationCount = (() => RemoveAdsPref.IsAdRemoved() ? 0 : 1),
+        },
+        new()
+        {
+            NotificationPrefKey = "N_BC",
+            ShowNotification = (count => BuyArmorNotificationController.ShowNotification()),
+            NotificationCount = BuyArmorNotificationController.GetNotificationLength,
+        },
+        new()
+        {
+            NotificationPrefKey = "N_FP",
+            ShowNotification = (count => FreeVideoBenefitController.ShowNotification()),
+            NotificationCount = () => FreeVideoBenefitController.isAvailable() ? 1 : 0,
+        },
+        new()
+        {
+            NotificationPrefKey = "N_NC",
+            ShowNotification = (count => CharacterFreeTrialController.ShowNotification()),
+            NotificationCount = () => CharacterFreeTrialController.getNotificationCount(),
+        },
+        new()
+        {
+            NotificationPrefKey = "N_DC",
+            ShowNotification = (count => DuplicateCoinNotificationController.ShowNotification()),
+            NotificationCount = () => DuplicateCoinNotificationController.isNotificationAvailable() ? 1 : 0,
+        }
+    };
+    private static bool initialized = false;
+    private static string StartScreenNotificationKey = "SSN";
+    private static int count = -1;
+
+    /// <summary>
+    /// Runs only once per session; the remote queue is saved when it arrives, so earlier calls read
+    /// the stored or default order.
+    /// </summary>
+    public static void InitNotification()
+    {
+        if (StartScreenNotificationController.initialized)
+            return;
+        StartScreenNotificationController.initialized = true;
+        GlobalFunction.requestStartScreenNotificationQueue(
+            (Action<int[]>)(queue => StartScreenNotificationController.SetNotificationQueue(queue)));
+    }
+
+    /// <summary>
+    /// With nothing stored, the queue is the identity order 0..5; every stored value must be a
+    /// valid index into Notifications.
+    /// </summary>
+    public static int[] GetNotificationQueue()
+    {
+        StartScreenNotificationController.InitNotification();
+        return JsonUtility
+            .FromJson<StartScreenNotificationController.QueueArray>(PlayerPrefs.GetString(
+                StartScreenNotificationController.StartScreenNotificationKey + "queue",
+                "{\"value\":[0,1,2,3,4,5]}")).value;
+    }
+
+    public static void SetNotificationQueue(int[] queue)
+    {
+        PlayerPrefs.SetString(StartScreenNotificationController.StartScreenNotificationKey + "queue",
+            JsonUtility.ToJson((object)new StartScreenNotificationController.QueueArray()
+            {
+                value = queue
+            }));
+        PlayerPrefs.Save();
+    }
+
+    /// <summary>
+    /// Shows the first offer with a positive count, starting after the one shown last and wrapping
+    /// around the queue.
+    /// </summary>
+    public static void ShowNotification()
+    {
+        int[] notificationQueue = StartScreenNotificationController.GetNotificationQueue();
+        StartScreenNotificationController.NotificationInfo[] array = ((IEnumerable<int>)notificationQueue)
+            .Select<int, StartScreenNotificationController.NotificationInfo>((Func<int, NotificationInfo>)(index =>
+                StartScreenNotificationController.Notifications[index])).ToArray<StartScreenNotificationController.NotificationInfo>();
+        // Starting at 1 skips the slot shown last time, so that slot is never picked again in this
+        // call. On the first call count is -1, so the search starts at slot 0 and slot Length-1 is
+        // skipped.
+        for (int index = 1; index < array.Length; ++index)
+        {
+            // Example with 6 entries and count 4: index 1..5 visits slots 5, 0, 1, 2, 3.
+            int index1 = (StartScreenNotificationController.count + index) % array.Length;
+            int num2 = array[index1].NotificationCount();
+            Debug.Log((object)("Show notification" + (object)StartScreenNotificationController.count + "_" +
+                               (object)num2));
+            if (num2 > 0)
+            {
+                // The argument is a random index below the offer's count; the shown actions ignore
+                // it.
+                array[index1].ShowNotification(UnityEngine.Random.Range(0, num2));
+                // Remembers the shown slot so the next call rotates past it. This is static, so it
+                // resets each session.
+                StartScreenNotificationController.count = index1;
+                return;
+            }
+        }
+
+        // Reached when no other slot has anything to show, or the queue has at most one entry.
+        Debug.Log((object)"Show nothing");
+    }
+
+    [Serializable]
+    public class QueueArray
+    {
+        public int[] value;
+    }
+
+    public class NotificationInfo
+    {
+        public string NotificationPrefKey;
+        public Action<int> ShowNotification;
+        public Func<int> NotificationCount;
+
+        /// <summary>
+        /// Reads the per-offer counter stored under NotificationPrefKey, which defaults to 0.
+        /// </summary>
+        public int getCount()
+        {
+            return PlayerPrefs.GetInt(this.NotificationPrefKey);
+        }
+
+        public void setCount(int Count)
+        {
+            PlayerPrefs.SetInt(this.NotificationPrefKey, Count);
+            PlayerPrefs.Save();
+        }
+    }
+}

@@ -1,0 +1,204 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class VideoRewardController : MonoBehaviour
+{
+    public VideoRewardItemContentController item1;
+    public VideoRewardItemContentController item2;
+    public VideoRewardController.ItemInfo[] itemsInfo;
+    public VideoRewardCoinContentController coinItem;
+    private VideoRewardController.ItemInfo[] items;
+    private int numberOfCoin;
+    public static VideoRewardController instance;
+
+    private void Awake()
+    {
+        VideoRewardController.instance = this;
+    }
+
+    /// <summary>
+    /// Plays a rewarded video when one is ready and opens the prize popup only if it finishes
+    /// successfully.
+    /// </summary>
+    public static void potentialVideoReward()
+    {
+        if (!GlobalFunction.checkreadyvideoads())
+            return;
+        GlobalFunction.itemVideoRewardAds((Action)(() => { }), (Action<bool>)(success =>
+        {
+            if (!success)
+                return;
+            VideoRewardController.showVideoReward();
+        }));
+    }
+
+    /// <summary>
+    /// Creates the popup from Resources on first use, then rerolls the prizes each time it opens.
+    /// </summary>
+    public static void showVideoReward()
+    {
+        if ((UnityEngine.Object)VideoRewardController.instance == (UnityEngine.Object)null)
+        {
+            VideoRewardController.instance = VideoRewardController.newVideoRewardView();
+        }
+
+        VideoRewardController.instance.UpdateContent();
+        VideoRewardController.instance.GetComponent<Popup>().show();
+    }
+
+    private static VideoRewardController newVideoRewardView()
+    {
+        VideoRewardController original = Resources.Load<VideoRewardController>("VideoReward");
+        // Parents the popup to the canvas with the highest sorting order so that it draws on top.
+        VideoRewardController component = UnityEngine.Object.Instantiate<VideoRewardController>(original,
+            UnityEngine.Object
+                .FindObjectsOfType<Canvas>()
+                .OrderBy<Canvas, int>((Func<Canvas, int>)(canvas => canvas.sortingOrder)).LastOrDefault<Canvas>()
+                .transform, false);
+        VideoRewardController.instance = component;
+        return component;
+    }
+
+    /// <summary>
+    /// Picks two random items and a coin amount. This needs at least two entries in itemsInfo, or
+    /// indexing array[1] throws.
+    /// </summary>
+    public void UpdateContent()
+    {
+        foreach (VideoRewardController.ItemInfo itemInfo in this.itemsInfo)
+        {
+            itemInfo.subID = UnityEngine.Random.Range(0, 100);
+            itemInfo.updateCurrentItemNumber();
+        }
+
+        // Prefers items the player holds fewer than 5 of, and falls back to all items when fewer
+        // than two qualify.
+        IEnumerable<VideoRewardController.ItemInfo> source =
+            ((IEnumerable<VideoRewardController.ItemInfo>)this.itemsInfo)
+            .Where<VideoRewardController.ItemInfo>
+            ((Func<VideoRewardController.ItemInfo, bool>)(itemInfo => itemInfo.paramCurrentItemNumber < 5));
+        if (source.Count<VideoRewardController.ItemInfo>() < 2)
+            source = (IEnumerable<VideoRewardController.ItemInfo>)this.itemsInfo;
+        // Sorting by a random subID shuffles the pool before the first two are taken.
+        VideoRewardController.ItemInfo[] array = source
+            .OrderBy<VideoRewardController.ItemInfo, int>((Func<VideoRewardController.ItemInfo, int>)(item => item.subID))
+            .ToArray<VideoRewardController.ItemInfo>();
+        // The shares sum to 1, and the multiplier of 1 to 2 spreads them further. Example: a share
+        // of 0.5 times 1.5 gives Lerp 2.25, which rounds up to 3.
+        float Value = UnityEngine.Random.Range(1f, 2f);
+        VideoRewardController.ItemInfo obj1 = array[0];
+        VideoRewardController.ItemInfo obj2 = array[1];
+        float[] numArray = this.randomValue(3);
+        // Each item count falls in 1..3, because the Lerp lower bound of 0.001 rounds up to 1 and
+        // the input is clamped at 3.
+        int num1 = Mathf.CeilToInt(Mathf.Lerp(0.001f, 3f, numArray[0] * Value));
+        int num2 = Mathf.CeilToInt(Mathf.Lerp(0.001f, 3f, numArray[1] * Value));
+        // Coins are 100 or 200.
+        int num3 = Mathf.CeilToInt(Mathf.Lerp(0.001f, 2f, numArray[2] * Value)) * 100;
+        obj1.collectNumber = num1;
+        obj2.collectNumber = num2;
+        this.items = new VideoRewardController.ItemInfo[2] { obj1, obj2 };
+        this.numberOfCoin = num3;
+        this.coinItem.setValue(this.numberOfCoin);
+        this.item1.setValue(obj1.collectNumber, obj1.sprite);
+        this.item2.setValue(obj2.collectNumber, obj2.sprite);
+    }
+
+    /// <summary>
+    /// Returns random weights that are normalised to sum to 1. Example: 0.2, 0.3, 0.5 are left
+    /// unchanged.
+    /// </summary>
+    private float[] randomValue(int length)
+    {
+        float[] numArray = new float[length];
+        float num = 0.0f;
+        for (int index = 0; index < length; ++index)
+        {
+            numArray[index] = UnityEngine.Random.Range(0.0f, 1f);
+            num += numArray[index];
+        }
+
+        for (int index = 0; index < length; ++index)
+            numArray[index] /= num;
+        return numArray;
+    }
+
+    /// <summary>
+    /// Clearing items afterwards makes a second tap grant nothing until UpdateContent runs again.
+    /// </summary>
+    public void collectButton()
+    {
+        this.GetComponent<Popup>().hide();
+        if (this.items == null)
+            return;
+        if ((double)this.numberOfCoin > 0.0)
+        {
+            GamePref.addCoin((long)this.numberOfCoin);
+            CoinController.UpdateUIAll(0.0f, 0.6f);
+        }
+
+        foreach (VideoRewardController.ItemInfo itemInfo in this.items)
+            itemInfo.addItem();
+        this.items = (VideoRewardController.ItemInfo[])null;
+        this.numberOfCoin = 0;
+    }
+
+    /// <summary>
+    /// Clears the static reference only if it still points to this instance.
+    /// </summary>
+    private void OnDestroy()
+    {
+        if (!((UnityEngine.Object)VideoRewardController.instance == (UnityEngine.Object)this))
+            return;
+        VideoRewardController.instance = (VideoRewardController)null;
+    }
+
+    [Serializable]
+    public class ItemInfo
+    {
+        public string name;
+        public Sprite sprite;
+        [NonSerialized] public int subID;
+        [NonSerialized] public int collectNumber;
+        [NonSerialized] public int paramCurrentItemNumber;
+
+        /// <summary>
+        /// Any name other than the three listed is credited as freeze. Afterwards, every visible
+        /// counter is refreshed.
+        /// </summary>
+        public void addItem()
+        {
+            if (this.collectNumber <= 0)
+                return;
+            if (this.name.Equals("health"))
+                ItemPref.addHealthItem(this.collectNumber);
+            else if (this.name.Equals("super damage"))
+                ItemPref.addSuperDamageItem(this.collectNumber);
+            else if (this.name.Equals("shield"))
+                ItemPref.addShieldItem(this.collectNumber);
+            else
+                ItemPref.addFreezeItem(this.collectNumber);
+            foreach (ItemNumberCountController itemNumberCountController in UnityEngine.Object
+                         .FindObjectsOfType<ItemNumberCountController>())
+                itemNumberCountController.UpdateNumberCount();
+        }
+
+        /// <summary>
+        /// Caches the player's current stock of this item so that UpdateContent can filter by it.
+        /// </summary>
+        public void updateCurrentItemNumber()
+        {
+            if (this.name.Equals("health"))
+                this.paramCurrentItemNumber = ItemPref.getHealthItem();
+            else if (this.name.Equals("super damage"))
+                this.paramCurrentItemNumber = ItemPref.getSuperDamageItem();
+            else if (this.name.Equals("shield"))
+                this.paramCurrentItemNumber = ItemPref.getShieldItem();
+            else
+                this.paramCurrentItemNumber = ItemPref.getFreezeItem();
+        }
+    }
+}
