@@ -72,7 +72,7 @@ public class AutomaticStickmanController : MonoBehaviour {
     }
 
     private void orderShot() {
-        var sceneName = SceneManager.GetActiveScene().name;
+        var sceneName = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
         // No shot is fired while the playing scene or the online loading scene is paused.
         if ((sceneName.Contains("PlayingScene") && !PlayingSceneController.playing) ||
             (sceneName.Contains("Loading") && OnlineLoadingSceneController.instance != null && !OnlineLoadingSceneController.playing)) {

@@ -80,7 +80,7 @@ public class ItemPanelController : MonoBehaviour
         int price = int.Parse(transform.Find("health").GetComponentInChildren<Text>().text);
         if (ItemPref.getHealthItem() > 0)
         {
-            if (getPlayer().addHealth())
+            if (getPlayer().addHealth(110))
             {
                 ItemPref.addHealthItem(-1);
                 ArchievementList.instance.addUseItemArchievement(1);
@@ -89,7 +89,7 @@ public class ItemPanelController : MonoBehaviour
         }
         else if (GamePref.getCoin() >= price)
         {
-            if (getPlayer().addHealth())
+            if (getPlayer().addHealth(110))
             {
                 GamePref.addCoin(-price);
                 updateCoinUI();
@@ -159,28 +159,28 @@ public class ItemPanelController : MonoBehaviour
     /// </summary>
     public void takeHealthItem(Transform item, float duration)
     {
-        GamePref.addHealth(1);
+        ItemPref.addHealthItem(1);
         takeItem(item, transform.Find("health"), duration);
         Invoke("updateUI", duration);
     }
 
     public void takeShieldItem(Transform item, float duration)
     {
-        GamePref.addShield(1);
+        ItemPref.addShieldItem(1);
         takeItem(item, transform.Find("shield"), duration);
         Invoke("updateUI", duration);
     }
 
     public void takeFreezeItem(Transform item, float duration)
     {
-        GamePref.addFreeze(1);
+        ItemPref.addFreezeItem(1);
         takeItem(item, transform.Find("freeze"), duration);
         Invoke("updateUI", duration);
     }
 
     public void takeSuperArrowItem(Transform item, float duration)
     {
-        GamePref.addSA(1);
+        ItemPref.addSuperDamageItem(1);
         takeItem(item, transform.Find("superarrow"), duration);
         Invoke("updateUI", duration);
     }
@@ -227,7 +227,7 @@ public class ItemPanelController : MonoBehaviour
         {
             return;
         }
-        int shieldNumber = GamePref.getShield();
+        int shieldNumber = ItemPref.getShieldItem();
         updateUI(shield, shieldNumber);
     }
 
@@ -238,7 +238,7 @@ public class ItemPanelController : MonoBehaviour
         {
             return;
         }
-        int healthNumber = GamePref.getHealth();
+        int healthNumber = ItemPref.getHealthItem();
         updateUI(health, healthNumber);
     }
 
@@ -249,7 +249,7 @@ public class ItemPanelController : MonoBehaviour
         {
             return;
         }
-        int freezeNumber = GamePref.getFreeze();
+        int freezeNumber = ItemPref.getFreezeItem();
         updateUI(freeze, freezeNumber);
     }
 
@@ -260,7 +260,7 @@ public class ItemPanelController : MonoBehaviour
         {
             return;
         }
-        int saNumber = GamePref.getSA();
+        int saNumber = ItemPref.getSuperDamageItem();
         updateUI(superarrow, saNumber);
     }
 
@@ -322,7 +322,7 @@ public class ItemPanelController : MonoBehaviour
     /// </summary>
     public StickmanArcherCharacter getPlayer()
     {
-        string activeSceneName = SceneManager.GetActiveScene().name;
+        string activeSceneName = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
         if (activeSceneName.Contains("PlayingScene"))
         {
             return PlayingSceneController.instance.player;

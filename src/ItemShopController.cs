@@ -20,7 +20,7 @@ public class ItemShopController : MonoBehaviour {
         // A balance exactly equal to the cost is enough, so coins can reach zero but never go
         // negative here.
         if (GamePref.getCoin() >= shieldCost) {
-            GamePref.addShield(1);
+            ItemPref.addShieldItem(1);
             GamePref.addCoin(-shieldCost);
             updateCoinUI();
         } else {
@@ -30,7 +30,7 @@ public class ItemShopController : MonoBehaviour {
 
     public void buyHealth() {
         if (GamePref.getCoin() >= healthCost) {
-            GamePref.addHealth(1);
+            ItemPref.addHealthItem(1);
             GamePref.addCoin(-healthCost);
             updateCoinUI();
         } else {
@@ -40,7 +40,7 @@ public class ItemShopController : MonoBehaviour {
 
     public void buyFreeze() {
         if (GamePref.getCoin() >= freezeCost) {
-            GamePref.addFreeze(1);
+            ItemPref.addFreezeItem(1);
             GamePref.addCoin(-freezeCost);
             updateCoinUI();
         } else {
@@ -50,7 +50,7 @@ public class ItemShopController : MonoBehaviour {
 
     public void buySA() {
         if (GamePref.getCoin() >= superArrowCost) {
-            GamePref.addSA(1);
+            ItemPref.addSuperDamageItem(1);
             GamePref.addCoin(-superArrowCost);
             updateCoinUI();
         } else {

@@ -118,6 +118,6 @@ public class NotEnoughKeyPopupController : MonoBehaviour
 
     public static NotEnoughKeyPopupController ShowPopup()
     {
-        return ShowPopup(FuncGO.topCanvas().transform);
+        return ShowPopup(UniGOFunc.uppderCanvas().transform);
     }
 }

@@ -19,7 +19,7 @@ public class OnlineChatCommunicate : MonoBehaviour
 			controller.viewPanel.addCompetitorMessage (message.message);
 		};
 
-		FOnChat.StartRoom (controller, information, ReceiveMessage, out pushMessage, out release);
+		FOnChat.StartRoom (controller, information, ReceiveMessage, ref pushMessage, ref release);
 	}
 
 	void OnDestroy() {

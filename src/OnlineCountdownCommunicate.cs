@@ -107,9 +107,9 @@ public class OnlineCountdownCommunicate : MonoBehaviour
 			}
 		};
 
-		FOnCountdown.StartGame (this, CountdownStart, out _playerTotalScore,
-			out _playerHealth, out _playerEffect, CompetitorTotalScore, CompetitorHealth, CompetitorEffect,
-			FinalGameOver, out _playerExit, competitorLoseInternet, out release);
+		FOnCountdown.StartGame (this, CountdownStart, ref _playerTotalScore,
+			ref _playerHealth, ref _playerEffect, CompetitorTotalScore, CompetitorHealth, CompetitorEffect,
+			FinalGameOver, ref _playerExit, competitorLoseInternet, ref release);
 		
 		// Exiting also releases the connection, chained after the exit handler that StartGame
 		// returns.

@@ -1,4 +1,4 @@
-using FOnCountdown;
+using static FOnCountdown;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -23,7 +23,7 @@ public class OnlineGiftController : MonoBehaviour
     public static void show()
     {
         // The popup is created once and reused. The free-collect state is reset on each show.
-        if (onlineGiftController == null) onlineGiftController = SybeViaFunc.InstantiatePopupAdsSize<OnlineGiftController>("Online Gift");
+        if (onlineGiftController == null) onlineGiftController = UniGOFunc.InstantiatePopupAdsSize<OnlineGiftController>("Online Gift");
         onlineGiftController.freeButton = false;
         onlineGiftController.UpdateUI();
         onlineGiftController.popup.show();

@@ -1,6 +1,4 @@
-using FOnFindCompetitor;
-using FOnOnlineControl;
-using FOnSurvival;
+using static FOnFindCompetitor;
 using System;
 using UnityEngine;
 
@@ -87,7 +85,7 @@ public class OnlineLoadingCommunicate : MonoBehaviour
                 OnlineSceneManager.loadSelectMode();
             };
 
-        FOnFindCompetitor.findCompetitor(playerInfo, tryCompleteMethod, tryErrorMethod, out _cancelFind, out release);
+        FOnFindCompetitor.findCompetitor(playerInfo, tryCompleteMethod, tryErrorMethod, ref _cancelFind, ref release);
         // Cancelling also releases the search.
         _cancelFind += release;
     }

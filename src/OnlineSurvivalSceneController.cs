@@ -80,7 +80,7 @@ public class OnlineSurvivalSceneController : MonoBehaviour {
 			// The shield is added two frames later, presumably once the new stickman's components
 			// exist to receive it.
 			StartCoroutine(UniGOFunc.JumpFrame(() => {
-				sUpdate.stickman.addShield(startItem:true, permanent:true, duration:5f);
+				sUpdate.stickman.addShield(true, true, 5f);
 				ShieldController shield = sUpdate.stickman.GetComponentInChildren<ShieldController>();
 				if(shield!=null) {
 					AudioSource audio = shield.GetComponent<AudioSource>();
@@ -99,16 +99,16 @@ public class OnlineSurvivalSceneController : MonoBehaviour {
 	/// Applies the same 5 second shield four times, each about 0.1 s plus one frame apart.
 	/// </summary>
 	IEnumerator addShield(StickmanArcherCharacter archer) {
-		archer.addShield(startItem:true, permanent:false, duration:5f);
+		archer.addShield(true, false, 5f);
 		yield return new WaitForSeconds(.1f);
 		yield return new WaitForEndOfFrame();
-		archer.addShield(startItem:true, permanent:false, duration:5f);
+		archer.addShield(true, false, 5f);
 		yield return new WaitForSeconds(.1f);
 		yield return new WaitForEndOfFrame();
-		archer.addShield(startItem:true, permanent:false, duration:5f);
+		archer.addShield(true, false, 5f);
 		yield return new WaitForSeconds(.1f);
 		yield return new WaitForEndOfFrame();
-		archer.addShield(startItem:true, permanent:false, duration:5f);
+		archer.addShield(true, false, 5f);
 	}
 	// Use this for initialization
 	void Start () {

@@ -58,11 +58,11 @@ public class OpenChestPopupController : MonoBehaviour
         // after 1.15 s, to line up with the opening animation.
         chest.addNumber(-1);
         GamePref.addCoin(chest.RewardCoin);
-        StartCoroutine(SybeViaFunc.delayCoroutineRealtime(() =>
+        StartCoroutine(UniGOFunc.delayCoroutineRealtime(() =>
         {
             CoinController.UpdateUIAll();
         }, 1.15f));
-        StartCoroutine(SybeViaFunc.delayCoroutineRealtime(() =>
+        StartCoroutine(UniGOFunc.delayCoroutineRealtime(() =>
         {
             RewardedSound();
         }, 0.7f));
@@ -127,7 +127,7 @@ public class OpenChestPopupController : MonoBehaviour
         // Tracks the lowered music so OnDestroy can restore it if the popup closes before the clip
         // ends.
         volumeDown = true;
-        StartCoroutine(SybeViaFunc.delayCoroutineRealtime(() =>
+        StartCoroutine(UniGOFunc.delayCoroutineRealtime(() =>
         {
             if (volumeDown)
             {
@@ -169,7 +169,7 @@ public class OpenChestPopupController : MonoBehaviour
             chest = ShopChestList.getAvailableChest();
         if (chest != null)
         {
-            OpenChestPopupController controller = SybeViaFunc.InstantiatePopup<OpenChestPopupController>("Open Chest Popup");
+            OpenChestPopupController controller = UniGOFunc.InstantiatePopup<OpenChestPopupController>("Open Chest Popup");
             controller.chest = chest;
             controller.popup.show();
             

@@ -1,4 +1,3 @@
-using DalreVo;
 using System;
 using UnityEngine;
 

@@ -46,7 +46,7 @@ public class RemoveAdsPopupController : MonoBehaviour
 
     public static RemoveAdsPopupController ShowPopup()
     {
-        RemoveAdsPopupController Popup = SybeViaFunc.InstantiatePopupAdsSize<RemoveAdsPopupController>("Remove Ads Popup");
+        RemoveAdsPopupController Popup = UniGOFunc.InstantiatePopupAdsSize<RemoveAdsPopupController>("Remove Ads Popup");
         return Popup;
     }
 }

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using MoreMountains.NiceVibrations;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;

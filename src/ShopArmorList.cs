@@ -1,7 +1,5 @@
-using TabTale;
 using System;
 using System.Linq;
-using Tabtale.TTPlugins;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using System;
-using MoreMountains.NiceVibrations;
 using UnityEngine;
 using UnityEngine.UI;
 

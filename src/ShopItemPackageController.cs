@@ -1,9 +1,7 @@
 using UnityEngine.Events;
 using System;
-using TabTale;
 using UnityEngine;
 using UnityEngine.UI;
-using Tabtale.TTPlugins;
 
 public class ShopItemPackageController : MonoBehaviour {
 	private ShopItemPackagesPref.ItemPackageInfo package {

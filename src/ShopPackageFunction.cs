@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Tabtale.TTPlugins;
 
 /// <summary>
 /// Persisted prices for the nine bundles, created on first access with default prices, then

@@ -1,6 +1,3 @@
-using FOnCountdown;
-using FOnFindCompetitor;
-using FOnOnlineControl;
 using System;
 using UnityEngine;
 using UnityEngine.Events;

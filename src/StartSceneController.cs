@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Kaede;
 using Facebook.Unity;
-using Firebase.Messaging;
 
 public class StartSceneController : MonoBehaviour {
 	ShopCoinController shopCoin = null;

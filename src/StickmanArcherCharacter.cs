@@ -159,12 +159,12 @@ public class StickmanArcherCharacter : MonoBehaviour
 
     private static bool isOnlineCoundown()
     {
-        return SceneManager.GetActiveScene().name.Equals("Countdown");
+        return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name.Equals("Countdown");
     }
 
     private static bool isOnlineSurvival()
     {
-        return SceneManager.GetActiveScene().name.Equals("Survival");
+        return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name.Equals("Survival");
     }
 
     private void OnArrowTriggerEnter(GameObject arrow, Collider2D coll)

@@ -317,7 +317,7 @@ public class StickmanArcherController : MonoBehaviour {
 		// counted.
 		yield return new WaitForEndOfFrame();
 		if (enemyHealth.currentHealth <= 0) {
-			string sceneName = SceneManager.GetActiveScene().name;
+			string sceneName = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 
 			// Achievements are only counted when the character is not dieforCoin, and only in the
 			// listed scenes.

@@ -1,5 +1,4 @@
 using Spine.Unity;
-using Spine.Unity.Modules;
 using UnityEngine;
 public class StickmanTes : MonoBehaviour
 {

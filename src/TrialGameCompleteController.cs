@@ -31,7 +31,7 @@ public class TrialGameCompleteController : MonoBehaviour {
 			if (GamePref.getCoin () >= weaponInfo.price) {
 				GamePref.addCoin (-weaponInfo.price);
 				// Bought and equipped before the scene loads, so the next run starts with it.
-				weaponInfo.buy (false);
+				weaponInfo.buy (true);
 				weaponInfo.setActive ();
 				CoinController.UpdateUIAll (0f, 0.6f);
 				SceneManager.playingScene ();

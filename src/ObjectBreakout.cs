@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a part of the character that is switched on when it dies.
+/// </summary>
+public class ObjectBreakout : MonoBehaviour {
+}
