@@ -62,7 +62,7 @@ public static class GlobalCoinFunction
     }
 
     [Serializable]
-    public class PackageItem
+    private class PackageItem
     {
         public string oldPrice;
         public string saled_price;
@@ -73,7 +73,7 @@ public static class GlobalCoinFunction
     /// JSON has no bare arrays for JsonUtility, so lists come as {"items":[...]}.
     /// </summary>
     [Serializable]
-    public class ItemList<T>
+    private class ItemList<T>
     {
         public T[] items;
     }

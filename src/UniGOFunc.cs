@@ -61,7 +61,7 @@ public static class UniGOFunc
         {
             foreach (FieldInfo field in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
             {
-                if (field.IsInitOnly || field.IsNotSerialized)
+                if (field.IsInitOnly || field.IsDefined(typeof(NonSerializedAttribute), false))
                     continue;
                 if (field.IsPublic || field.IsDefined(typeof(SerializeField), false))
                     field.SetValue(copy, field.GetValue(original));
