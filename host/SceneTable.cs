@@ -1,12 +1,10 @@
 // The scene table: for each scene the code loads, its root objects with their components, the
-// paths the code finds and the array counts. Data only; the host holds no game logic.
-using System;
+// paths the code finds and the array counts; and the layouts of the Resources prefabs the code
+// instantiates. Data only; the host holds no game logic.
 using UnityEngine;
-using UnityEngine.StandIn;
-using UnityEngine.UI;
 using static UnityEngine.StandIn.Engine;
 
-public static class SceneTable
+public static partial class SceneTable
 {
     public static void Register()
     {
@@ -17,23 +15,21 @@ public static class SceneTable
         LayerMask.names[12] = "ArrowA";
         LayerMask.names[13] = "ArrowB";
 
-        RegisterScene("StartScene", StartScene);
+        StartScenes();
+        ShopPrefabs();
+        MatchScenes();
+        OnlineScenes();
     }
 
-    static GameObject Camera()
+    static partial void StartScenes();
+    static partial void ShopPrefabs();
+    static partial void MatchScenes();
+    static partial void OnlineScenes();
+
+    static GameObject MainCamera()
     {
         GameObject cam = Make("Main Camera", typeof(Camera));
         cam.tag = "MainCamera";
         return cam;
-    }
-
-    static void StartScene()
-    {
-        Camera();
-        Make("Ads", typeof(ShowAds));
-        Make("Canvas", typeof(Canvas), typeof(StartSceneController));
-        Make("Canvas/SinglePlayer/GameObject/Score", typeof(Text));
-        Make("Canvas/Coin", typeof(CoinController));
-        Make("Canvas/Diamond", typeof(DiamondController));
     }
 }

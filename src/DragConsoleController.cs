@@ -41,7 +41,7 @@ public class DragConsoleController : MonoBehaviour {
 			return;
 		}
 		StickmanArcherController archer = character.archer;
-		if (Input.GetMouseButtonDown(0)) {
+		if (Input.GetMouseButtonDown(0) && touched(Input.mousePosition)) {
 			dragging = true;
 			dragStart = Input.mousePosition;
 		}
@@ -76,6 +76,12 @@ public class DragConsoleController : MonoBehaviour {
 				archer.showGuide(velocity, arrowGravity(archer), Color.white);
 			}
 		}
+	}
+
+	// A press counts only inside this object's rect, so two players can share the screen.
+	private bool touched(Vector2 point) {
+		RectTransform area = (RectTransform)transform;
+		return area.rect.Contains(area.InverseTransformPoint(point));
 	}
 
 	// gravity acting on the archer's arrows

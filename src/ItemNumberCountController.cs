@@ -26,7 +26,7 @@ public class ItemNumberCountController : MonoBehaviour
         Transform priceLayout = transform.Find("PriceLayout");
         Transform priceBackground = transform.Find("PriceBackground");
         Transform number = transform.Find("Number");
-        Text numberText = number.GetComponentInChildren<Text>();
+        Text numberText = number.GetComponentInChildren<Text>(true);
         // An unknown type leaves the count at 0, so the price layout is shown.
         int numberInt = 0;
 

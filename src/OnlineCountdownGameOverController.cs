@@ -86,9 +86,6 @@ public class OnlineCountdownGameOverController : MonoBehaviour
 			FOnUserPref.CountdownScore.setLose (FOnUserPref.CountdownScore.getLose () + 1);
 		}
 
-		FOnUserPref.CountdownScore.setKills (FOnUserPref.CountdownScore.getKills () + numberInformation.playerKill);
-		FOnUserPref.CountdownScore.setHeadshots (FOnUserPref.CountdownScore.getHeadshots () + numberInformation.playerHeadshot);
-
 		// playerScore replaces the best score only when strictly greater.
 		if (numberInformation.playerScore > FOnUserPref.CountdownScore.getBestScore ()) {
 			FOnUserPref.CountdownScore.setBestScore (numberInformation.playerScore);

@@ -112,9 +112,6 @@ public class OnlineSurvivalGameOverController : MonoBehaviour
             FOnUserPref.SurvivalScore.setLose(FOnUserPref.SurvivalScore.getLose() + 1);
         }
 
-        FOnUserPref.SurvivalScore.setKills(FOnUserPref.SurvivalScore.getKills() + info.playerKill);
-        FOnUserPref.SurvivalScore.setHeadshots(FOnUserPref.SurvivalScore.getHeadshots() + info.playerHeadshot);
-
         if (time > FOnUserPref.SurvivalScore.getBestTime())
         {
             FOnUserPref.SurvivalScore.setBestTime(time);

@@ -133,12 +133,9 @@ public static class ShopChestList
         }
     }
 
-    /// <summary>
-    /// Shares index 0 with the first shop chest, so both use the same owned count in ShopChestPref.
-    /// </summary>
     public static Chest VIPChest = new Chest()
     {
-        index = 0,
+        index = 3,
         NameID = "VIP Chest",
         Name = "VIP Chest",
         RewardCoin = 500,

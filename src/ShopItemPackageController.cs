@@ -33,7 +33,7 @@ public class ShopItemPackageController : MonoBehaviour {
 			int sale = package.script.sale();
 			// The sale badge is hidden for 0% and 100%, both meaning no discount.
 			saleObject.gameObject.SetActive(!(sale == 0 || sale == 100));
-			saleObject.GetComponentInChildren<Text>().text = "" + sale + "%";
+			saleObject.GetComponentInChildren<Text>(true).text = "" + sale + "%";
 			var buyObject = transform.Find("Buy");
 			buyObject.GetComponentInChildren<Text>().text = package.script.newPrice();
 			var buyButton = buyObject.GetComponentInChildren<ButtonLurchController>();

@@ -52,8 +52,7 @@ public static class ShopPackageFunction {
 		public ShopPackageInfo (string key, string price) {
 			this.key = key;
 			sale = new GameIntegerPreference (key + "sale", 0);
-			// oldPrice and newPrice share the same storage key, so setting one sets the other.
-			oldPrice = new GameStringPreference (key + "newPrice", price);
+			oldPrice = new GameStringPreference (key + "oldPrice", price);
 			newPrice = new GameStringPreference (key + "newPrice", price);
 			// Writing the default price on every construction resets the stored price each launch
 			// until the server reply arrives.

@@ -75,11 +75,11 @@ public class StartSceneController : MonoBehaviour {
 		GameObject.Find ("SinglePlayer/GameObject/Score").GetComponent<Text>().text = GameLanguage.getText("SSBestScore") + ": " + GamePref.getScore ().ToString() ;
 		SoundButtonController.isSoundEnable ();
 
-		if (showShopWeapon) {
+		if (showShopWeapon || showShopArmor) {
 			if (shopCoin == null) {
 				shopCoin = Instantiate<ShopCoinController> (Resources.Load<ShopCoinController> ("ShopCoins"), UniGOFunc.uppderCanvas ().transform, false);
 			}
-			shopCoin.show (0);
+			shopCoin.show (showShopArmor ? 3 : 0);
 		}
 
 		showShopWeapon = false;

@@ -98,12 +98,11 @@ public static class StartScreenNotificationController
         StartScreenNotificationController.NotificationInfo[] array = ((IEnumerable<int>)notificationQueue)
             .Select<int, StartScreenNotificationController.NotificationInfo>((Func<int, NotificationInfo>)(index =>
                 StartScreenNotificationController.Notifications[index])).ToArray<StartScreenNotificationController.NotificationInfo>();
-        // Starting at 1 skips the slot shown last time, so that slot is never picked again in this
-        // call. On the first call count is -1, so the search starts at slot 0 and slot Length-1 is
-        // skipped.
-        for (int index = 1; index < array.Length; ++index)
+        // Starting at 1 tries the slot shown last time only after every other one. On the first
+        // call count is -1, so the search starts at slot 0.
+        for (int index = 1; index <= array.Length; ++index)
         {
-            // Example with 6 entries and count 4: index 1..5 visits slots 5, 0, 1, 2, 3.
+            // Example with 6 entries and count 4: index 1..6 visits slots 5, 0, 1, 2, 3, 4.
             int index1 = (StartScreenNotificationController.count + index) % array.Length;
             int num2 = array[index1].NotificationCount();
             Debug.Log((object)("Show notification" + (object)StartScreenNotificationController.count + "_" +
@@ -120,7 +119,7 @@ public static class StartScreenNotificationController
             }
         }
 
-        // Reached when no other slot has anything to show, or the queue has at most one entry.
+        // Reached when no slot has anything to show.
         Debug.Log((object)"Show nothing");
     }
 

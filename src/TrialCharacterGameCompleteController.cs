@@ -121,8 +121,7 @@ public class TrialCharacterGameCompleteController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Returns to the start menu with the armor shop flag set; Start only opens a shop for the
-	/// weapon flag.
+	/// Returns to the start menu with the armor shop flag set, so Start opens the shop's armor tab.
 	/// </summary>
 	public void close(){
 		StartSceneController.showShopWeapon = false;

@@ -126,6 +126,8 @@ namespace UnityEngine
         public static void Quit()
         {
             Debug.Log("Application.Quit");
+            // Unity writes the preferences to disk when the application quits.
+            PlayerPrefs.Save();
             Engine.QuitRequested = true;
         }
 

@@ -1,0 +1,108 @@
+// Scene table: the start screen, character select and the spin scene, and the prefabs their jobs
+// instantiate.
+using UnityEngine;
+using UnityEngine.UI;
+using static UnityEngine.StandIn.Engine;
+
+public static partial class SceneTable
+{
+    static partial void StartScenes()
+    {
+        RegisterScene("StartScene", StartScene);
+        RegisterScene("Select Character", SelectCharacter);
+        RegisterScene("Spin Reward", SpinReward);
+
+        PopupPrefab<DailyRewardController>("Daily Reward");
+        PopupPrefab<SpinNotificationController>("Spin Notification");
+        PopupPrefab<SalePopupController>("Sale Popup");
+        PopupPrefab<BuyArmorNotificationController>("Buy Armor Notification");
+        PopupPrefab<CharacterFreeTrialController>("Character Free Trial");
+        PopupPrefab<DuplicateCoinNotificationController>("Duplicate Coin Notification");
+        PopupPrefab<ServerDisconnectedAlertController>("Server Disconnected Alert");
+        RegisterPrefab("Rate Me", root => root.AddComponent<Popup>());
+    }
+
+    /// A popup prefab whose controller's popup is the root's own Popup.
+    static void PopupPrefab<T>(string path) where T : Component
+    {
+        RegisterPrefab(path, root => Set(root.AddComponent<T>(), "popup", root.AddComponent<Popup>()));
+    }
+
+    static void StartScene()
+    {
+        MainCamera();
+        Make("Ads", typeof(ShowAds));
+        Make("Canvas", typeof(Canvas), typeof(StartSceneController));
+        Make("Canvas/Logo", typeof(StartScreenLogoAnimationController));
+        Set(Make("Canvas/Logo").GetComponent<StartScreenLogoAnimationController>(), "StartKey", "start");
+        Set(Make("Canvas/Logo").GetComponent<StartScreenLogoAnimationController>(), "LoopKey", "loop");
+        Make("Canvas/SinglePlayer/GameObject/Score", typeof(Text));
+        Make("Canvas/SinglePlayer/FirstPlay", typeof(FirstPlayButtonController));
+        Make("Canvas/Coin/Number", typeof(Text));
+        Make("Canvas/Coin", typeof(CoinController));
+        Make("Canvas/Diamond/Number", typeof(Text));
+        Make("Canvas/Diamond", typeof(DiamondController));
+        Make("Canvas/Achievement", typeof(AchievementButtonController));
+        Make("Canvas/VIP", typeof(VIPMemberButtonController));
+
+        var keys = Make("Canvas/Key", typeof(PlayLifeViewController)).GetComponent<PlayLifeViewController>();
+        var time = Make("Canvas/Key/Time", typeof(PlayLifeViewCountdownController)).GetComponent<PlayLifeViewCountdownController>();
+        Set(keys, "countdown", time);
+        Set(keys, "Texts", new[] { Make("Canvas/Key/Count", typeof(Text)).GetComponent<Text>() });
+        Set(time, "Controller", keys);
+        var timeText = Make("Canvas/Key/Time/Text", typeof(Text), typeof(Popup));
+        Set(time, "timeCount", timeText.GetComponent<Text>());
+        time.TimeCountShow.AddPersistentListener(timeText.GetComponent<Popup>(), "show");
+        time.TimeCountHide.AddPersistentListener(timeText.GetComponent<Popup>(), "hide");
+
+        var guide = Make("Canvas/Guide/PlayButton", typeof(PlayButtonGuideController));
+        Set(Make("Canvas/Guide", typeof(StartMenuGuideController)).GetComponent<StartMenuGuideController>(), "playButtonGuide", guide.GetComponent<PlayButtonGuideController>());
+        guide.SetActive(false);
+
+        Make("Canvas/Setting/Sound", typeof(Image), typeof(Button), typeof(SoundButtonController));
+        Make("Canvas/Setting/Music/ON", typeof(Button));
+        Make("Canvas/Setting/Music/OFF", typeof(Button));
+        Make("Canvas/Setting/Music", typeof(SettingMusicButton));
+        Make("Canvas/Setting/Control/HandLeft", typeof(Button));
+        Make("Canvas/Setting/Control/HandRight", typeof(Button));
+        Make("Canvas/Setting/Control", typeof(SettingControlButton));
+        Make("Canvas/Setting/Vibrate/ON");
+        Make("Canvas/Setting/Vibrate/OFF");
+        Make("Canvas/Setting/Vibrate", typeof(VibrateButtonController));
+        Make("Canvas/Setting/Clear", typeof(ClearPlayerPref));
+    }
+
+    static void SelectCharacter()
+    {
+        MainCamera();
+        var select = Make("Canvas", typeof(Canvas), typeof(SelectCharacterController)).GetComponent<SelectCharacterController>();
+        Make("Canvas/Coin/Number", typeof(Text));
+        Make("Canvas/Coin", typeof(CoinController));
+        Make("Canvas/Diamond/Number", typeof(Text));
+        Make("Canvas/Diamond", typeof(DiamondController));
+
+        var scroll = Make("Canvas/Scroll", typeof(ScrollRect), typeof(SelectCharacterScrollController)).GetComponent<SelectCharacterScrollController>();
+        Set(select, "ScrollView", scroll);
+        Set(scroll, "ScrollPanel", scroll.GetComponent<ScrollRect>());
+        Set(scroll, "StopVelocity", 50f);
+        Set(scroll, "CenterPosition", Make("Canvas/Scroll/Center").transform);
+        Set(scroll, "CharacterBoard", Make("Canvas/Scroll/Board").transform);
+        Set(scroll, "CharacterView", Make("Canvas/CharacterView", typeof(CharacterViewController)).GetComponent<CharacterViewController>());
+        var items = new System.Collections.Generic.List<ScrollCharacterItemController>();
+        for (int i = 0; i < 11; i++)
+        {
+            Make("Canvas/Scroll/Board/Character " + i + "/Border On");
+            GameObject item = Make("Canvas/Scroll/Board/Character " + i, typeof(Animator), typeof(ScrollCharacterItemController));
+            item.transform.localPosition = new Vector3(i * 250, 0, 0);
+            Set(item.GetComponent<ScrollCharacterItemController>(), "anim", item.GetComponent<Animator>());
+            items.Add(item.GetComponent<ScrollCharacterItemController>());
+        }
+        Set(scroll, "Characters", items);
+    }
+
+    static void SpinReward()
+    {
+        MainCamera();
+        Make("Canvas", typeof(Canvas));
+    }
+}
