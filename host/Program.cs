@@ -61,11 +61,18 @@ public static class Program
 
     static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-    /// What a Unity button does: the public method on the active component of that type.
+    /// What a Unity button does: the public method on the active component of that type
+    /// (`Type#n.method`: the n-th active one, from 0, in scene order).
     static void Click(string target, string[] args)
     {
         int dot = target.LastIndexOf('.');
         string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
+        int index = 0;
+        if (typeName.Contains('#'))
+        {
+            index = int.Parse(typeName.Substring(typeName.IndexOf('#') + 1));
+            typeName = typeName.Substring(0, typeName.IndexOf('#'));
+        }
         Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName, false)).FirstOrDefault(t => t != null)
             ?? throw new ArgumentException("no type " + typeName);
         MethodInfo m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
@@ -75,8 +82,8 @@ public static class Program
         if (!m.IsStatic)
         {
             instance = UnityEngine.Object.FindObjectsOfType(type).OfType<Component>()
-                .FirstOrDefault(c => !(c is Behaviour b) || b.isActiveAndEnabled)
-                ?? throw new ArgumentException("no active " + typeName);
+                .Where(c => !(c is Behaviour b) || b.isActiveAndEnabled).Skip(index).FirstOrDefault()
+                ?? throw new ArgumentException("no active " + typeName + (index > 0 ? " #" + index : ""));
         }
         object[] values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
         try

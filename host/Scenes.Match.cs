@@ -152,6 +152,7 @@ public static partial class SceneTable
             GameObject button = Rect(Make(item, typeof(Image), typeof(Button), typeof(ButtonLurchController), typeof(ItemNumberCountController)), panel.transform.position.x, 780 - 120 * i, 100, 100);
             button.transform.localScale = new Vector3(side, 1, 1);
             button.GetComponent<ItemNumberCountController>().type = types[i];
+            button.GetComponent<ButtonLurchController>().LurchTransform = button.transform;
             flip.items[i] = button.transform;
             Make(item + "/PriceLayout/Price", typeof(Text)).GetComponent<Text>().text = "50";
             Make(item + "/PriceBackground", typeof(Image));
@@ -281,6 +282,7 @@ public static partial class SceneTable
     {
         ButtonLurchController button = Rect(Make(path, typeof(ButtonLurchController)), x, y, 120, 80).GetComponent<ButtonLurchController>();
         button.animateonEventTrigger = false;
+        button.LurchTransform = button.transform;
         button.onClicked.AddPersistentListener(target, method);
     }
 

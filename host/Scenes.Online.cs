@@ -60,6 +60,7 @@ public static partial class SceneTable
         Set(top, "arranger", arranger);
         Set(scroll, "content", arranger.transform as RectTransform);
         Set(arranger, "space", 100f);
+        arranger.playerMoveCurve = arranger.anotherPlayerMoveDownCurve = arranger.anotherPlayerMoveUpCurve = AnimationCurve.EaseInOut(0, 0, 1, 1);
         Set(arranger, "player", TopPlayerRow("Canvas/TopPlayer/Panel/Scroll/Content/Player"));
         Set(arranger, "anotherPlayer", TopPlayerRow("Canvas/TopPlayer/Panel/Scroll/Content/AnotherPlayer"));
         SetCount(yesterday, "items", 5);

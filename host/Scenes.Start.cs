@@ -18,14 +18,19 @@ public static partial class SceneTable
         PopupPrefab<BuyArmorNotificationController>("Buy Armor Notification");
         PopupPrefab<CharacterFreeTrialController>("Character Free Trial");
         PopupPrefab<DuplicateCoinNotificationController>("Duplicate Coin Notification");
-        PopupPrefab<ServerDisconnectedAlertController>("Server Disconnected Alert");
+        PopupPrefab<ServerDisconnectedAlertController>("Server Disconnected Alert", alert => alert.time = 30);
         RegisterPrefab("Rate Me", root => root.AddComponent<Popup>());
     }
 
     /// A popup prefab whose controller's popup is the root's own Popup.
-    static void PopupPrefab<T>(string path) where T : Component
+    static void PopupPrefab<T>(string path, System.Action<T> values = null) where T : Component
     {
-        RegisterPrefab(path, root => Set(root.AddComponent<T>(), "popup", root.AddComponent<Popup>()));
+        RegisterPrefab(path, root =>
+        {
+            T controller = root.AddComponent<T>();
+            Set(controller, "popup", root.AddComponent<Popup>());
+            values?.Invoke(controller);
+        });
     }
 
     static void StartScene()
