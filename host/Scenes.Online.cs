@@ -12,9 +12,8 @@ public static partial class SceneTable
         RegisterScene("Loading", Loading);
         RegisterScene("Countdown", () => OnlineMatch(typeof(OnlineCountdownSceneController), typeof(OnlineCountdownCommunicate), typeof(OnlineCountdownGameOverController)));
         RegisterScene("Survival", () => OnlineMatch(typeof(OnlineSurvivalSceneController), typeof(OnlineSurvivalCommunicate), typeof(OnlineSurvivalGameOverController)));
-        RegisterPrefab("Online Gift", OnlineGift);
+        PopupPrefab<OnlineGiftController>("Online Gift", gift => SetCount(gift, "items", 6));
         RegisterPrefab("Reconnect Popup", root => { root.AddComponent<OnlineGameplayReconnectController>(); root.AddComponent<OnlineReconnectButtonController>(); });
-        RegisterPrefab("Server Disconnected Alert", root => Set(root.AddComponent<ServerDisconnectedAlertController>(), "popup", root.AddComponent<Popup>()));
     }
 
     static void SelectPlayMode()
@@ -78,13 +77,6 @@ public static partial class SceneTable
         return row;
     }
 
-    static void OnlineGift(GameObject root)
-    {
-        var gift = root.AddComponent<OnlineGiftController>();
-        Set(gift, "popup", root.AddComponent<Popup>());
-        SetCount(gift, "items", 6);
-    }
-
     /// Matchmaking: the search keeps its own object across the load; a practice match meanwhile.
     static void Loading()
     {
@@ -93,7 +85,7 @@ public static partial class SceneTable
         var scene = Rect(Make("Canvas", typeof(Canvas), typeof(OnlineLoadingSceneController)), 960, 540, 1920, 1080).GetComponent<OnlineLoadingSceneController>();
         scene.playerPrefab = MatchPlayer("Canvas/Player", 300, 330).transform;
         scene.playerPrefab.GetComponentInChildren<StickmanUpdater>(true).onArrowHit.AddPersistentListener(scene, "playerArrowHit");
-        MatchSpawner("Canvas/AutomaticSpawn", 1500, 330, false);
+        MatchSpawner("Canvas/AutomaticSpawn", 1500, 330, false).onAStickmanDie.AddPersistentListener(scene, "addScore", 1);
         Make("Canvas/ConnectionCheck", typeof(OnlineConnectionCheckController)).GetComponent<OnlineConnectionCheckController>().OnDisconnected.AddPersistentListener(scene, "serverDisconnected");
         Rect(Make("Canvas/Coin", typeof(CoinController)), 1500, 1020, 200, 60);
         Make("Canvas/Coin/Value", typeof(Text));

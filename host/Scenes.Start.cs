@@ -38,9 +38,9 @@ public static partial class SceneTable
         MainCamera();
         Make("Ads", typeof(ShowAds));
         Make("Canvas", typeof(Canvas), typeof(StartSceneController));
-        Make("Canvas/Logo", typeof(StartScreenLogoAnimationController));
-        Set(Make("Canvas/Logo").GetComponent<StartScreenLogoAnimationController>(), "StartKey", "start");
-        Set(Make("Canvas/Logo").GetComponent<StartScreenLogoAnimationController>(), "LoopKey", "loop");
+        var logo = Make("Canvas/Logo", typeof(StartScreenLogoAnimationController)).GetComponent<StartScreenLogoAnimationController>();
+        logo.StartKey = "start";
+        logo.LoopKey = "loop";
         Make("Canvas/SinglePlayer/GameObject/Score", typeof(Text));
         Make("Canvas/SinglePlayer/FirstPlay", typeof(FirstPlayButtonController));
         Make("Canvas/Coin/Number", typeof(Text));
@@ -52,16 +52,16 @@ public static partial class SceneTable
 
         var keys = Make("Canvas/Key", typeof(PlayLifeViewController)).GetComponent<PlayLifeViewController>();
         var time = Make("Canvas/Key/Time", typeof(PlayLifeViewCountdownController)).GetComponent<PlayLifeViewCountdownController>();
-        Set(keys, "countdown", time);
-        Set(keys, "Texts", new[] { Make("Canvas/Key/Count", typeof(Text)).GetComponent<Text>() });
-        Set(time, "Controller", keys);
+        keys.countdown = time;
+        keys.Texts = new[] { Make("Canvas/Key/Count", typeof(Text)).GetComponent<Text>() };
+        time.Controller = keys;
         var timeText = Make("Canvas/Key/Time/Text", typeof(Text), typeof(Popup));
-        Set(time, "timeCount", timeText.GetComponent<Text>());
+        time.timeCount = timeText.GetComponent<Text>();
         time.TimeCountShow.AddPersistentListener(timeText.GetComponent<Popup>(), "show");
         time.TimeCountHide.AddPersistentListener(timeText.GetComponent<Popup>(), "hide");
 
         var guide = Make("Canvas/Guide/PlayButton", typeof(PlayButtonGuideController));
-        Set(Make("Canvas/Guide", typeof(StartMenuGuideController)).GetComponent<StartMenuGuideController>(), "playButtonGuide", guide.GetComponent<PlayButtonGuideController>());
+        Make("Canvas/Guide", typeof(StartMenuGuideController)).GetComponent<StartMenuGuideController>().playButtonGuide = guide.GetComponent<PlayButtonGuideController>();
         guide.SetActive(false);
 
         Make("Canvas/Setting/Sound", typeof(Image), typeof(Button), typeof(SoundButtonController));
@@ -87,22 +87,22 @@ public static partial class SceneTable
         Make("Canvas/Diamond", typeof(DiamondController));
 
         var scroll = Make("Canvas/Scroll", typeof(ScrollRect), typeof(SelectCharacterScrollController)).GetComponent<SelectCharacterScrollController>();
-        Set(select, "ScrollView", scroll);
-        Set(scroll, "ScrollPanel", scroll.GetComponent<ScrollRect>());
-        Set(scroll, "StopVelocity", 50f);
-        Set(scroll, "CenterPosition", Make("Canvas/Scroll/Center").transform);
-        Set(scroll, "CharacterBoard", Make("Canvas/Scroll/Board").transform);
-        Set(scroll, "CharacterView", Make("Canvas/CharacterView", typeof(CharacterViewController)).GetComponent<CharacterViewController>());
-        var items = new System.Collections.Generic.List<ScrollCharacterItemController>();
+        select.ScrollView = scroll;
+        scroll.ScrollPanel = scroll.GetComponent<ScrollRect>();
+        scroll.StopVelocity = 50f;
+        scroll.CenterPosition = Make("Canvas/Scroll/Center").transform;
+        scroll.CharacterBoard = Make("Canvas/Scroll/Board").transform as RectTransform;
+        scroll.CharacterView = Make("Canvas/CharacterView", typeof(CharacterViewController)).GetComponent<CharacterViewController>();
+        // One item per armor, in armor order, spread along the board.
+        scroll.Characters = new System.Collections.Generic.List<ScrollCharacterItemController>();
         for (int i = 0; i < 11; i++)
         {
             Make("Canvas/Scroll/Board/Character " + i + "/Border On");
             GameObject item = Make("Canvas/Scroll/Board/Character " + i, typeof(Animator), typeof(ScrollCharacterItemController));
             item.transform.localPosition = new Vector3(i * 250, 0, 0);
-            Set(item.GetComponent<ScrollCharacterItemController>(), "anim", item.GetComponent<Animator>());
-            items.Add(item.GetComponent<ScrollCharacterItemController>());
+            item.GetComponent<ScrollCharacterItemController>().anim = item.GetComponent<Animator>();
+            scroll.Characters.Add(item.GetComponent<ScrollCharacterItemController>());
         }
-        Set(scroll, "Characters", items);
     }
 
     static void SpinReward()

@@ -173,6 +173,17 @@ public class OnlineTests : GameTest
         Assert.Equal("Robin <size=42>vs</size> Robin_2", Find<StartMatchController>().text.text);
     }
 
+    /// Each practice kill while waiting counts one; at 4 the bots start to move.
+    [Fact]
+    public void PracticeKillsRaiseTheBotsDifficulty()
+    {
+        Load("Loading");
+        for (int i = 0; i < 3; i++) HeadshotKill();
+        Assert.False(Find<AutomaticSpawnController>().isStickmanMove);
+        HeadshotKill();
+        Assert.True(Find<AutomaticSpawnController>().isStickmanMove);
+    }
+
     [Fact]
     public void BackCancelsTheSearch()
     {

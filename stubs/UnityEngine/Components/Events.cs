@@ -12,12 +12,15 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
     public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
-    /// <summary>A call wired in the scene: a method of that name on target.</summary>
+    /// <summary>A call wired in the scene: a method of that name on target, with the event's
+    /// arguments, or with a fixed int argument set in the scene.</summary>
     [Serializable]
     public class PersistentCall
     {
         public UnityEngine.Object target;
         public string methodName;
+        public bool fixedArgument;
+        public int intArgument;
     }
 
     [Serializable]
@@ -30,6 +33,12 @@ namespace UnityEngine.Events
         public void AddPersistentListener(UnityEngine.Object target, string methodName)
         {
             m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+        }
+
+        /// <summary>The same, calling a method that takes an int with this fixed value.</summary>
+        public void AddPersistentListener(UnityEngine.Object target, string methodName, int argument)
+        {
+            m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, fixedArgument = true, intArgument = argument });
         }
 
         public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
@@ -53,14 +62,14 @@ namespace UnityEngine.Events
             {
                 if (call.target == null || string.IsNullOrEmpty(call.methodName))
                     continue;
-                var method = FindMethod(call.target.GetType(), call.methodName, types);
+                var method = FindMethod(call.target.GetType(), call.methodName, call.fixedArgument ? new[] { typeof(int) } : types);
                 if (method == null)
                 {
                     Debug.LogError("UnityEvent: no method " + call.methodName + " on " + call.target.GetType().Name);
                     continue;
                 }
                 method.Invoke(call.target, BindingFlags.DoNotWrapExceptions, null,
-                    method.GetParameters().Length == 0 ? null : args, null);
+                    method.GetParameters().Length == 0 ? null : call.fixedArgument ? new object[] { call.intArgument } : args, null);
             }
             foreach (var call in m_Calls.ToArray())
             {
