@@ -55,6 +55,17 @@ public static partial class SceneTable
         });
     }
 
+    /// An item button's children: its price, its stock number and its icon.
+    static void ItemButtonParts(string item)
+    {
+        Make(item + "/PriceLayout/Price", typeof(Text)).GetComponent<Text>().text = "50";
+        Make(item + "/PriceBackground", typeof(Image));
+        Make(item + "/Number", typeof(Text));
+        Make(item + "/number", typeof(Image));
+        Make(item + "/number/text", typeof(Text));
+        Make(item + "/icon", typeof(Image));
+    }
+
     // ---- prefabs ----
 
     /// A character: "Health" with its "Top" bar; the archer with its clips, body parts (the head
@@ -154,12 +165,7 @@ public static partial class SceneTable
             button.GetComponent<ItemNumberCountController>().type = types[i];
             button.GetComponent<ButtonLurchController>().LurchTransform = button.transform;
             flip.items[i] = button.transform;
-            Make(item + "/PriceLayout/Price", typeof(Text)).GetComponent<Text>().text = "50";
-            Make(item + "/PriceBackground", typeof(Image));
-            Make(item + "/Number", typeof(Text));
-            Make(item + "/number", typeof(Image));
-            Make(item + "/number/text", typeof(Text));
-            Make(item + "/icon", typeof(Image));
+            ItemButtonParts(item);
         }
         Rect(Make("Canvas/ItemPanelButton", typeof(ItemPanelButton)), panel.transform.position.x, 300, 100, 60).GetComponent<ItemPanelButton>().panel = panel.GetComponent<ItemPanelController>();
 

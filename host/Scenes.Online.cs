@@ -117,12 +117,7 @@ public static partial class SceneTable
         {
             string item = "Canvas/ItemPanel/" + items[i];
             Rect(Make(item, typeof(Image), typeof(ButtonLurchController), typeof(ItemNumberCountController)), 80, 780 - 120 * i, 100, 100).GetComponent<ItemNumberCountController>().type = types[i];
-            Make(item + "/PriceLayout/Price", typeof(Text)).GetComponent<Text>().text = "50";
-            Make(item + "/PriceBackground", typeof(Image));
-            Make(item + "/Number", typeof(Text));
-            Make(item + "/number", typeof(Image));
-            Make(item + "/number/text", typeof(Text));
-            Make(item + "/icon", typeof(Image));
+            ItemButtonParts(item);
         }
 
         Set(scene, "scoreView", Make("Canvas/ScoreView", typeof(CountdownScoreViewController)).GetComponent<CountdownScoreViewController>());

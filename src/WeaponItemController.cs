@@ -176,7 +176,7 @@ public class WeaponItemController : MonoBehaviour
             // The trial scene opens only after the reward video reports success.
             if (success)
             {
-                SceneManager.trialScene(WeaponID, System.Array.IndexOf(ShopArmorList.armors, ShopArmorList.getCurrentArmor()));
+                SceneManager.trialScene(WeaponID, ShopArmorList.getCurrentArmor().index);
             }
         });
     }
