@@ -209,13 +209,16 @@ public static partial class SceneTable
     static void TwoPlayer()
     {
         ScreenCamera();
-        Rect(Make("Canvas", typeof(Canvas)), 960, 540, 1920, 1080);
-        TwoPlayerSide("Canvas/Left", 300, "TPLeft", "StickmanA", 480);
-        TwoPlayerSide("Canvas/Right", 1620, "TPRight", "StickmanB", 1440);
+        GameObject canvas = Rect(Make("Canvas", typeof(Canvas), typeof(TwoPlayerSceneController)), 960, 540, 1920, 1080);
+        canvas.GetComponent<TwoPlayerSceneController>().players = new[]
+        {
+            TwoPlayerSide("Canvas/Left", 300, "TPLeft", "StickmanA", 480),
+            TwoPlayerSide("Canvas/Right", 1620, "TPRight", "StickmanB", 1440),
+        };
     }
 
     // One side of the two-player match: its archer and the drag console over its half of the screen.
-    static void TwoPlayerSide(string path, float x, string armorKey, string layer, float consoleX)
+    static StickmanUpdater TwoPlayerSide(string path, float x, string armorKey, string layer, float consoleX)
     {
         StickmanUpdater updater = Rect(Make(path + "/Stickman", typeof(StickmanUpdater)), x, 330, 100, 200).GetComponent<StickmanUpdater>();
         updater.stickmanName = weaponPrefabs[0].name;
@@ -223,6 +226,7 @@ public static partial class SceneTable
         updater.gameObject.layer = LayerMask.NameToLayer(layer);
         if (x > 960) updater.transform.localScale = new Vector3(-1, 1, 1);
         Rect(Make(path + "/DragConsole", typeof(DragConsoleController)), consoleX, 540, 960, 1080).GetComponent<DragConsoleController>().stickmanUpdater = updater;
+        return updater;
     }
 
     static void WeaponTrial()
@@ -234,7 +238,13 @@ public static partial class SceneTable
         scene.playerPrefab = MatchPlayer("Canvas/Player", 300, 330).transform;
         MatchSpawner("Canvas/AutomaticSpawn", 1500, 330, false);
         scene.weaponGameComplete = Make("Canvas/WeaponTrialComplete", typeof(TrialGameCompleteController)).GetComponent<TrialGameCompleteController>();
+        // One image a weapon, inactive until the trial end screen shows the tried one.
         SetCount(scene.weaponGameComplete, "weaponsAnimation", weaponPrefabs.Length);
+        for (int i = 0; i < weaponPrefabs.Length; i++)
+        {
+            scene.weaponGameComplete.weaponsAnimation[i] = Make("Canvas/WeaponTrialComplete/weaponsAnimation (" + i + ")").transform;
+            scene.weaponGameComplete.weaponsAnimation[i].gameObject.SetActive(false);
+        }
         scene.weaponGameComplete.gameObject.SetActive(false);
         scene.characterGameComplete = Make("Canvas/CharacterTrialComplete", typeof(TrialCharacterGameCompleteController)).GetComponent<TrialCharacterGameCompleteController>();
         scene.characterGameComplete.gameObject.SetActive(false);

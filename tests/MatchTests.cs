@@ -337,6 +337,17 @@ public class MatchTests : GameTest
         Assert.True(left.transform.position.x > l.x && right.transform.position.x < r.x);
     }
 
+    [Fact]
+    public void TwoPlayerKillCountsTheAchievementOnceAndStartsTheNextRound()
+    {
+        Load("TwoPlayer");
+        TwoPlayerSceneController round = Object.FindObjectOfType<TwoPlayerSceneController>();
+        foreach (StickmanUpdater side in round.players) side.stickman.health.addHealth(-1000);
+        Engine.Wait(1.6f);
+        Assert.Equal(1, PlayerPrefs.GetInt("twoplayer5value"));
+        Assert.NotSame(round, Object.FindObjectOfType<TwoPlayerSceneController>());
+    }
+
     [Theory]
     [InlineData(4, 1, true)]     // a weapon trial ends on the weapon's offer
     [InlineData(0, 2, false)]    // a character trial on the character's
@@ -352,5 +363,6 @@ public class MatchTests : GameTest
         trial.player.health.addHealth(-1000);
         Engine.Wait(1.6f);
         Assert.Equal((weaponOffer, !weaponOffer), (trial.weaponGameComplete.gameObject.activeSelf, trial.characterGameComplete.gameObject.activeSelf));
+        Assert.Equal(weaponOffer ? new[] { weapon } : new int[0], Enumerable.Range(0, 10).Where(i => trial.weaponGameComplete.weaponsAnimation[i].gameObject.activeSelf));
     }
 }
