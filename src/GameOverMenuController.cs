@@ -14,5 +14,7 @@ public class GameOverMenuController : MonoBehaviour {
 		scoreText.text = score.ToString();
 		bestText.text = best.ToString();
 		coinText.text = coin.ToString();
+		// Each game over counts towards the rate prompt, which shows on every fifth.
+		RateMeController.showRateMe();
 	}
 }

@@ -243,6 +243,23 @@ public class MatchTests : GameTest
     }
 
     [Fact]
+    public void EveryFifthGameOverOffersTheRatePrompt()
+    {
+        Guided();
+        for (int game = 1; game <= 5; game++)
+        {
+            Load("PlayingScene");
+            PlayingSceneController scene = PlayingSceneController.instance;
+            scene.player.health.addHealth(-1000);
+            Engine.Wait(1.6f);
+            scene.saveMeMenu.closeMenu();
+            Engine.Frames(2);
+            Assert.True(scene.gameOverMenu.gameObject.activeSelf);
+            Assert.Equal(game == 5, Object.FindObjectOfType<RateMeController>() != null);
+        }
+    }
+
+    [Fact]
     public void PauseStopsTimeUntilResumedAndRestartAndHomeLoadTheirScenes()
     {
         Guided();

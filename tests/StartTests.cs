@@ -305,19 +305,22 @@ public class StartTests : GameTest
         ArchievementList.instance.archievements.First(a => a.scriptName == name).script;
 
     [Fact]
-    public void AchievementCountsToItsTargetAndPaysOnce()
+    public void AchievementCountsToItsTargetAndItsButtonPaysOnce()
     {
+        LoadStart();
         Achievement("KillEnemyArchievement50").init();
         Assert.False(ArchievementList.instance.addKillEnemyArchievement(49));
         Assert.True(ArchievementList.instance.addKillEnemyArchievement(1));
         Assert.False(ArchievementList.instance.addKillEnemyArchievement(1));
-        Assert.True(ArchievementList.instance.hasUnClaimedAchievement());
+        var button = One<AchievementButtonController>();
+        button.UpdateUI();
+        Assert.True(button.badge.gameObject.activeSelf);
         var kill50 = Achievement("KillEnemyArchievement50");
-        kill50.setPicked();
-        kill50.setPicked();
+        button.ButtonClicked();
+        button.ButtonClicked();
         Assert.Equal(500 + kill50.bonusCoins, GamePref.getCoin());
         Assert.True(kill50.isPickedRewardToday());
-        Assert.False(ArchievementList.instance.hasUnClaimedAchievement());
+        Assert.False(button.badge.gameObject.activeSelf);
     }
 
     [Fact]
