@@ -1,5 +1,6 @@
-// Stands in for GoogleMobileAds.Api.RewardBasedVideoAd: one shared ad that loads at once; shown,
-// it reports opening, started, rewarded and closed on the next frame and must be loaded again.
+// Stands in for GoogleMobileAds.Api.RewardBasedVideoAd: one shared ad that loads at once (and fails
+// to load while Engine.Offline); shown, it reports opening, started, rewarded and closed on the next
+// frame and must be loaded again.
 // A reset engine gets a fresh one, without the handlers of the last run.
 using System;
 using GoogleMobileAds.Common;
@@ -32,8 +33,9 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            loaded = true;
-            if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
+            loaded = !Engine.Offline;
+            if (loaded && OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
+            if (!loaded && OnAdFailedToLoad != null) OnAdFailedToLoad(this, new AdFailedToLoadEventArgs());
         }
 
         public bool IsLoaded()

@@ -1,7 +1,8 @@
 // Stands in for the ironSource mediation SDK's Unity API (IronSource.Agent, IronSourceConfig,
 // IronSourceEvents, IronSourceAdUnits, IronSourcePlacement, IronSourceError). No network: the ad
-// units named at init are ready at once; a shown rewarded video reports opened, started, ended,
-// rewarded and closed, an interstitial opened and closed, at the start of the next engine frame.
+// units named at init are ready at once (no rewarded video while Engine.Offline); a shown rewarded
+// video reports opened, started, ended, rewarded and closed, an interstitial opened and closed, at
+// the start of the next engine frame.
 // A reset engine gets a fresh agent and drops what was pending.
 using System;
 using System.Collections.Generic;
@@ -94,7 +95,7 @@ public class IronSource
 
     public bool isRewardedVideoAvailable()
     {
-        return adUnits.Contains(IronSourceAdUnits.REWARDED_VIDEO);
+        return adUnits.Contains(IronSourceAdUnits.REWARDED_VIDEO) && !Engine.Offline;
     }
 
     public void showRewardedVideo()

@@ -372,7 +372,7 @@ namespace UnityEngine
     {
         public WWW(string url) { this.url = url; }
         public string url { get; }
-        public string error => null;
+        public string error => StandIn.Engine.Offline ? "no connection" : null;
         public bool isDone => true;
         public string text => "";
         public byte[] bytes => new byte[0];
