@@ -148,7 +148,7 @@ public static class FuncHingeJoints
         destination.connectedAnchor = origin.connectedAnchor;
         // Anchor is set in the connected body's frame and mapped into this joint's own frame, so
         // the pivot sits where the connected body places it.
-        destination.anchor = (Vector2)destination.transform.InverseTransformPoint(destination.connectedBody.transform.TransformPoint(destination.anchor));
+        destination.anchor = (Vector2)destination.transform.InverseTransformPoint(destination.connectedBody.transform.TransformPoint(destination.connectedAnchor));
 
         destination.motor = origin.motor;
         destination.useMotor = origin.useMotor;

@@ -65,9 +65,8 @@ public static class GamePref
         string str = PlayerPrefs.GetString(coinKey);
         long number = EncryptString.parseLong(EncryptString.SimpleDecrypt(str));
 
-        // A non-positive decrypted value falls back to the legacy plain key, so a real balance of
-        // 0 may read back the old value.
-        if (number <= 0)
+        // Only a player who has no encrypted balance yet falls back to the legacy plain key.
+        if (!PlayerPrefs.HasKey(coinKey))
         {
             number = EncryptString.parseLong(PlayerPrefs.GetString(oldCoinKey));
         }

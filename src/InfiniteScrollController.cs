@@ -30,7 +30,7 @@ public class InfiniteScrollController : MonoBehaviour {
 			// wholly outside, and its overshoot is carried across to keep spacing even.
 			if (childMax.x < ClampStart.position.x) {
 				child.transform.position = new Vector3 (ClampEnd.position.x + (childMax.x - ClampStart.position.x) + (childMin.x - childCenter.x), child.transform.position.y, child.transform.position.z);
-			} else if (childMax.x > ClampEnd.position.x) {
+			} else if (childMin.x > ClampEnd.position.x) {
 				child.transform.position = new Vector3 (ClampStart.position.x + (childMin.x - ClampEnd.position.x) + (childMax.x - childCenter.x), child.transform.position.y, child.transform.position.z);
 			}
 		}

@@ -29,8 +29,8 @@ public class RectTransformPositionFlip : MonoBehaviour
         Vector2 anchoredPosition = rectTransform.anchoredPosition;
         Vector2 size = rectTransform.rect.size;
 
-        rectTransform.anchorMin = new Vector2(1.0f - anchorMin.x, anchorMin.y);
-        rectTransform.anchorMax = new Vector2(1.0f - anchorMax.x, anchorMax.y);
+        rectTransform.anchorMin = new Vector2(1.0f - anchorMax.x, anchorMin.y);
+        rectTransform.anchorMax = new Vector2(1.0f - anchorMin.x, anchorMax.y);
 
         rectTransform.pivot = new Vector2(1.0f - pivot.x, pivot.y);
 

@@ -126,8 +126,8 @@ public class SaveMeMenuController : MonoBehaviour {
 	public void buyByAdsFailed()
 	{
 		requestingAdvert = false;
-		// On a failed ad the close handler is attached again; the counter's stop flag is not
-		// cleared here.
+		// On a failed ad the close handler is attached again and the countdown goes on.
+		counter.stop = false;
 		counter.duration = 10;
 		counter.onCountFinish = new UnityEvent ();
 		counter.onCountFinish.AddListener (closeMenu);

@@ -101,6 +101,7 @@ public class SaveMeMenuController2 : MonoBehaviour {
 	public void buyByAdsFailed()
 	{
 		requestingAdvert = false;
+		counter.stop = false;
 		counter.duration = 10;
 		counter.onCountFinish = new UnityEvent ();
 		counter.onCountFinish.AddListener (closeMenu);

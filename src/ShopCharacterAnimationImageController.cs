@@ -18,8 +18,9 @@ public class ShopCharacterAnimationImageController : MonoBehaviour {
     // Start is called before the first frame update
     void Start() {}
     private void OnEnable() {
-        // Each enable starts a fresh cycle; Unity stops coroutines when the object is disabled, so
-        // cycles do not pile up.
+        // Each enable starts a fresh cycle. Unity stops coroutines when the object is disabled, but
+        // not when only this component is, so the old cycle is stopped here.
+        StopAllCoroutines();
         StartCoroutine(PlaySkill(Random.Range(SkillDelayTime.x, SkillDelayTime.y)));
     }
 

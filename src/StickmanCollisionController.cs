@@ -26,7 +26,7 @@ public class StickmanCollisionController : MonoBehaviour {
         var shapness = collision.gameObject.GetComponent<ColliderShapness>();
         float sharpndssOfThis = (shapness == null) ? 1 : shapness.sharpness;
         float thisMass = (collision.collider.attachedRigidbody == null) ? 1 : collision.collider.attachedRigidbody.mass;
-        float bodyMass = (collision.contacts[0].collider.attachedRigidbody == null) ? 1 : collision.contacts[0].collider.attachedRigidbody.mass;
+        float bodyMass = (collision.contacts[0].otherCollider.attachedRigidbody == null) ? 1 : collision.contacts[0].otherCollider.attachedRigidbody.mass;
         // Lighter body gives a rate in (1, 2); equal or heavier gives thisMass/bodyMass, at most
         // 1. Example: body 1 and other 4 gives 2 - 0.25 = 1.75; body 4 and other 1 gives 0.25.
         float mapRate = bodyMass < thisMass ? 2 - (bodyMass / thisMass) : thisMass / bodyMass;
@@ -53,7 +53,7 @@ public class StickmanCollisionController : MonoBehaviour {
         bloodObject.rotation = Quaternion.identity;
         BloodController bloodController = bloodObject.GetComponent<BloodController>();
         // Spray direction is halfway between where the hit came from and the surface normal.
-        bloodController.angle = (angle_after_collision + angle_before_collision) / 2;
+        bloodController.angle = Mathf.LerpAngle(angle_before_collision, angle_after_collision, 0.5f);
         bloodController.duration = duration;
         // Scale runs from 1 up to maximumRateOverTime; with 0.5 and the default 2 it is 1.5.
         bloodController.rateOverTimeScale = Mathf.Lerp(1, maximumRateOverTime, percentage);

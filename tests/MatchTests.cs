@@ -133,6 +133,19 @@ public class MatchTests : GameTest
     }
 
     [Fact]
+    public void BloodTakesTheHitBodysMassAgainstTheArrows()
+    {
+        Guided();
+        Load("PlayingScene");
+        StickmanArcherCharacter enemy = Enemy();
+        ArrowController arrow = Shoot();
+        enemy.archer.transform.Find("Head").GetComponent<Rigidbody2D>().mass = 4;
+        Hit(arrow, enemy, "Head");
+        // The character's own hit blood only: 415 x 1/4 is below the collision blood's 200.
+        Assert.Single(Object.FindObjectsOfType<BloodController>());
+    }
+
+    [Fact]
     public void KillCountsStepTheDifficulty()
     {
         Guided();
@@ -212,6 +225,7 @@ public class MatchTests : GameTest
     public void DeathOffersCoinsThenDiamondsOrVideoThenEndsWithTheBestScoreKept()
     {
         Guided();
+        PlayerPrefs.SetString(GamePref.oldCoinKey, "500");
         GamePref.updateScore(1);
         Load("PlayingScene");
         PlayingSceneController scene = PlayingSceneController.instance;
@@ -240,6 +254,34 @@ public class MatchTests : GameTest
         Assert.True(scene.gameOverMenu.gameObject.activeSelf);
         Assert.Equal(("2", "1"), (scene.gameOverMenu.scoreText.text, scene.gameOverMenu.bestText.text));
         Assert.Equal(2, GamePref.getScore());
+    }
+
+    [Fact]
+    public void AFailedVideoLeavesEachSaveMeCountingDownToTheGameOver()
+    {
+        Guided();
+        Engine.Offline = true;
+        foreach (bool second in new[] { false, true })
+        {
+            Load("PlayingScene");
+            PlayingSceneController scene = PlayingSceneController.instance;
+            scene.player.health.addHealth(-1000);
+            Engine.Wait(1.6f);
+            if (second)
+            {
+                scene.saveMeMenu.buyByCoin();
+                Engine.Frames(3);
+                scene.player.health.addHealth(-1000);
+                Engine.Wait(1.6f);
+                scene.saveMeMenu2.buyByAds();
+            }
+            else
+            {
+                scene.saveMeMenu.buyByAds();
+            }
+            Engine.Wait(10.5f);
+            Assert.True(scene.gameOverMenu.gameObject.activeSelf);
+        }
     }
 
     [Fact]
