@@ -64,8 +64,12 @@ public class OnlineCommunicateGameplayController : MonoBehaviour, getscoreListen
     // Update is called once per frame
     void Update() {
         // Drains everything queued, including actions queued while draining.
-        while (ExecuteOnMainThread.Count > 0) {
-            System.Action a = ExecuteOnMainThread.Dequeue();
+        System.Action a;
+        while (true) {
+            lock (ExecuteOnMainThread) {
+                if (ExecuteOnMainThread.Count == 0) break;
+                a = ExecuteOnMainThread.Dequeue();
+            }
             if (a != null) a.Invoke();
         }
     }
@@ -76,7 +80,7 @@ public class OnlineCommunicateGameplayController : MonoBehaviour, getscoreListen
     /// </summary>
     public void donegetscore(int score, byte idscore) {
         OnlineCommunicateLoginController.Reconnected();
-        ExecuteOnMainThread.Enqueue(() => {
+        lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() => {
             // Iterates a copy so a listener may remove itself, as FOnCountdown does on game over.
             foreach (var item in onDoneGetScore.ToArray()) {
                 item.Invoke(score, idscore);
@@ -86,7 +90,7 @@ public class OnlineCommunicateGameplayController : MonoBehaviour, getscoreListen
 
     public void doneusingitemsupportenemy(byte item, double heath) {
         OnlineCommunicateLoginController.Reconnected();
-        ExecuteOnMainThread.Enqueue(() => {
+        lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() => {
             foreach (var i in onDoneUsingItemSupportEnemy.ToArray()) {
                 i.Invoke(item, heath);
             }
@@ -95,7 +99,7 @@ public class OnlineCommunicateGameplayController : MonoBehaviour, getscoreListen
 
     public void donebehit(double heath, byte iddamage) {
         OnlineCommunicateLoginController.Reconnected();
-        ExecuteOnMainThread.Enqueue(() => {
+        lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() => {
             foreach (var i in onDoneBeHit.ToArray()) {
                 i.Invoke(heath, iddamage);
             }
@@ -104,7 +108,7 @@ public class OnlineCommunicateGameplayController : MonoBehaviour, getscoreListen
 
     public void donewinlose(string deviceID, int player1, int player2) {
         OnlineCommunicateLoginController.Reconnected();
-        ExecuteOnMainThread.Enqueue(() => {
+        lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() => {
             // The winner is known only by device id; the higher score goes to the winner, e.g.
             // scores 3 and 7 give the local winner 7 and the opponent 3.
             bool isWin = modeldevice.Equals(deviceID);
@@ -118,7 +122,7 @@ public class OnlineCommunicateGameplayController : MonoBehaviour, getscoreListen
 
     public void donedraw(int player1, int player2) {
         OnlineCommunicateLoginController.Reconnected();
-        ExecuteOnMainThread.Enqueue(() => {
+        lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() => {
             foreach (var i in onGameOver.ToArray()) {
                 // Scores are passed in the order received.
                 i.Invoke(new GameOverInformation() { Type = GameOverType.draw, PlayerScore = player1, CompetitorScore = player2 });
@@ -128,7 +132,7 @@ public class OnlineCommunicateGameplayController : MonoBehaviour, getscoreListen
 
     public void doneunavailable() {
         OnlineCommunicateLoginController.Reconnected();
-        ExecuteOnMainThread.Enqueue(() => {
+        lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() => {
             foreach (var i in onGameOver.ToArray()) {
                 // Unavailable matches report zero for both scores.
                 i.Invoke(new GameOverInformation() { Type = GameOverType.unavailabe, PlayerScore = 0, CompetitorScore = 0 });
@@ -138,7 +142,7 @@ public class OnlineCommunicateGameplayController : MonoBehaviour, getscoreListen
 
     public void donechat(string str) {
         OnlineCommunicateLoginController.Reconnected();
-        ExecuteOnMainThread.Enqueue(() => {
+        lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() => {
             foreach (var i in onDoneChat.ToArray()) {
                 i.Invoke(str);
             }

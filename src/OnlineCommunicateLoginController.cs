@@ -77,7 +77,7 @@ public class OnlineCommunicateLoginController : MonoBehaviour, connectListener, 
     /// Time.realtimeSinceStartup is read inside the queued action, on the main thread.
     /// </summary>
     void _Reconnected() {
-        ExecuteOnMainThread.Enqueue(() => {
+        lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() => {
             OnlineCommunicateLoginController.LastConnectedTime = Time.realtimeSinceStartup;
         });
     }
@@ -99,8 +99,12 @@ public class OnlineCommunicateLoginController : MonoBehaviour, connectListener, 
 
     // Update is called once per frame
     void Update() {
-        while (ExecuteOnMainThread.Count > 0) {
-            System.Action a = ExecuteOnMainThread.Dequeue();
+        System.Action a;
+        while (true) {
+            lock (ExecuteOnMainThread) {
+                if (ExecuteOnMainThread.Count == 0) break;
+                a = ExecuteOnMainThread.Dequeue();
+            }
             if (a != null)
                 a.Invoke();
         }
@@ -112,7 +116,7 @@ public class OnlineCommunicateLoginController : MonoBehaviour, connectListener, 
     /// </summary>
     public void doneconnect() {
         Reconnected();
-        ExecuteOnMainThread.Enqueue(() => {
+        lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() => {
             initialized = true;
         });
     }
@@ -121,7 +125,7 @@ public class OnlineCommunicateLoginController : MonoBehaviour, connectListener, 
         // Set at once on the callback thread, before the login listeners run.
         inLogin = true;
         Reconnected();
-        ExecuteOnMainThread.Enqueue(() => {
+        lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() => {
             foreach (var item in onDoneLogin.ToArray()) {
                 item.Invoke();
             }
@@ -130,7 +134,7 @@ public class OnlineCommunicateLoginController : MonoBehaviour, connectListener, 
 
     public void doneseachmatch(string country, string name, int weaponid, int hatid, int winrate, int winstreak, double lagTime) {
         Reconnected();
-        ExecuteOnMainThread.Enqueue(() => {
+        lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() => {
             // lagTime is divided by 1000, so milliseconds become seconds; pairedRealTime marks
             // when pairing was handled, for the countdown latency.
             FOnFindCompetitor.PairedInformation info = new FOnFindCompetitor.PairedInformation() { countryCode = country, name = name, weaponID = weaponid, hatID = hatid, winRate = winrate, winStreak = winstreak, pairedRealTime = Time.realtimeSinceStartup, lagTime = lagTime / 1000d };
@@ -142,7 +146,7 @@ public class OnlineCommunicateLoginController : MonoBehaviour, connectListener, 
 
     public void doneranking() {
         Reconnected();
-        ExecuteOnMainThread.Enqueue(() => {
+        lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() => {
             foreach (var item in onDoneRanking.ToArray()) {
                 item.Invoke();
             }
@@ -151,7 +155,7 @@ public class OnlineCommunicateLoginController : MonoBehaviour, connectListener, 
 
     public void donerewardedrank(byte id) {
         Reconnected();
-        ExecuteOnMainThread.Enqueue(() => {
+        lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() => {
             foreach (var item in onDoneRewarded.ToArray()) {
                 item.Invoke(id);
             }

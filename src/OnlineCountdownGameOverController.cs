@@ -82,7 +82,7 @@ public class OnlineCountdownGameOverController : MonoBehaviour
 			FOnUserPref.CountdownScore.setDraw (FOnUserPref.CountdownScore.getDraw () + 1);
 		} else if (info.gameOverType.Type == OnlineCommunicateGameplayController.GameOverType.win) {
 			FOnUserPref.CountdownScore.setWin (FOnUserPref.CountdownScore.getWin () + 1);
-		} else {
+		} else if (info.gameOverType.Type == OnlineCommunicateGameplayController.GameOverType.lose) {
 			FOnUserPref.CountdownScore.setLose (FOnUserPref.CountdownScore.getLose () + 1);
 		}
 

@@ -380,7 +380,7 @@ public class OnlineCountdownSceneController : MonoBehaviour
 
     /// <summary>
     /// Marks the player dead before the playing check, so a death after the match ends still clears
-    /// playerAlive but spawns nothing.
+    /// playerAlive but spawns nothing; nor does a respawn that falls due after the match ends.
     /// </summary>
     public void onPlayerDie()
     {
@@ -390,7 +390,7 @@ public class OnlineCountdownSceneController : MonoBehaviour
 
         StartCoroutine(
             delayCoroutine(
-                new Action(delegate { generatePlayer(); }),
+                new Action(delegate { if (playing) generatePlayer(); }),
                 2f
                 ));
     }

@@ -14,16 +14,22 @@ public class OnlineGameOverBonusButtonController : MonoBehaviour
     public RectTransform PanelTransform;
     public RectTransform BottomButtons;
 
+    Action onRemoveAd;
+
     void Start()
     {
-        // The handler stays subscribed after this object is destroyed; the null check relies on
-        // Unity's destroyed-object equality so it does nothing then.
-        RemoveAdsPref.OnRemoveAd += () => {
+        // The handler is removed in OnDestroy.
+        RemoveAdsPref.OnRemoveAd += onRemoveAd = () => {
             if(this != null){
                 HideBonusButton();
             }
         };
         UpdateUI();
+    }
+
+    void OnDestroy()
+    {
+        RemoveAdsPref.OnRemoveAd -= onRemoveAd;
     }
 
     public void HideBonusButton()

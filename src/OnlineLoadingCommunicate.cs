@@ -34,13 +34,12 @@ public class OnlineLoadingCommunicate : MonoBehaviour
         int winAll = FOnUserPref.CountdownScore.getWin() + FOnUserPref.SurvivalScore.getWin();
         int loseAll = FOnUserPref.CountdownScore.getLose() + FOnUserPref.SurvivalScore.getLose();
 
-        // A player with no wins or losses divides 0 by 0; the int result of RoundToInt on NaN is
-        // then platform-defined.
+        // A player with no wins or losses sends 0, as at login.
         playerInfo = new FindCompetitorInformation
         {
             coins = betCoin,
             matchType = mode,
-            winrate = Mathf.RoundToInt(100 * winAll / (float)(winAll + loseAll)),
+            winrate = (winAll + loseAll) == 0 ? 0 : Mathf.RoundToInt(100 * winAll / (float)(winAll + loseAll)),
             winstreak = FOnUserPref.getMultiWin(),
 
             weaponid = WeaponPref.GetNextUseWeapon(),

@@ -17,6 +17,8 @@ public class OnlinePlayerRecordController : MonoBehaviour
     public Transform NormalCurrency;
     public Transform VIPCurrency;
 
+    Action onVipStatusChanged;
+
     // Start is called before the first frame update
     void Start()
     {
@@ -32,9 +34,8 @@ public class OnlinePlayerRecordController : MonoBehaviour
         }
         NormalCurrency.gameObject.SetActive(!GamePref.isVipMember.getValue());
         VIPCurrency.gameObject.SetActive(!NormalCurrency.gameObject.activeInHierarchy);
-        // The handler is never removed, so it checks for a destroyed object before touching the
-        // UI.
-        GamePref.OnVipMemberStatusChanged += () =>
+        // The handler is removed in OnDestroy.
+        GamePref.OnVipMemberStatusChanged += onVipStatusChanged = () =>
         {
             if (this != null && NormalCurrency != null && VIPCurrency != null)
             {
@@ -42,6 +43,10 @@ public class OnlinePlayerRecordController : MonoBehaviour
                 VIPCurrency.gameObject.SetActive(!NormalCurrency.gameObject.activeInHierarchy);
             }
         };
+    }
+    void OnDestroy()
+    {
+        GamePref.OnVipMemberStatusChanged -= onVipStatusChanged;
     }
     private void OnEnable()
     {

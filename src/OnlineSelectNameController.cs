@@ -38,8 +38,8 @@ public class OnlineSelectNameController : MonoBehaviour
     public void startPopup(Action<string> onCompleted)
     {
         show();
-        // Listeners are added and never removed, so each startPopup call adds another callback to
-        // every later OK press.
+        // Each startPopup call replaces the callback of the one before.
+        onOKButton.RemoveAllListeners();
         onOKButton.AddListener((string str) => {
             onCompleted(str);
             hide();

@@ -35,7 +35,7 @@ public class OnlineSurvivalGameOverController : MonoBehaviour
             GlobalFunction.showInterstitialAds();
         }
         // Stats are saved before the UI is filled; setValue returns early on an unavailable
-        // result, but updatePrefValue does not and counts that as a loss.
+        // result, and updatePrefValue counts it as no win, draw or loss.
         updatePrefValue();
         setValue();
     }
@@ -107,7 +107,7 @@ public class OnlineSurvivalGameOverController : MonoBehaviour
         {
             FOnUserPref.SurvivalScore.setWin(FOnUserPref.SurvivalScore.getWin() + 1);
         }
-        else
+        else if (gameOverInfo.gameOverType.Type == OnlineCommunicateGameplayController.GameOverType.lose)
         {
             FOnUserPref.SurvivalScore.setLose(FOnUserPref.SurvivalScore.getLose() + 1);
         }

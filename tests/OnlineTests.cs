@@ -79,6 +79,11 @@ public class OnlineTests : GameTest
         Assert.Equal("Robin", FOnUsername.getUsername());
         Assert.True(OnlineCommunicateLoginController.i.inLogin);
         Assert.Equal("Players online: 0", Find<OnlineSelectModeController>().countdownNumber.text);
+
+        selectName.startPopup(name => { });
+        selectName.inputField.text = "Marian";
+        selectName.OK();
+        Assert.Equal("Robin", FOnUsername.getUsername());
     }
 
     [Theory]
@@ -218,6 +223,19 @@ public class OnlineTests : GameTest
         Assert.Equal(kills, FOnUserPref.CountdownScore.getKills());
         Assert.Equal(kills, FOnUserPref.CountdownScore.getHeadshots());
         Assert.Equal(2 * kills, FOnUserPref.CountdownScore.getBestScore());
+    }
+
+    /// The player falls 1 s before the end; the respawn due after it scores no later kill.
+    [Fact]
+    public void ARespawnDueAfterTheEndScoresNothing()
+    {
+        Match(1);
+        Engine.Wait(178);
+        Contacts.Deliver(Arrow("ArrowB"), Find<OnlineCountdownSceneController>().player.archer.transform.Find("Head").gameObject);
+        Engine.Wait(3);
+        Assert.NotNull(Find<OnlineCountdownGameOverController>());
+        Find<AutomaticSpawnController>().dieEvent.Invoke(Find<AutomaticStickmanController>().archer);
+        Assert.Equal(0, FOnUserPref.CountdownScore.getKills());
     }
 
     [Fact]
