@@ -18,7 +18,12 @@ public class GiftCodePopupController : MonoBehaviour {
     /// </summary>
     public void RedeemButton()
     {
-        // Set while the request is pending and cleared in the callback, whatever the result.
+        // Set while the request is pending and cleared in the callback, whatever the result; a tap
+        // meanwhile sends nothing.
+        if (requesting)
+        {
+            return;
+        }
         requesting = true;
         GlobalFunction.RequestGiftCode(Text.text,
                 delegate (bool success) {

@@ -70,10 +70,10 @@ public static class GlobalCoinFunction
     }
 
     /// <summary>
-    /// JSON has no bare arrays for JsonUtility, so lists come as {"items":[...]}.
+    /// JSON has no bare arrays for JsonUtility, so lists come, and are saved, as {"items":[...]}.
     /// </summary>
     [Serializable]
-    private class ItemList<T>
+    public class ItemList<T>
     {
         public T[] items;
     }

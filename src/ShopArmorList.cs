@@ -149,16 +149,15 @@ public static class ShopArmorList {
 				// Percentage of the base price left to pay, clamped to 0..100.
 				float SalePercentage = Mathf.Clamp (100 - IAPSale, 0, 100);
 				float IAPBase = 0;
-				// Parse stops at nothing: "2.99 $" fails to parse and leaves IAPBase at 0, so only
-				// bare numeric strings give a base.
-				float.TryParse (IAP, out IAPBase);
+				// The '$' sign is dropped before parsing, so "2.99 $" gives a base of 2.99.
+				float.TryParse (IAP?.Replace ('$', ' '), out IAPBase);
 				float ResultToReturn = 0;
 				string ResultPrice = IAP;
 				if (SalePercentage == 0) {
-					ResultToReturn = 0;
+					ResultToReturn = 100;
 					ResultPrice = IAP;
 				} else if (SalePercentage == 100) {
-					ResultToReturn = 100;
+					ResultToReturn = 0;
 					ResultPrice = IAP;
 				} else {
 					// Example: base 9.99 with a 40% sale gives 5.994, which rounds to 6.
@@ -278,7 +277,7 @@ public static class ShopArmorList {
 	/// </summary>
 	public static Armor[] getArmorsInformation()
 	{
-		Armor[] information = JsonUtility.FromJson<Armor[]>(PlayerPrefs.GetString (armorsInformationKey));
+		Armor[] information = JsonUtility.FromJson<GlobalCoinFunction.ItemList<Armor>>(PlayerPrefs.GetString (armorsInformationKey))?.items;
 		if (information == null || information.Length < 11) {
 			information = new Armor[] {
 				new Armor () {
@@ -508,7 +507,7 @@ public static class ShopArmorList {
 	public static void updateArmorsInformation(Armor[] list)
 	{
 		if (list != null && list.Length >= 11) {
-			PlayerPrefs.SetString (armorsInformationKey, JsonUtility.ToJson(list));
+			PlayerPrefs.SetString (armorsInformationKey, JsonUtility.ToJson(new GlobalCoinFunction.ItemList<Armor> { items = list }));
 			PlayerPrefs.Save ();
 		}
 	}

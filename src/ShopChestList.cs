@@ -58,7 +58,7 @@ public static class ShopChestList
     {
         // A missing or empty saved value gives an empty array, so the built-in defaults stay in
         // place.
-        GlobalCoinFunction.ChestItem[] informations = JsonUtility.FromJson<GlobalCoinFunction.ChestItem[]>(PlayerPrefs.GetString(ChestPriceKey, string.Empty));
+        GlobalCoinFunction.ChestItem[] informations = JsonUtility.FromJson<GlobalCoinFunction.ItemList<GlobalCoinFunction.ChestItem>>(PlayerPrefs.GetString(ChestPriceKey, string.Empty))?.items;
         if(informations == null || informations.Length == 0)
         {
             return new GlobalCoinFunction.ChestItem[0];
@@ -68,7 +68,7 @@ public static class ShopChestList
 
     public static void setPriceInformation(GlobalCoinFunction.ChestItem[] chests)
     {
-        PlayerPrefs.SetString(ChestPriceKey, JsonUtility.ToJson(chests));
+        PlayerPrefs.SetString(ChestPriceKey, JsonUtility.ToJson(new GlobalCoinFunction.ItemList<GlobalCoinFunction.ChestItem> { items = chests }));
         PlayerPrefs.Save();
         updatePriceInformation(chests);
     }

@@ -42,7 +42,7 @@ public static class ShopCoinPref
         {
             rs = new ShopCoinInformation()
             {
-                BestPriceIndex = 7,
+                BestPriceIndex = 4,
                 MostPopularIndex = 1,
                 items = new ShopCoinItem[] {
                     new ShopCoinItem

@@ -8,6 +8,7 @@ using UnityEngine.UI;
 public class ShopCoinPriceUpdate : MonoBehaviour
 {
     public Transform items;
+    System.Action onCoinValueChanged;
     // Use this for initialization
     void Start()
     {
@@ -17,6 +18,8 @@ public class ShopCoinPriceUpdate : MonoBehaviour
 
     public void UpdatePrice()
     {
+        ShopCoinPref.onCoinValueChanged -= onCoinValueChanged;
+        onCoinValueChanged = null;
         for (int i = 0; i < items.childCount; i++)
         {
             var child = items.GetChild(i);
@@ -59,15 +62,17 @@ public class ShopCoinPriceUpdate : MonoBehaviour
                 BonusCoin.text = string.Empty;
             }
             price.text = ShopCoinItem.price;
-            // A handler is added on every UpdatePrice call, so handlers pile up. The this-check
-            // skips handlers left behind by destroyed shops.
-            ShopCoinPref.onCoinValueChanged += delegate ()
+            // Each UpdatePrice call replaces the handlers of the last one; they are removed when
+            // the shop is destroyed.
+            onCoinValueChanged += delegate ()
             {
                 if (this != null && coin != null && price != null)
                 {
-                    // After a remote update, the shown bonus is the item's freecoin without
-                    // first-purchase doubling, and numberOfCoin keeps its earlier value.
-                    numberFreeCoin = ShopCoinItem.freecoin;
+                    // After a remote update, the item is read again, with the same first-purchase
+                    // doubling as above.
+                    ShopCoinItem = ShopCoinPref.coinsInformation.items[id];
+                    numberOfCoin = ShopCoinItem.coin;
+                    numberFreeCoin = ShopCoinFirstBuyController.isIDHadBought(id) ? ShopCoinItem.freecoin : numberOfCoin;
                     if (numberFreeCoin > 0)
                     {
                         coin.text = numberOfCoin + " COINS";
@@ -82,6 +87,11 @@ public class ShopCoinPriceUpdate : MonoBehaviour
                 }
             };
         }
+        ShopCoinPref.onCoinValueChanged += onCoinValueChanged;
+    }
 
+    void OnDestroy()
+    {
+        ShopCoinPref.onCoinValueChanged -= onCoinValueChanged;
     }
 }

@@ -9,15 +9,21 @@ public class ShopItemPackageController : MonoBehaviour {
 	}
 	public int packageID;
 	public UnityEvent onBought;
+	Action onPriceChanged;
 
 	private void Awake () {
-		// The handler is never removed, so it can outlive this object. The null and active checks
-		// keep it from updating destroyed or hidden entries.
-		ShopPackageFunction.onPriceChanged += ()=>{
+		// The handler is removed in OnDestroy. The null and active checks keep it from updating
+		// destroyed or hidden entries.
+		onPriceChanged = ()=>{
 			if(this != null && gameObject.activeInHierarchy){
 				UpdateView();
 			}
 		};
+		ShopPackageFunction.onPriceChanged += onPriceChanged;
+	}
+
+	private void OnDestroy () {
+		ShopPackageFunction.onPriceChanged -= onPriceChanged;
 	}
 	
 	private void OnEnable () {

@@ -70,7 +70,7 @@ public static class ShopItemPackagesPref {
 			resourceName = "Pakage_4kCoin10Health15SuperDamage",
 			title = GameLanguage.getText ("PackageItemAndCoin") + " 1",
 			description = "Combo: 4000 Coins + 10 Health item + 15 Superdamage item",
-			salePopupItems = new string[]{"Pack10HealthItem", "PackCoinItem", "Pack15HealthItem"},
+			salePopupItems = new string[]{"Pack10HealthItem", "PackCoinItem", "Pack15SuperDamageItem"},
 		},
 		new ItemPackageInfo () {
 			resourceName = "Pakage_4kCoin15SuperDamage15Shield",

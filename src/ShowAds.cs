@@ -33,6 +33,7 @@ public class ShowAds : MonoBehaviour
     }
 
     private BannerView bannerView;
+    private bool bannerHidden;
     private InterstitialAd interstitial;
     private RewardBasedVideoAd rewardBasedVideo;
     public bool isremoveads = false;
@@ -46,8 +47,9 @@ public class ShowAds : MonoBehaviour
     void Awake()
     {
         // The object survives scene loads, so reloading a scene that holds another copy destroys
-        // that copy and keeps a single ad manager.
-        if (mInstance)
+        // that copy and keeps a single ad manager. An Instance read before this Awake may already
+        // hold this object.
+        if (mInstance && mInstance != this)
         {
             Destroy(this.gameObject);
         }
@@ -155,9 +157,12 @@ public class ShowAds : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        while (ExecuteOnMainThread.Count > 0)
+        lock (ExecuteOnMainThread)
         {
-            ExecuteOnMainThread.Dequeue().Invoke();
+            while (ExecuteOnMainThread.Count > 0)
+            {
+                ExecuteOnMainThread.Dequeue().Invoke();
+            }
         }
     }
     void RequestBanner()
@@ -247,6 +252,7 @@ public class ShowAds : MonoBehaviour
         {
             return;
         }
+        bannerHidden = true;
         if (bannerView != null)
         {
             bannerView.Hide();
@@ -259,6 +265,7 @@ public class ShowAds : MonoBehaviour
         {
             return;
         }
+        bannerHidden = false;
         if (bannerView != null)
         {
             bannerView.Show();
@@ -266,12 +273,12 @@ public class ShowAds : MonoBehaviour
     }
 
     #region RewardVideoAdmobListener
+    /// <summary>
+    /// A load is only made ready for a later ShowAd, so its failure is not the caller's result: a
+    /// show that cannot play is reported by RewardedVideoAdShowFailedEvent.
+    /// </summary>
     private void HandleAdFailedToLoadVideoRewarded(object sender, AdFailedToLoadEventArgs e)
     {
-        if (onFailedEvent != null)
-        {
-            onFailedEvent.Invoke();
-        }
     }
 
     private void HandleAdOpeningVideoRewarded(object sender, System.EventArgs e)
@@ -319,21 +326,24 @@ public class ShowAds : MonoBehaviour
     private void HandleRewardBasedVideoRewarded(object sender, Reward e)
     {
         Debug.Log("HandleRewardBasedVideoRewarded");
-        timecallshowinter = Time.time;
-        // Runs on the main thread through the queue. The Action callback wins over the UnityEvent,
-        // and each ShowAd overload clears the other kind, so only the latest caller's callback
-        // fires.
-        ExecuteOnMainThread.Enqueue(() =>
+        // Runs on the main thread through the queue, since Time.time can only be read there. The
+        // Action callback wins over the UnityEvent, and each ShowAd overload clears the other kind,
+        // so only the latest caller's callback fires.
+        lock (ExecuteOnMainThread)
         {
-            if (onFinish != null)
+            ExecuteOnMainThread.Enqueue(() =>
             {
-                onFinish(true);
-            }
-            else if (onSuccessEvent != null)
-            {
-                onSuccessEvent.Invoke();
-            }
-        });
+                timecallshowinter = Time.time;
+                if (onFinish != null)
+                {
+                    onFinish(true);
+                }
+                else if (onSuccessEvent != null)
+                {
+                    onSuccessEvent.Invoke();
+                }
+            });
+        }
     }
     #endregion
 
@@ -381,38 +391,48 @@ public class ShowAds : MonoBehaviour
     }
 
     /// <summary>
-    /// Same result path as the AdMob reward handler: cooldown reset, then the callback is queued
-    /// for the main thread.
+    /// Same result path as the AdMob reward handler: the cooldown reset and the callback are
+    /// queued for the main thread.
     /// </summary>
     void RewardedVideoAdRewardedEvent(IronSourcePlacement placement)
     {
-        timecallshowinter = Time.time;
-        ExecuteOnMainThread.Enqueue(() =>
+        lock (ExecuteOnMainThread)
         {
-            if (onFinish != null)
+            ExecuteOnMainThread.Enqueue(() =>
             {
-                onFinish(true);
-            }
-            else if (onSuccessEvent != null)
-            {
-                onSuccessEvent.Invoke();
-            }
-        });
+                timecallshowinter = Time.time;
+                if (onFinish != null)
+                {
+                    onFinish(true);
+                }
+                else if (onSuccessEvent != null)
+                {
+                    onSuccessEvent.Invoke();
+                }
+            });
+        }
     }
 
     /// <summary>
-    /// Only the UnityEvent overload sets onFailedEvent, so a failed show reports nothing to an
-    /// Action caller.
+    /// A failed show is reported like a reward: onFinish(false) to an Action caller, else the
+    /// UnityEvent caller's onFailedEvent.
     /// </summary>
     void RewardedVideoAdShowFailedEvent(IronSourceError error)
     {
-        ExecuteOnMainThread.Enqueue(() =>
+        lock (ExecuteOnMainThread)
         {
-            if (onFailedEvent != null)
+            ExecuteOnMainThread.Enqueue(() =>
             {
-                onFailedEvent.Invoke();
-            }
-        });
+                if (onFinish != null)
+                {
+                    onFinish(false);
+                }
+                else if (onFailedEvent != null)
+                {
+                    onFailedEvent.Invoke();
+                }
+            });
+        }
     }
     #endregion
     Action<bool> onFinish;
@@ -435,10 +455,13 @@ public class ShowAds : MonoBehaviour
             rewardBasedVideo.Show();
             try
             {
-                ExecuteOnMainThread.Enqueue(() =>
+                lock (ExecuteOnMainThread)
                 {
-                    onStart();
-                });
+                    ExecuteOnMainThread.Enqueue(() =>
+                    {
+                        onStart();
+                    });
+                }
                 var conversionParameters = new Dictionary<string, string>();
                 conversionParameters.Add("af_content_id", "1");
                 conversionParameters.Add("af_content_type", "category_rewardedvideo");
@@ -471,10 +494,13 @@ public class ShowAds : MonoBehaviour
             // can play.
             if (IronSource.Agent.isRewardedVideoAvailable())
             {
-                ExecuteOnMainThread.Enqueue(() =>
+                lock (ExecuteOnMainThread)
                 {
-                    onStart();
-                });
+                    ExecuteOnMainThread.Enqueue(() =>
+                    {
+                        onStart();
+                    });
+                }
             }
             IronSource.Agent.showRewardedVideo();
         }
@@ -592,11 +618,15 @@ public class ShowAds : MonoBehaviour
     }
 
     /// <summary>
-    /// Tells the UI the banner area is in use before showing it. The failure handler reports the
-    /// opposite.
+    /// Tells the UI the banner area is in use before showing it, unless the game hid the banner.
+    /// The failure handler reports the opposite.
     /// </summary>
     public void HandleAdLoaded(object sender, EventArgs args)
     {
+        if (bannerHidden)
+        {
+            return;
+        }
         if (GlobalFunction.returnBannerVisibility != null)
         {
             GlobalFunction.returnBannerVisibility(true);

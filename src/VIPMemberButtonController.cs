@@ -3,20 +3,27 @@ using UnityEngine;
 public class VIPMemberButtonController : MonoBehaviour
 {
     public static VIPMemberButtonController i;
+    System.Action onVipMemberStatusChanged;
 
     /// <summary>
-    /// Subscribes without ever unsubscribing; the null check skips the update after this object is
-    /// destroyed.
+    /// Subscribes here and unsubscribes in OnDestroy; the null check skips the update after this
+    /// object is destroyed.
     /// </summary>
     void Start()
     {
-        GamePref.OnVipMemberStatusChanged += () =>
+        onVipMemberStatusChanged = () =>
         {
             if (this != null)
             {
                 UpdateUI();
             }
         };
+        GamePref.OnVipMemberStatusChanged += onVipMemberStatusChanged;
+    }
+
+    void OnDestroy()
+    {
+        GamePref.OnVipMemberStatusChanged -= onVipMemberStatusChanged;
     }
 
     private void OnEnable()

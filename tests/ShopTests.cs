@@ -21,7 +21,7 @@ public class ShopTests : GameTest
     /// again from prefs and remote config when the start screen loads.
     static void StartScreen()
     {
-        foreach (var (type, field) in new[] { (typeof(ShopChestList), "_chests"), (typeof(ShopPackageFunction), "_packagesInfo"), (typeof(ShopCoinPref), "_coinsInformation"), (typeof(ShopDiamondPref), "_diamonds") })
+        foreach (var (type, field) in new[] { (typeof(ShopChestList), "_chests"), (typeof(ShopArmorList), "_armors"), (typeof(ShopPackageFunction), "_packagesInfo"), (typeof(ShopCoinPref), "_coinsInformation"), (typeof(ShopDiamondPref), "_diamonds") })
             type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         UnityEngine.SceneManagement.SceneManager.LoadScene("StartScene");
         Engine.Flush();
@@ -55,11 +55,14 @@ public class ShopTests : GameTest
             ShopCoinController shop = Object.FindObjectOfType<ShopCoinController>();
             Assert.Equal(new[] { tab }, Enumerable.Range(0, 5).Where(i => shop.Panels[i].gameObject.activeSelf));
             Assert.False(shop.Tabs[tab].interactable);
+            ShowAds.Instance.HandleAdLoaded(null, EventArgs.Empty);
+            Assert.False(BannerAdsVisibility.isVisible);
             shop.close();
             Assert.True(shop.gameObject.activeSelf);
             Engine.Wait(0.5f);
             shop.close();
             Assert.False(shop.gameObject.activeSelf);
+            Assert.True(BannerAdsVisibility.isVisible);
         }
         Engine.Flush();
         Assert.True(start != null);
@@ -187,6 +190,19 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void CoinPricesFromTheServerReachAnOpenShop()
+    {
+        StartScreen();
+        Transform pack = OpenShop(1).priceUpdate.items.GetChild(0);
+        FirebaseRemoteConfig.DefaultInstance.SetRemoteValue("shop_coin", "{\"items\":[" + string.Join(",", Enumerable.Repeat("{\"coin\":5000,\"freecoin\":500,\"price\":\"1.99 $\"}", 5)) + "]}");
+        typeof(ShopCoinPref).GetField("_coinsInformation", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Assert.Equal(5000, ShopCoinPref.coinsInformation.items[0].coin);
+        Assert.Equal("5000 COINS", pack.Find("Preview/NumberOfCoin").GetComponent<Text>().text);
+        Assert.Equal("BONUS +5000", pack.Find("Preview/Bonus Coin").GetComponent<Text>().text);
+        Assert.Equal("1.99 $", pack.Find("Preview/Buy/Text").GetComponent<Text>().text);
+    }
+
+    [Fact]
     public void DiamondPacksAreGrantedOnlyWhenPaid()
     {
         StartScreen();
@@ -235,6 +251,28 @@ public class ShopTests : GameTest
         Engine.Frames(1);
         Assert.Equal("8.99 $", sale.oldPrice.text);
         Assert.Equal("4.49 $", sale.newPrice.text);
+    }
+
+    [Fact]
+    public void ServerPricesShowAnArmorSaleAndAreKeptForTheNextLaunch()
+    {
+        // What Unity's JsonUtility saved for a bare array.
+        PlayerPrefs.SetString("ArmorsInformation", "{}");
+        PlayerPrefs.SetString("ChestPrice", "{}");
+        FirebaseRemoteConfig config = FirebaseRemoteConfig.DefaultInstance;
+        config.SetRemoteValue("shop_armor", "{\"items\":[" + string.Join(",", Enumerable.Repeat("{\"Coin\":100,\"IAP\":\"2.99 $\",\"IAPSale\":40}", 10)) + "]}");
+        config.SetRemoteValue("shop_chest", "{\"items\":[{\"Coin\":1000,\"DiamondPrice\":150}]}");
+        StartScreen();
+        OpenShop(3);
+        var santa = Card<ShopArmorItemController>(c => c.transform.GetSiblingIndex() == 1);
+        Assert.Equal("2.99 $", santa.OldPricePurchase.text);
+        Assert.Equal("1.99", santa.PricePurchase.text);
+
+        config.SetRemoteValue("shop_armor", null);
+        config.SetRemoteValue("shop_chest", null);
+        StartScreen();
+        Assert.Equal(100, ShopArmorList.armors[1].price);
+        Assert.Equal(150, ShopChestList.chests[0].price);
     }
 
     [Theory]
@@ -385,6 +423,40 @@ public class ShopTests : GameTest
         gift.RedeemButton();
         Assert.Equal("", gift.Text.text);
         Assert.True(gift.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void AdsStartWhenTheShopReadsThemBeforeTheirAwake()
+    {
+        if (!Engine.SceneNames.Contains("Shop Before Ads"))
+            Engine.RegisterScene("Shop Before Ads", () =>
+            {
+                Engine.Make("Shop", typeof(ShopCoinController));
+                Engine.Make("Ads", typeof(ShowAds));
+            });
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Shop Before Ads");
+        Engine.Flush();
+        Engine.Frames(2);
+        Assert.True(ShowAds.Instance != null);
+        Assert.True(GlobalFunction.checkreadyvideoads());
+    }
+
+    [Fact]
+    public void ARewardedVideoThatCannotPlayFailsOnce()
+    {
+        Engine.Offline = true;
+        StartScreen();
+        bool? finished = null;
+        GlobalFunction.itemVideoRewardAds(() => { }, success => finished = success);
+        Engine.Frames(3);
+        Assert.False(finished);
+
+        int failed = 0;
+        var onFailed = new UnityEngine.Events.UnityEvent();
+        onFailed.AddListener(() => failed++);
+        GlobalFunction.saveMeRequest(new UnityEngine.Events.UnityEvent(), onFailed);
+        Engine.Frames(3);
+        Assert.Equal(1, failed);
     }
 
     [Fact]
