@@ -273,12 +273,12 @@ public class ShowAds : MonoBehaviour
     }
 
     #region RewardVideoAdmobListener
-    /// <summary>
-    /// A load is only made ready for a later ShowAd, so its failure is not the caller's result: a
-    /// show that cannot play is reported by RewardedVideoAdShowFailedEvent.
-    /// </summary>
     private void HandleAdFailedToLoadVideoRewarded(object sender, AdFailedToLoadEventArgs e)
     {
+        if (onFailedEvent != null)
+        {
+            onFailedEvent.Invoke();
+        }
     }
 
     private void HandleAdOpeningVideoRewarded(object sender, System.EventArgs e)
@@ -326,24 +326,21 @@ public class ShowAds : MonoBehaviour
     private void HandleRewardBasedVideoRewarded(object sender, Reward e)
     {
         Debug.Log("HandleRewardBasedVideoRewarded");
-        // Runs on the main thread through the queue, since Time.time can only be read there. The
-        // Action callback wins over the UnityEvent, and each ShowAd overload clears the other kind,
-        // so only the latest caller's callback fires.
-        lock (ExecuteOnMainThread)
+        // Runs on the main thread through the queue, where Time.time can be read. The Action
+        // callback wins over the UnityEvent, and each ShowAd overload clears the other kind, so
+        // only the latest caller's callback fires.
+        lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() =>
         {
-            ExecuteOnMainThread.Enqueue(() =>
+            timecallshowinter = Time.time;
+            if (onFinish != null)
             {
-                timecallshowinter = Time.time;
-                if (onFinish != null)
-                {
-                    onFinish(true);
-                }
-                else if (onSuccessEvent != null)
-                {
-                    onSuccessEvent.Invoke();
-                }
-            });
-        }
+                onFinish(true);
+            }
+            else if (onSuccessEvent != null)
+            {
+                onSuccessEvent.Invoke();
+            }
+        });
     }
     #endregion
 
@@ -396,21 +393,18 @@ public class ShowAds : MonoBehaviour
     /// </summary>
     void RewardedVideoAdRewardedEvent(IronSourcePlacement placement)
     {
-        lock (ExecuteOnMainThread)
+        lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() =>
         {
-            ExecuteOnMainThread.Enqueue(() =>
+            timecallshowinter = Time.time;
+            if (onFinish != null)
             {
-                timecallshowinter = Time.time;
-                if (onFinish != null)
-                {
-                    onFinish(true);
-                }
-                else if (onSuccessEvent != null)
-                {
-                    onSuccessEvent.Invoke();
-                }
-            });
-        }
+                onFinish(true);
+            }
+            else if (onSuccessEvent != null)
+            {
+                onSuccessEvent.Invoke();
+            }
+        });
     }
 
     /// <summary>
@@ -419,20 +413,17 @@ public class ShowAds : MonoBehaviour
     /// </summary>
     void RewardedVideoAdShowFailedEvent(IronSourceError error)
     {
-        lock (ExecuteOnMainThread)
+        lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() =>
         {
-            ExecuteOnMainThread.Enqueue(() =>
+            if (onFinish != null)
             {
-                if (onFinish != null)
-                {
-                    onFinish(false);
-                }
-                else if (onFailedEvent != null)
-                {
-                    onFailedEvent.Invoke();
-                }
-            });
-        }
+                onFinish(false);
+            }
+            else if (onFailedEvent != null)
+            {
+                onFailedEvent.Invoke();
+            }
+        });
     }
     #endregion
     Action<bool> onFinish;
@@ -455,13 +446,10 @@ public class ShowAds : MonoBehaviour
             rewardBasedVideo.Show();
             try
             {
-                lock (ExecuteOnMainThread)
+                lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() =>
                 {
-                    ExecuteOnMainThread.Enqueue(() =>
-                    {
-                        onStart();
-                    });
-                }
+                    onStart();
+                });
                 var conversionParameters = new Dictionary<string, string>();
                 conversionParameters.Add("af_content_id", "1");
                 conversionParameters.Add("af_content_type", "category_rewardedvideo");
@@ -494,13 +482,10 @@ public class ShowAds : MonoBehaviour
             // can play.
             if (IronSource.Agent.isRewardedVideoAvailable())
             {
-                lock (ExecuteOnMainThread)
+                lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() =>
                 {
-                    ExecuteOnMainThread.Enqueue(() =>
-                    {
-                        onStart();
-                    });
-                }
+                    onStart();
+                });
             }
             IronSource.Agent.showRewardedVideo();
         }

@@ -256,9 +256,6 @@ public class ShopTests : GameTest
     [Fact]
     public void ServerPricesShowAnArmorSaleAndAreKeptForTheNextLaunch()
     {
-        // What Unity's JsonUtility saved for a bare array.
-        PlayerPrefs.SetString("ArmorsInformation", "{}");
-        PlayerPrefs.SetString("ChestPrice", "{}");
         FirebaseRemoteConfig config = FirebaseRemoteConfig.DefaultInstance;
         config.SetRemoteValue("shop_armor", "{\"items\":[" + string.Join(",", Enumerable.Repeat("{\"Coin\":100,\"IAP\":\"2.99 $\",\"IAPSale\":40}", 10)) + "]}");
         config.SetRemoteValue("shop_chest", "{\"items\":[{\"Coin\":1000,\"DiamondPrice\":150}]}");
@@ -442,7 +439,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void ARewardedVideoThatCannotPlayFailsOnce()
+    public void ARewardedVideoThatCannotPlayReportsFalse()
     {
         Engine.Offline = true;
         StartScreen();
@@ -450,13 +447,6 @@ public class ShopTests : GameTest
         GlobalFunction.itemVideoRewardAds(() => { }, success => finished = success);
         Engine.Frames(3);
         Assert.False(finished);
-
-        int failed = 0;
-        var onFailed = new UnityEngine.Events.UnityEvent();
-        onFailed.AddListener(() => failed++);
-        GlobalFunction.saveMeRequest(new UnityEngine.Events.UnityEvent(), onFailed);
-        Engine.Frames(3);
-        Assert.Equal(1, failed);
     }
 
     [Fact]

@@ -212,6 +212,8 @@ namespace UnityEngine
         public static string ToJson(object obj, bool prettyPrint)
         {
             if (obj == null) return "";
+            // As Unity: a bare array is no object, and gives an empty one.
+            if (obj.GetType().IsArray) return "{}";
             return JsonSerializer.Serialize(obj, obj.GetType(), new JsonSerializerOptions(options) { WriteIndented = prettyPrint });
         }
 
@@ -220,6 +222,7 @@ namespace UnityEngine
         public static object FromJson(string json, Type type)
         {
             if (string.IsNullOrEmpty(json)) return null;
+            if (type.IsArray) throw new ArgumentException("JSON must represent an object type.");
             return JsonSerializer.Deserialize(json, type, options);
         }
 
