@@ -51,7 +51,7 @@ public static class PlayLifePref
             SetSingleKey(0);
             setLife(0);
         }
-        else if (UniversalFunc.isBeetween(maximumLife, curKeys, newKeys))
+        else if (UniversalFunc.isBetween(maximumLife, curKeys, newKeys))
         {
             //From not Full to Full
             SetSingleKey(newKeys);

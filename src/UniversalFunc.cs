@@ -22,7 +22,7 @@ public static class UniversalFunc
     /// True when value lies between a and b, ends included, in either order: 5 is between 4 and 5
     /// and between 5 and 4.
     /// </summary>
-    public static bool isBeetween(int value, int a, int b)
+    public static bool isBetween(int value, int a, int b)
     {
         return value >= Math.Min(a, b) && value <= Math.Max(a, b);
     }
