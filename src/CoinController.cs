@@ -106,7 +106,7 @@ public class CoinController : MonoBehaviour
         if (shopCoin == null)
         {
             // The shop is created lazily under the upper canvas and reused on later calls.
-            shopCoin = Instantiate<ShopCoinController>(Resources.Load<ShopCoinController>("ShopCoins"), UniGOFunc.uppderCanvas().transform, false);
+            shopCoin = Instantiate<ShopCoinController>(Resources.Load<ShopCoinController>("ShopCoins"), UniGOFunc.upperCanvas().transform, false);
         }
         // The number passed to show selects the shop panel: 1 is coins, 0 is weapons, 3 is armor.
         shopCoin.show(1);
@@ -117,7 +117,7 @@ public class CoinController : MonoBehaviour
     {
         if (shopCoin == null)
         {
-            shopCoin = Instantiate<ShopCoinController>(Resources.Load<ShopCoinController>("ShopCoins"), UniGOFunc.uppderCanvas().transform, false);
+            shopCoin = Instantiate<ShopCoinController>(Resources.Load<ShopCoinController>("ShopCoins"), UniGOFunc.upperCanvas().transform, false);
         }
         shopCoin.show(0);
     }
@@ -126,7 +126,7 @@ public class CoinController : MonoBehaviour
     {
         if (shopCoin == null)
         {
-            shopCoin = Instantiate<ShopCoinController>(Resources.Load<ShopCoinController>("ShopCoins"), UniGOFunc.uppderCanvas().transform, false);
+            shopCoin = Instantiate<ShopCoinController>(Resources.Load<ShopCoinController>("ShopCoins"), UniGOFunc.upperCanvas().transform, false);
         }
         shopCoin.show(3);
     }

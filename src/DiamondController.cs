@@ -49,7 +49,7 @@ public class DiamondController : MonoBehaviour
     {
         if (shopCoin == null)
         {
-            shopCoin = Instantiate<ShopCoinController>(Resources.Load<ShopCoinController>("ShopCoins"), UniGOFunc.uppderCanvas().transform, false);
+            shopCoin = Instantiate<ShopCoinController>(Resources.Load<ShopCoinController>("ShopCoins"), UniGOFunc.upperCanvas().transform, false);
         }
         shopCoin.show(1);
     }
@@ -58,7 +58,7 @@ public class DiamondController : MonoBehaviour
     {
         if (shopCoin == null)
         {
-            shopCoin = Instantiate<ShopCoinController>(Resources.Load<ShopCoinController>("ShopCoins"), UniGOFunc.uppderCanvas().transform, false);
+            shopCoin = Instantiate<ShopCoinController>(Resources.Load<ShopCoinController>("ShopCoins"), UniGOFunc.upperCanvas().transform, false);
         }
         shopCoin.show(0);
     }
@@ -67,7 +67,7 @@ public class DiamondController : MonoBehaviour
     {
         if (shopCoin == null)
         {
-            shopCoin = Instantiate<ShopCoinController>(Resources.Load<ShopCoinController>("ShopCoins"), UniGOFunc.uppderCanvas().transform, false);
+            shopCoin = Instantiate<ShopCoinController>(Resources.Load<ShopCoinController>("ShopCoins"), UniGOFunc.upperCanvas().transform, false);
         }
         // Panel 4 is the diamond shop.
         shopCoin.show(4);

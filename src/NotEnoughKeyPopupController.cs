@@ -118,6 +118,6 @@ public class NotEnoughKeyPopupController : MonoBehaviour
 
     public static NotEnoughKeyPopupController ShowPopup()
     {
-        return ShowPopup(UniGOFunc.uppderCanvas().transform);
+        return ShowPopup(UniGOFunc.upperCanvas().transform);
     }
 }

@@ -27,7 +27,7 @@ public class OnlineSelectBetNotEnoughCoinController : MonoBehaviour
     {
         // The shop is instantiated once on the upper canvas and reused on later calls.
         if(shopCoin == null){
-            shopCoin = Instantiate(Resources.Load<ShopCoinController>("ShopCoins"),UniGOFunc.uppderCanvas().transform,false);
+            shopCoin = Instantiate(Resources.Load<ShopCoinController>("ShopCoins"),UniGOFunc.upperCanvas().transform,false);
         }
         shopCoin.show(1);
         popup.hide();

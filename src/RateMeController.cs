@@ -59,7 +59,7 @@ public class RateMeController : MonoBehaviour
         {
             // Adding the negative of the count sets it back to zero.
             addRateMeCount(-getRateMeCount());
-            RateMeController rater = Instantiate(Resources.Load<RateMeController>("Rate Me"), UniGOFunc.uppderCanvas().transform, false);
+            RateMeController rater = Instantiate(Resources.Load<RateMeController>("Rate Me"), UniGOFunc.upperCanvas().transform, false);
             return true;
         }
         else

@@ -77,7 +77,7 @@ public class StartSceneController : MonoBehaviour {
 
 		if (showShopWeapon || showShopArmor) {
 			if (shopCoin == null) {
-				shopCoin = Instantiate<ShopCoinController> (Resources.Load<ShopCoinController> ("ShopCoins"), UniGOFunc.uppderCanvas ().transform, false);
+				shopCoin = Instantiate<ShopCoinController> (Resources.Load<ShopCoinController> ("ShopCoins"), UniGOFunc.upperCanvas ().transform, false);
 			}
 			shopCoin.show (showShopArmor ? 3 : 0);
 		}

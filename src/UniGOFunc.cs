@@ -109,7 +109,7 @@ public static class UniGOFunc
     /// <summary>
     /// The canvas drawn on top (highest sorting order), which popups are parented to.
     /// </summary>
-    public static Canvas uppderCanvas()
+    public static Canvas upperCanvas()
     {
         return UnityEngine.Object.FindObjectsOfType<Canvas>().OrderBy(canvas => canvas.sortingOrder).LastOrDefault();
     }
@@ -119,7 +119,7 @@ public static class UniGOFunc
     /// </summary>
     public static T InstantiatePopup<T>(string resourceName) where T : Component
     {
-        T popup = UnityEngine.Object.Instantiate(Resources.Load<T>(resourceName), uppderCanvas().transform, false);
+        T popup = UnityEngine.Object.Instantiate(Resources.Load<T>(resourceName), upperCanvas().transform, false);
         popup.gameObject.SetActive(true);
         return popup;
     }

@@ -55,6 +55,6 @@ public class VIPMemberPopupController : MonoBehaviour
 
     public static VIPMemberPopupController ShowPopup(Action onBought)
     {
-        return ShowPopup(UniGOFunc.uppderCanvas().transform, onBought);
+        return ShowPopup(UniGOFunc.upperCanvas().transform, onBought);
     }
 }
