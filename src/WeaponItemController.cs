@@ -164,8 +164,6 @@ public class WeaponItemController : MonoBehaviour
         GetComponentInParent<ShopCoinController>().changedWeapon = true;
     }
 
-    private static System.Action amy;
-
     public void trialButtonClicked()
     {
         GlobalFunction.itemVideoRewardAds(()=> 
