@@ -20,7 +20,7 @@ public class PlayingSceneController : MonoBehaviour {
 	/// Counts kills at 1 each regardless of headshots; every difficulty step and reward point in
 	/// addScore is keyed on this value, not on score.
 	/// </summary>
-	private int atomscore = 0;
+	private int killCount = 0;
 	/// <summary>
 	/// Read once in Awake, so a high score saved during this match does not move the bar the
 	/// save-me and game-over checks compare against.
@@ -211,7 +211,7 @@ public class PlayingSceneController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Called per kill; each threshold below is an exact match on atomscore, so it fires once when
+	/// Called per kill; each threshold below is an exact match on killCount, so it fires once when
 	/// the count passes that value.
 	/// </summary>
 	public void addScore(StickmanArcherCharacter archer)
@@ -220,62 +220,62 @@ public class PlayingSceneController : MonoBehaviour {
 			return;
 		}
 
-		atomscore += 1;
+		killCount += 1;
 
 		score += archer.lastHitHeadshot ? 2 : 1;//increase by 2 if lastHit is a head shot. For example, killing stickmanB with head shot would increase 2
 		scoreBar.addScore (archer.lastHitHeadshot ? 2 : 1, new Vector2 (0, 0));
 
-		if (atomscore == 4) {
+		if (killCount == 4) {
 			foreach (AutomaticSpawnController spawner in FindObjectsOfType<AutomaticSpawnController>()) {
 				// From the 4th kill on, spawners may move stickmen.
 				spawner.isStickmanMove = true;//Allow stickman to move (Not spawn more than 2 immediately)
 			}
 		}
-		if (atomscore == 7) {
+		if (killCount == 7) {
 			barrierPanel.gameObject.SetActive(true);
 		}
-		if (atomscore == 12) {
+		if (killCount == 12) {
 			// At 12 kills both the live player and the hidden prefab start moving, so later
 			// respawns also move.
 			moveStickarcher(player.GetComponentInParent<StickmanUpdater>());
 			moveStickarcher(playerPrefab.GetComponentInChildren<StickmanUpdater> (true));
 		}
 
-		if (atomscore == 4) {
+		if (killCount == 4) {
 			AutomaticStickmanController.perfectShotCountMin = 2;
 			AutomaticStickmanController.perfectShotCountMax = 4;
 		}
-		if (atomscore == 10) {
+		if (killCount == 10) {
 			AutomaticStickmanController.perfectShotCountMin = 1;
 			AutomaticStickmanController.perfectShotCountMax = 3;
 		}
-		if (atomscore == 15) {
+		if (killCount == 15) {
 			AutomaticStickmanController.perfectShotCountMin = 1;
 			AutomaticStickmanController.perfectShotCountMax = 2;
 		}
-		if (atomscore == 20) {
+		if (killCount == 20) {
 			AutomaticStickmanController.perfectShotCountMin = 1;
 			AutomaticStickmanController.perfectShotCountMax = 1;
 		}
-		if (atomscore == 10) {
+		if (killCount == 10) {
 			AutomaticStickmanController.shootDelay = 3.5f;
 		}
-		if (atomscore == 30) {
+		if (killCount == 30) {
 			AutomaticStickmanController.shootDelay = 3f;
 		}
-		if (atomscore == 50) {
+		if (killCount == 50) {
 			stickmanSuperHealth ();
 		}
-		if (atomscore == 60) {
+		if (killCount == 60) {
 			stickmanSuperHealth ();
 		}
-		if (atomscore == 20) {
+		if (killCount == 20) {
 			twoStickman ();
 		}
 
 		// Spawns a video reward item only when at least two of the four item types are below 5 in
 		// stock.
-		if (hasReward (atomscore)) {
+		if (hasReward (killCount)) {
 			int itemCount = new int[] {
 				ItemPref.getHealthItem (),
 				ItemPref.getShieldItem (),
