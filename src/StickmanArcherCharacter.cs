@@ -157,7 +157,7 @@ public class StickmanArcherCharacter : MonoBehaviour
 
     }
 
-    private static bool isOnlineCoundown()
+    private static bool isOnlineCountdown()
     {
         return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name.Equals("Countdown");
     }
@@ -320,7 +320,7 @@ public class StickmanArcherCharacter : MonoBehaviour
 
         if (flag)
         {
-            if (isOnlineCoundown())
+            if (isOnlineCountdown())
             {
                 // Both health values are floats here, so the ratio reaches the server as a
                 // fraction between 0 and 1. Item code 3 is freeze, 2 is shield, 0 is health and 1
@@ -361,7 +361,7 @@ public class StickmanArcherCharacter : MonoBehaviour
 
         if (showOnlineItem)
         {
-            if (isOnlineCoundown())
+            if (isOnlineCountdown())
             {
                 OnlineCountdownSceneController.instance.serverCommunicate.playerItem(2, health.currentHealth / health.maximumHealth);
             }
@@ -413,7 +413,7 @@ public class StickmanArcherCharacter : MonoBehaviour
 
         ani.position = this.archer.transform.TransformPoint(new Vector2(this.archer.rectTransform.rect.center.x, this.archer.rectTransform.rect.max.y));
         Destroy(ani.gameObject, 5f);
-        if (isOnlineCoundown())
+        if (isOnlineCountdown())
         {
             OnlineCountdownSceneController.instance.serverCommunicate.playerItem(0, health.currentHealth / health.maximumHealth);
         }
@@ -439,7 +439,7 @@ public class StickmanArcherCharacter : MonoBehaviour
 
         audioSource.PlayOneShot(Resources.Load<AudioClip>("Super Arrow"));
         this.archer.addSuperArrow(1);
-        if (isOnlineCoundown())
+        if (isOnlineCountdown())
         {
             OnlineCountdownSceneController.instance.serverCommunicate.playerItem(1, health.currentHealth / health.maximumHealth);
         }
