@@ -27,7 +27,7 @@ public class AutomaticStickmanController : MonoBehaviour {
     public float minimumAngle = -50.1f;
     public float maximumAngle = 49.9f;
     private int rivalPerfectShotCount = 3;
-    private int currentRivalPerfaceShotCount = 1;
+    private int currentRivalPerfectShotCount = 1;
     [NonSerialized]
     public UnityEvent onDie = new UnityEvent();
 
@@ -105,14 +105,14 @@ public class AutomaticStickmanController : MonoBehaviour {
         // A fresh random threshold from 3 to 5 is drawn each shot; once the counter reaches it,
         // this shot aims at the centre (1) and the counter restarts. All other shots aim outside
         // (-1).
-        if (currentRivalPerfaceShotCount >= UnityEngine.Random.Range(perfectShotCountMin, perfectShotCountMax)) {
-            currentRivalPerfaceShotCount = 0;
+        if (currentRivalPerfectShotCount >= UnityEngine.Random.Range(perfectShotCountMin, perfectShotCountMax)) {
+            currentRivalPerfectShotCount = 0;
             rivalPerfectShotCount = UnityEngine.Random.Range(3, 6);
             randomHit = 1;
         } else {
             randomHit = -1;
         }
-        currentRivalPerfaceShotCount++;
+        currentRivalPerfectShotCount++;
         if (archer.name.Contains("Knife")) {
             normalizedAngle = UnityEngine.Random.Range(0.12f, 0.35f);
         }
