@@ -226,14 +226,14 @@ public class AutomaticStickmanController : MonoBehaviour {
 
     // input: dest = new Vector(x, y)
     //        acceleration = new Vector(x, y) (example: new Vector(1, -1))
-    //        ... posX / posY = accleration.x / accleration.y
+    //        ... posX / posY = acceleration.x / acceleration.y
     // output: speed = new Vector(x, y)
-    private Vector2 getForceByVector(Vector2 forceVector, Vector2 dest, Vector2 accleration) {
+    private Vector2 getForceByVector(Vector2 forceVector, Vector2 dest, Vector2 acceleration) {
         float x2 = dest.x;
         float y2 = dest.y;
         float m = forceVector.x / forceVector.y;
-        float a = accleration.x;
-        float b = accleration.y;
+        float a = acceleration.x;
+        float b = acceleration.y;
         // Gives NaN when the root argument is negative, that is, when the target cannot be reached
         // along this direction.
         float k = Mathf.Sqrt((-2 * (x2 - y2 * m)) / (b * m - a));

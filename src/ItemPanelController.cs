@@ -272,17 +272,17 @@ public class ItemPanelController : MonoBehaviour
         Image itemIcon = item.Find("icon").GetComponent<Image>();
         Image itemBackground = item.GetComponent<Image>();
         Image numberBackground = item.Find("number").GetComponent<Image>();
-        ButtonLurchController buttonScalUpAnim = item.GetComponent<ButtonLurchController>();
+        ButtonLurchController buttonLurch = item.GetComponent<ButtonLurchController>();
         // At zero or below the icon fades to 30% alpha and the pulse animation stops.
         if (value <= 0)
         {
-            buttonScalUpAnim.enabled = false;
+            buttonLurch.enabled = false;
             float fadeValue = 0.3f;
             itemIcon.color = changeAlpha(itemIcon.color, fadeValue);
         }
         else
         {
-            buttonScalUpAnim.enabled = true;
+            buttonLurch.enabled = true;
             float fadeValue = 1;
             itemIcon.color = changeAlpha(itemIcon.color, fadeValue);
         }

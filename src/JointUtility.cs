@@ -142,17 +142,17 @@ public static class JointUtility {
             if (limit) {
                 // The struct properties are copied, changed and assigned back, because changing a
                 // returned struct copy would have no effect.
-                JointAngleLimits2D joinLimits = joint.limits;
-                joinLimits.min = outInfinity(limitMin);
-                joinLimits.max = outInfinity(limitMax);
-                joint.limits = joinLimits;
+                JointAngleLimits2D jointLimits = joint.limits;
+                jointLimits.min = outInfinity(limitMin);
+                jointLimits.max = outInfinity(limitMax);
+                joint.limits = jointLimits;
                 joint.useLimits = useLimit;
             }
             if (motor) {
-                JointMotor2D joinMotor = joint.motor;
-                joinMotor.motorSpeed = outInfinity(motorSpeed);
-                joinMotor.maxMotorTorque = outInfinity(maxMotorTorque);
-                joint.motor = joinMotor;
+                JointMotor2D jointMotor = joint.motor;
+                jointMotor.motorSpeed = outInfinity(motorSpeed);
+                jointMotor.maxMotorTorque = outInfinity(maxMotorTorque);
+                joint.motor = jointMotor;
                 joint.useMotor = useMotor;
             }
             if (breakforce) {

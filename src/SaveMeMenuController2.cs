@@ -44,8 +44,8 @@ public class SaveMeMenuController2 : MonoBehaviour {
 		CountdownController[] counters = timeCount.GetComponents<CountdownController>();
 		// Old counters are removed before a new one is added, so only one countdown can call
 		// closeMenu.
-		foreach (CountdownController destory in counters) {
-			Destroy (destory);
+		foreach (CountdownController oldCounter in counters) {
+			Destroy (oldCounter);
 		}
 		counter = timeCount.gameObject.AddComponent<CountdownController>();
 		counter.duration = 10;

@@ -55,11 +55,11 @@ public class StartMenuGuideController : MonoBehaviour
     /// </summary>
     void SingleActive(Transform transform)
     {
-        foreach (Transform tranf in transform.parent)
+        foreach (Transform sibling in transform.parent)
         {
-            if (tranf != transform)
+            if (sibling != transform)
             {
-                tranf.gameObject.SetActive(false);
+                sibling.gameObject.SetActive(false);
             }
         }
 

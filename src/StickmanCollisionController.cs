@@ -24,14 +24,14 @@ public class StickmanCollisionController : MonoBehaviour {
     void OnCollisionEnter2D(Collision2D collision)
     {
         var shapness = collision.gameObject.GetComponent<ColliderShapness>();
-        float sharpndssOfThis = (shapness == null) ? 1 : shapness.sharpness;
+        float sharpnessOfThis = (shapness == null) ? 1 : shapness.sharpness;
         float thisMass = (collision.collider.attachedRigidbody == null) ? 1 : collision.collider.attachedRigidbody.mass;
         float bodyMass = (collision.contacts[0].otherCollider.attachedRigidbody == null) ? 1 : collision.contacts[0].otherCollider.attachedRigidbody.mass;
         // Lighter body gives a rate in (1, 2); equal or heavier gives thisMass/bodyMass, at most
         // 1. Example: body 1 and other 4 gives 2 - 0.25 = 1.75; body 4 and other 1 gives 0.25.
         float mapRate = bodyMass < thisMass ? 2 - (bodyMass / thisMass) : thisMass / bodyMass;
 
-        float damage = UniGOFunc.collisionVelocity(collision).magnitude * mapRate * sharpndssOfThis;
+        float damage = UniGOFunc.collisionVelocity(collision).magnitude * mapRate * sharpnessOfThis;
 
         // Weak hits spawn no blood; past this check the damage is at least minimumDamage.
         if (damage < minimumDamage)
