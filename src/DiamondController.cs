@@ -106,17 +106,17 @@ public class DiamondController : MonoBehaviour
 
     public static void UpdateUIAll(float delay = 0, float duration = 0.6f)
     {
-        foreach (DiamondController coinController in FindObjectsOfType<DiamondController>())
+        foreach (DiamondController diamondController in FindObjectsOfType<DiamondController>())
         {
-            coinController.updateUI(delay, duration);
+            diamondController.updateUI(delay, duration);
         }
     }
 
     public static void NotEnoughDiamondAll()
     {
-        foreach (DiamondController coinController in FindObjectsOfType<DiamondController>())
+        foreach (DiamondController diamondController in FindObjectsOfType<DiamondController>())
         {
-            coinController.NotEnoughDiamond();
+            diamondController.NotEnoughDiamond();
         }
     }
 }

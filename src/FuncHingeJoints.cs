@@ -190,12 +190,12 @@ public static class FuncHingeJoints
     }
     public static void copyRigidbodysDrag(Rigidbody2D[] fromRigidbody, Rigidbody2D[] toRigidbody, bool scalebyMass = false)
     {
-        List<Rigidbody2D> find_joints = new List<Rigidbody2D>(toRigidbody);
-        foreach (Rigidbody2D fromJoint in fromRigidbody)
+        List<Rigidbody2D> find_rigidbodies = new List<Rigidbody2D>(toRigidbody);
+        foreach (Rigidbody2D fromBody in fromRigidbody)
         {
-            Rigidbody2D toJoint = find_joints.Find(x => x.transform.name.Equals(fromJoint.transform.name));
-            if (toJoint != null)
-                copyRigidbodyDrag(fromJoint, toJoint, scalebyMass);
+            Rigidbody2D toBody = find_rigidbodies.Find(x => x.transform.name.Equals(fromBody.transform.name));
+            if (toBody != null)
+                copyRigidbodyDrag(fromBody, toBody, scalebyMass);
         }
     }
 

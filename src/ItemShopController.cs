@@ -63,10 +63,10 @@ public class ItemShopController : MonoBehaviour {
     /// charged.
     /// </summary>
     private void notEnoughCoin () {
-        CoinController[] itemPanelControllers = Object.FindObjectsOfType<CoinController>();
+        CoinController[] coinControllers = Object.FindObjectsOfType<CoinController>();
 
-        foreach (CoinController itemPanelController in itemPanelControllers) {
-            iTween.ShakePosition(itemPanelController.gameObject, new Vector2(8f, 8f), 0.5f);
+        foreach (CoinController coinController in coinControllers) {
+            iTween.ShakePosition(coinController.gameObject, new Vector2(8f, 8f), 0.5f);
         }
     }
 

@@ -86,9 +86,9 @@ public class PlayLifeViewController : MonoBehaviour
     public static void UpdateUIAll(float delay = 0.0f, float duration = 0.6f)
     {
         // Ignores the delay and duration arguments and always uses UpdateUI's defaults.
-        foreach (PlayLifeViewController Video in FindObjectsOfType<PlayLifeViewController>())
+        foreach (PlayLifeViewController view in FindObjectsOfType<PlayLifeViewController>())
         {
-            Video.UpdateUI();
+            view.UpdateUI();
         }
     }
 }

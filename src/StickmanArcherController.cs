@@ -499,9 +499,9 @@ public class StickmanArcherController : MonoBehaviour {
 	public void addSuperArrow(int number) {
 		// The count never goes below 0, and the weapon is only rebuilt when the value changes.
 		// Example: 0 plus -1 stays 0 and nothing is updated.
-		int differ = Mathf.Max(superArrow + number, 0);
-		if (differ != superArrow) {
-			superArrow = differ;
+		int newCount = Mathf.Max(superArrow + number, 0);
+		if (newCount != superArrow) {
+			superArrow = newCount;
 			UpdateWeapon();
 		}
 	}
