@@ -55,8 +55,8 @@ public class ButtonLurchController : MonoBehaviour
             // EventTrigger has something to hit.
             if (this.GetComponent<Image>() == null)
             {
-                var gt = this.gameObject.AddComponent<Image>();
-                gt.color = new Color(1, 1, 1, 0);
+                var image = this.gameObject.AddComponent<Image>();
+                image.color = new Color(1, 1, 1, 0);
             }
 
             EventTrigger trigger = GetComponent<EventTrigger>();

@@ -16,21 +16,21 @@ public class DistanceTest : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        Vector3 vector3 = (Vector3)this.contactDistance();
-        this.transform.position += vector3;
+        Vector3 distance = (Vector3)this.contactDistance();
+        this.transform.position += distance;
     }
 
     private Vector2 contactDistance()
     {
         Collider2D[] colliders = new Collider2D[20];
         // Only the first 20 overlaps are considered.
-        int collider2D = this.contactCollider.OverlapCollider(new ContactFilter2D()
+        int overlapCount = this.contactCollider.OverlapCollider(new ContactFilter2D()
         {
             useLayerMask = true, layerMask = this.mask
         }, colliders);
-        Vector2 vector2 = new Vector2(0.0f, 0.0f);
+        Vector2 distance = new Vector2(0.0f, 0.0f);
         string str = string.Empty;
-        for (int index = 0; index < collider2D; ++index)
+        for (int index = 0; index < overlapCount; ++index)
         {
             Collider2D collider = colliders[index];
             ColliderDistance2D colliderDistance2D = collider.Distance(this.contactCollider);
@@ -38,15 +38,15 @@ public class DistanceTest : MonoBehaviour
             {
                 // The pointA-to-pointB vector is used as the push for this overlap; the pushes
                 // from all overlaps are summed.
-                Vector2 vector1 = colliderDistance2D.pointA - colliderDistance2D.pointB;
+                Vector2 offset = colliderDistance2D.pointA - colliderDistance2D.pointB;
                 Debug.DrawLine((Vector3)colliderDistance2D.pointA, (Vector3)colliderDistance2D.pointB, Color.green,
                     0.1f);
-                vector2 += vector1;
+                distance += offset;
                 str = str + "_" + collider.transform.name;
             }
         }
 
         Debug.Log((object)str);
-        return vector2;
+        return distance;
     }
 }

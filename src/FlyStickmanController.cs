@@ -39,14 +39,14 @@ public class FlyStickmanController : MonoBehaviour
     {
         passenger.gameObject.SetActive(false);
         this.passenger = passenger;
-        HealthController componentInChildren1 =
+        HealthController flyerHealth =
             this.stickmanUpdater.GetComponentInChildren<HealthController>();
-        HealthController componentInChildren2 = passenger.GetComponentInChildren<HealthController>();
-        if ((Object)componentInChildren2 != (Object)null)
+        HealthController passengerHealth = passenger.GetComponentInChildren<HealthController>();
+        if ((Object)passengerHealth != (Object)null)
         {
-            componentInChildren1.maximumHealth = componentInChildren2.maximumHealth;
-            componentInChildren1.currentHealth = componentInChildren2.currentHealth;
-            componentInChildren1.updateUI();
+            flyerHealth.maximumHealth = passengerHealth.maximumHealth;
+            flyerHealth.currentHealth = passengerHealth.currentHealth;
+            flyerHealth.updateUI();
         }
 
         this.stickmanPassenger = passenger.GetComponentInChildren<StickmanUpdater>(true);
@@ -81,14 +81,14 @@ public class FlyStickmanController : MonoBehaviour
     {
         // The flyer is moved to the hit point first so that the overlap test runs from there.
         this.stickmanUpdater.transform.position = arrow.transform.position;
-        Vector3 vector3 = (Vector3)this.contactDistance();
-        this.stickmanUpdater.transform.position = arrow.transform.position + vector3;
-        this.stickmanPassenger.transform.position = arrow.transform.position + vector3;
-        StickmanMover componentInChildren = this.passenger.GetComponentInChildren<StickmanMover>(true);
-        if ((Object)componentInChildren != (Object)null)
+        Vector3 distance = (Vector3)this.contactDistance();
+        this.stickmanUpdater.transform.position = arrow.transform.position + distance;
+        this.stickmanPassenger.transform.position = arrow.transform.position + distance;
+        StickmanMover mover = this.passenger.GetComponentInChildren<StickmanMover>(true);
+        if ((Object)mover != (Object)null)
         {
             // Resets the mover so it starts from the new position.
-            componentInChildren.resetPosition();
+            mover.resetPosition();
         }
 
         this.stickmanPassenger.setWatchRight(this.stickmanUpdater.watchRight);
@@ -119,23 +119,23 @@ public class FlyStickmanController : MonoBehaviour
     {
         this.contactCollider.enabled = true;
         Collider2D[] colliders = new Collider2D[20];
-        int collider2D = this.contactCollider.OverlapCollider(new ContactFilter2D()
+        int overlapCount = this.contactCollider.OverlapCollider(new ContactFilter2D()
         {
             useLayerMask = true, layerMask = this.mask
         }, colliders);
-        Vector2 vector2 = new Vector2(0.0f, 0.0f);
-        for (int index = 0; index < collider2D; ++index)
+        Vector2 distance = new Vector2(0.0f, 0.0f);
+        for (int index = 0; index < overlapCount; ++index)
         {
             Collider2D collider = colliders[index];
             ColliderDistance2D colliderDistance2D = collider.Distance(this.contactCollider);
             if ((double)colliderDistance2D.distance < 0.0)
             {
-                Vector2 vector1 = colliderDistance2D.pointA - colliderDistance2D.pointB;
-                vector2 += vector1;
+                Vector2 offset = colliderDistance2D.pointA - colliderDistance2D.pointB;
+                distance += offset;
             }
         }
 
         this.contactCollider.enabled = false;
-        return vector2;
+        return distance;
     }
 }

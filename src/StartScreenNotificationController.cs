@@ -95,26 +95,26 @@ public static class StartScreenNotificationController
     public static void ShowNotification()
     {
         int[] notificationQueue = StartScreenNotificationController.GetNotificationQueue();
-        StartScreenNotificationController.NotificationInfo[] array = ((IEnumerable<int>)notificationQueue)
+        StartScreenNotificationController.NotificationInfo[] queuedNotifications = ((IEnumerable<int>)notificationQueue)
             .Select<int, StartScreenNotificationController.NotificationInfo>((Func<int, NotificationInfo>)(index =>
                 StartScreenNotificationController.Notifications[index])).ToArray<StartScreenNotificationController.NotificationInfo>();
         // Starting at 1 tries the slot shown last time only after every other one. On the first
         // call count is -1, so the search starts at slot 0.
-        for (int index = 1; index <= array.Length; ++index)
+        for (int index = 1; index <= queuedNotifications.Length; ++index)
         {
             // Example with 6 entries and count 4: index 1..6 visits slots 5, 0, 1, 2, 3, 4.
-            int index1 = (StartScreenNotificationController.count + index) % array.Length;
-            int num2 = array[index1].NotificationCount();
+            int slot = (StartScreenNotificationController.count + index) % queuedNotifications.Length;
+            int notificationCount = queuedNotifications[slot].NotificationCount();
             Debug.Log((object)("Show notification" + (object)StartScreenNotificationController.count + "_" +
-                               (object)num2));
-            if (num2 > 0)
+                               (object)notificationCount));
+            if (notificationCount > 0)
             {
                 // The argument is a random index below the offer's count; the shown actions ignore
                 // it.
-                array[index1].ShowNotification(UnityEngine.Random.Range(0, num2));
+                queuedNotifications[slot].ShowNotification(UnityEngine.Random.Range(0, notificationCount));
                 // Remembers the shown slot so the next call rotates past it. This is static, so it
                 // resets each session.
-                StartScreenNotificationController.count = index1;
+                StartScreenNotificationController.count = slot;
                 return;
             }
         }

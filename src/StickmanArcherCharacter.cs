@@ -303,22 +303,22 @@ public class StickmanArcherCharacter : MonoBehaviour
             return false;
         }
 
-        bool flag = false;
-        StickmanArcherCharacter[] array = FindObjectsOfType<StickmanArcherCharacter>();
-        foreach (StickmanArcherCharacter stickmanArcherCharacter in array)
+        bool frozeAny = false;
+        StickmanArcherCharacter[] characters = FindObjectsOfType<StickmanArcherCharacter>();
+        foreach (StickmanArcherCharacter character in characters)
         {
-            if (stickmanArcherCharacter != this)
+            if (character != this)
             {
                 // Only characters on a different layer from this one get frozen. The result is
                 // true if at least one of them took the freeze.
-                if (!stickmanArcherCharacter.gameObject.layer.Equals(base.gameObject.layer) && stickmanArcherCharacter.addFreeze(force))
+                if (!character.gameObject.layer.Equals(base.gameObject.layer) && character.addFreeze(force))
                 {
-                    flag = true;
+                    frozeAny = true;
                 }
             }
         }
 
-        if (flag)
+        if (frozeAny)
         {
             if (isOnlineCountdown())
             {
@@ -333,7 +333,7 @@ public class StickmanArcherCharacter : MonoBehaviour
             }
         }
 
-        return flag;
+        return frozeAny;
     }
 
     public bool addShield(bool force = false, bool showOnlineItem = true, float duration = 5f)
@@ -354,10 +354,10 @@ public class StickmanArcherCharacter : MonoBehaviour
         // The old shield GameObjects are removed before the new instance is created, so at most
         // one shield is ever active.
         this.destroyComponent(typeof(ShieldController));
-        ShieldController shieldController2 = (ShieldController)UnityEngine.Object.Instantiate(shieldPrefab, this.transform, false);
-        shieldController2.transform.rotation = Quaternion.identity;
-        shieldController2.transform.transform.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 0, 0);
-        shieldController2.duration = duration;
+        ShieldController newShield = (ShieldController)UnityEngine.Object.Instantiate(shieldPrefab, this.transform, false);
+        newShield.transform.rotation = Quaternion.identity;
+        newShield.transform.transform.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 0, 0);
+        newShield.duration = duration;
 
         if (showOnlineItem)
         {
@@ -466,17 +466,17 @@ public class StickmanArcherCharacter : MonoBehaviour
             RectTransform rectTransform = UnityEngine.Object.Instantiate(this.blood, hit.collider.transform, false);
             rectTransform.position = hit.point;
             rectTransform.rotation = Quaternion.identity;
-            BloodController component = rectTransform.GetComponent<BloodController>();
+            BloodController bloodController = rectTransform.GetComponent<BloodController>();
             // The blood effect is turned so that it follows the impact direction, with the sign
             // flipped by which way the archer is facing.
-            component.transform.rotation = Quaternion.FromToRotation(new Vector2(1f, 0f), ((this.archer.transform.localScale.x < 0f) ? 1 : -1) * CollisionVector); ;
+            bloodController.transform.rotation = Quaternion.FromToRotation(new Vector2(1f, 0f), ((this.archer.transform.localScale.x < 0f) ? 1 : -1) * CollisionVector); ;
             // A slightly longer blood burst marks the hit that will bring health to zero or below;
             // the test uses health from before the damage is applied.
-            component.duration = ((this.health.currentHealth - healthDamage <= 0f) ? 0.13f : 0.12f);
+            bloodController.duration = ((this.health.currentHealth - healthDamage <= 0f) ? 0.13f : 0.12f);
             // Blood emission scales linearly with damage, with 70 damage giving a rate scale of 1
             // and 140 giving 2.
-            component.rateOverTimeScale = 2f * healthDamage / 140f;
-            UnityEngine.Object.Destroy(rectTransform.gameObject, component.duration + component.lifeTime);
+            bloodController.rateOverTimeScale = 2f * healthDamage / 140f;
+            UnityEngine.Object.Destroy(rectTransform.gameObject, bloodController.duration + bloodController.lifeTime);
 
             lastImpactInfo = new LastImpactInfo { Rigidbody = hit.collider.attachedRigidbody, Collider = hit.collider, Force = CollisionVector };
         }
@@ -535,11 +535,11 @@ public class StickmanArcherCharacter : MonoBehaviour
             RectTransform rectTransform = UnityEngine.Object.Instantiate(this.blood, coll.collider.transform, false);
             rectTransform.position = coll.contacts[0].point;
             rectTransform.rotation = Quaternion.identity;
-            BloodController component = rectTransform.GetComponent<BloodController>();
-            component.transform.rotation = Quaternion.FromToRotation(new Vector2(1f, 0f), ((this.archer.transform.localScale.x < 0f) ? 1 : -1) * -UniGOFunc.collisionVelocity(coll)); ;
-            component.duration = ((this.health.currentHealth - healthDamage <= 0f) ? 0.13f : 0.12f);
-            component.rateOverTimeScale = 2f * healthDamage / 140f;
-            UnityEngine.Object.Destroy(rectTransform.gameObject, component.duration + component.lifeTime);
+            BloodController bloodController = rectTransform.GetComponent<BloodController>();
+            bloodController.transform.rotation = Quaternion.FromToRotation(new Vector2(1f, 0f), ((this.archer.transform.localScale.x < 0f) ? 1 : -1) * -UniGOFunc.collisionVelocity(coll)); ;
+            bloodController.duration = ((this.health.currentHealth - healthDamage <= 0f) ? 0.13f : 0.12f);
+            bloodController.rateOverTimeScale = 2f * healthDamage / 140f;
+            UnityEngine.Object.Destroy(rectTransform.gameObject, bloodController.duration + bloodController.lifeTime);
         }
 
         if (this.health.currentHealth - healthDamage > 0)

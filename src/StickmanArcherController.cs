@@ -323,9 +323,9 @@ public class StickmanArcherController : MonoBehaviour {
 			// listed scenes.
 			if (!parentCharacter.dieforCoin) {
 				if (sceneName.Equals("PlayingScene") || sceneName.Equals("PlayingSceneRight") || sceneName.Equals("TwoPlayer")) { //특수무기로 처치
-					int num = ArchievementList.instance.AchievementWeaponKillEnemy();
+					int achievementWeaponID = ArchievementList.instance.AchievementWeaponKillEnemy();
 
-					if (parentCharacter.weaponID == num) {
+					if (parentCharacter.weaponID == achievementWeaponID) {
 						ArchievementList.instance.addWeaponKillEnemyAchievement(1);
 					}
 
@@ -565,8 +565,8 @@ public class StickmanArcherController : MonoBehaviour {
                 }
                 ArrowController ac = newArrow.GetComponent<ArrowController>();
                 // if Nan consider as normal arrow
-                float VBalDF = ac.angleToSpeedToDestination(angle, dest);
-                ac.shot(float.IsNaN(VBalDF) ? speed : VBalDF);
+                float destinationSpeed = ac.angleToSpeedToDestination(angle, dest);
+                ac.shot(float.IsNaN(destinationSpeed) ? speed : destinationSpeed);
 
                 StartCoroutine(reloadArrow(arrowLoadingTime));
 
