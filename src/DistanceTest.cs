@@ -8,7 +8,7 @@ public class DistanceTest : MonoBehaviour
     private void Start()
     {
         this.contactCollider = this.GetComponent<Collider2D>();
-        this.mask = (LayerMask)Physics2D.GetLayerCollisionMask(this.gameObject.layer);
+        this.mask = Physics2D.GetLayerCollisionMask(this.gameObject.layer);
     }
 
     /// <summary>
@@ -16,7 +16,7 @@ public class DistanceTest : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        Vector3 distance = (Vector3)this.contactDistance();
+        Vector3 distance = this.contactDistance();
         this.transform.position += distance;
     }
 
@@ -34,19 +34,19 @@ public class DistanceTest : MonoBehaviour
         {
             Collider2D collider = colliders[index];
             ColliderDistance2D colliderDistance2D = collider.Distance(this.contactCollider);
-            if ((double)colliderDistance2D.distance < 0.0)
+            if (colliderDistance2D.distance < 0.0)
             {
                 // The pointA-to-pointB vector is used as the push for this overlap; the pushes
                 // from all overlaps are summed.
                 Vector2 offset = colliderDistance2D.pointA - colliderDistance2D.pointB;
-                Debug.DrawLine((Vector3)colliderDistance2D.pointA, (Vector3)colliderDistance2D.pointB, Color.green,
+                Debug.DrawLine(colliderDistance2D.pointA, colliderDistance2D.pointB, Color.green,
                     0.1f);
                 distance += offset;
                 str = str + "_" + collider.transform.name;
             }
         }
 
-        Debug.Log((object)str);
+        Debug.Log(str);
         return distance;
     }
 }

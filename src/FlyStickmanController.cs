@@ -14,13 +14,12 @@ public class FlyStickmanController : MonoBehaviour
     private void Awake()
     {
         this.stickmanUpdater = this.GetComponentInChildren<StickmanUpdater>(true);
-        this.stickmanUpdater.onArrowHit.AddListener(
-            new UnityEngine.Events.UnityAction<float, ArrowController, Collision2D>(this.onArrowHit));
+        this.stickmanUpdater.onArrowHit.AddListener(this.onArrowHit);
         this.contactCollider = this.stickmanUpdater.transform.Find("Collider").GetComponent<Collider2D>();
         this.contactCollider.enabled = false;
         // Overlaps are tested against the layers that collide with PhysicsWorld.
-        this.mask = (LayerMask)Physics2D.GetLayerCollisionMask(LayerMask.NameToLayer("PhysicsWorld"));
-        this.stickmanUpdater.onDie.AddListener(new UnityEngine.Events.UnityAction(this.passengerDie));
+        this.mask = Physics2D.GetLayerCollisionMask(LayerMask.NameToLayer("PhysicsWorld"));
+        this.stickmanUpdater.onDie.AddListener(this.passengerDie);
     }
 
     /// <summary>
@@ -42,7 +41,7 @@ public class FlyStickmanController : MonoBehaviour
         HealthController flyerHealth =
             this.stickmanUpdater.GetComponentInChildren<HealthController>();
         HealthController passengerHealth = passenger.GetComponentInChildren<HealthController>();
-        if ((Object)passengerHealth != (Object)null)
+        if (passengerHealth != null)
         {
             flyerHealth.maximumHealth = passengerHealth.maximumHealth;
             flyerHealth.currentHealth = passengerHealth.currentHealth;
@@ -61,14 +60,14 @@ public class FlyStickmanController : MonoBehaviour
     /// </summary>
     private void passengerDie()
     {
-        if ((Object)this.stickmanPassenger == (Object)null)
+        if (this.stickmanPassenger == null)
         {
             return;
         }
 
         this.passenger.gameObject.SetActive(true);
         this.gameObject.SetActive(false);
-        if ((Object)this.stickmanPassenger.stickman == (Object)null)
+        if (this.stickmanPassenger.stickman == null)
             return;
         this.stickmanPassenger.stickman.die();
     }
@@ -81,11 +80,11 @@ public class FlyStickmanController : MonoBehaviour
     {
         // The flyer is moved to the hit point first so that the overlap test runs from there.
         this.stickmanUpdater.transform.position = arrow.transform.position;
-        Vector3 distance = (Vector3)this.contactDistance();
+        Vector3 distance = this.contactDistance();
         this.stickmanUpdater.transform.position = arrow.transform.position + distance;
         this.stickmanPassenger.transform.position = arrow.transform.position + distance;
         StickmanMover mover = this.passenger.GetComponentInChildren<StickmanMover>(true);
-        if ((Object)mover != (Object)null)
+        if (mover != null)
         {
             // Resets the mover so it starts from the new position.
             mover.resetPosition();
@@ -94,7 +93,7 @@ public class FlyStickmanController : MonoBehaviour
         this.stickmanPassenger.setWatchRight(this.stickmanUpdater.watchRight);
         this.passenger.gameObject.SetActive(true);
         this.gameObject.SetActive(false);
-        Object.Destroy((Object)arrow.gameObject);
+        Object.Destroy(arrow.gameObject);
     }
 
     /// <summary>
@@ -102,7 +101,7 @@ public class FlyStickmanController : MonoBehaviour
     /// </summary>
     public void stopFlight()
     {
-        if ((Object)this.stickmanPassenger != (Object)null)
+        if (this.stickmanPassenger != null)
         {
             this.stickmanPassenger.setWatchRight(this.stickmanUpdater.watchRight);
             this.passenger.gameObject.SetActive(true);
@@ -128,7 +127,7 @@ public class FlyStickmanController : MonoBehaviour
         {
             Collider2D collider = colliders[index];
             ColliderDistance2D colliderDistance2D = collider.Distance(this.contactCollider);
-            if ((double)colliderDistance2D.distance < 0.0)
+            if (colliderDistance2D.distance < 0.0)
             {
                 Vector2 offset = colliderDistance2D.pointA - colliderDistance2D.pointB;
                 distance += offset;

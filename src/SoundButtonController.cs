@@ -12,7 +12,7 @@ public class SoundButtonController : MonoBehaviour
     private void Awake()
     {
         this.buttonImage = this.GetComponent<Image>();
-        this.GetComponent<Button>().onClick.AddListener(new UnityAction(this.clicked));
+        this.GetComponent<Button>().onClick.AddListener(this.clicked);
         this.updateUI();
     }
 
@@ -48,6 +48,6 @@ public class SoundButtonController : MonoBehaviour
     private static void _enableAudio(bool enable)
     {
         // Mutes all audio globally through the listener volume rather than per source.
-        AudioListener.volume = (float)(enable ? 1 : 0);
+        AudioListener.volume = enable ? 1 : 0;
     }
 }

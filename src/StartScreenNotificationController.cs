@@ -62,7 +62,7 @@ public static class StartScreenNotificationController
             return;
         StartScreenNotificationController.initialized = true;
         GlobalFunction.requestStartScreenNotificationQueue(
-            (Action<int[]>)(queue => StartScreenNotificationController.SetNotificationQueue(queue)));
+            queue => StartScreenNotificationController.SetNotificationQueue(queue));
     }
 
     /// <summary>
@@ -81,7 +81,7 @@ public static class StartScreenNotificationController
     public static void SetNotificationQueue(int[] queue)
     {
         PlayerPrefs.SetString(StartScreenNotificationController.StartScreenNotificationKey + "queue",
-            JsonUtility.ToJson((object)new StartScreenNotificationController.QueueArray()
+            JsonUtility.ToJson(new StartScreenNotificationController.QueueArray()
             {
                 value = queue
             }));
@@ -95,9 +95,9 @@ public static class StartScreenNotificationController
     public static void ShowNotification()
     {
         int[] notificationQueue = StartScreenNotificationController.GetNotificationQueue();
-        StartScreenNotificationController.NotificationInfo[] queuedNotifications = ((IEnumerable<int>)notificationQueue)
-            .Select<int, StartScreenNotificationController.NotificationInfo>((Func<int, NotificationInfo>)(index =>
-                StartScreenNotificationController.Notifications[index])).ToArray<StartScreenNotificationController.NotificationInfo>();
+        StartScreenNotificationController.NotificationInfo[] queuedNotifications = notificationQueue
+            .Select(index =>
+                StartScreenNotificationController.Notifications[index]).ToArray();
         // Starting at 1 tries the slot shown last time only after every other one. On the first
         // call count is -1, so the search starts at slot 0.
         for (int index = 1; index <= queuedNotifications.Length; ++index)
@@ -105,8 +105,8 @@ public static class StartScreenNotificationController
             // Example with 6 entries and count 4: index 1..6 visits slots 5, 0, 1, 2, 3, 4.
             int slot = (StartScreenNotificationController.count + index) % queuedNotifications.Length;
             int notificationCount = queuedNotifications[slot].NotificationCount();
-            Debug.Log((object)("Show notification" + (object)StartScreenNotificationController.count + "_" +
-                               (object)notificationCount));
+            Debug.Log("Show notification" + StartScreenNotificationController.count + "_" +
+                               notificationCount);
             if (notificationCount > 0)
             {
                 // The argument is a random index below the offer's count; the shown actions ignore
@@ -120,7 +120,7 @@ public static class StartScreenNotificationController
         }
 
         // Reached when no slot has anything to show.
-        Debug.Log((object)"Show nothing");
+        Debug.Log("Show nothing");
     }
 
     [Serializable]

@@ -343,7 +343,7 @@ public class StickmanArcherCharacter : MonoBehaviour
             return false;
         }
 
-        ShieldController shieldController = (ShieldController)this.transform.GetComponentInChildren<ShieldController>();
+        ShieldController shieldController = this.transform.GetComponentInChildren<ShieldController>();
         // An existing shield blocks a new one unless force is set. A forced shield replaces the
         // old one, which restarts its duration.
         if (!(shieldController == null) && !force)
@@ -354,7 +354,7 @@ public class StickmanArcherCharacter : MonoBehaviour
         // The old shield GameObjects are removed before the new instance is created, so at most
         // one shield is ever active.
         this.destroyComponent(typeof(ShieldController));
-        ShieldController newShield = (ShieldController)UnityEngine.Object.Instantiate(shieldPrefab, this.transform, false);
+        ShieldController newShield = UnityEngine.Object.Instantiate(shieldPrefab, this.transform, false);
         newShield.transform.rotation = Quaternion.identity;
         newShield.transform.transform.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 0, 0);
         newShield.duration = duration;

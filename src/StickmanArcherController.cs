@@ -483,7 +483,7 @@ public class StickmanArcherController : MonoBehaviour {
 		}
 		
 		// Moving to the Canvas detaches the body from the character's hierarchy.
-		transform.SetParent(UniGOFunc.getParent(transform, (System.Type)typeof(Canvas)));
+		transform.SetParent(UniGOFunc.getParent(transform, typeof(Canvas)));
 
 		if (destroyDelay >= 0) {
 			// A negative destroyDelay keeps the body in the scene.
@@ -554,7 +554,7 @@ public class StickmanArcherController : MonoBehaviour {
                 // loaded until reloadArrow turns it back on.
                 pos.gameObject.SetActive(false);
                 float angleOffset = pos.angleOffset;
-                var newArrow = genNewArrow(pos.arrowPrefab, UniGOFunc.getParent(transform, (System.Type)typeof(Canvas)), pos.rectTransform, angle + angleOffset);
+                var newArrow = genNewArrow(pos.arrowPrefab, UniGOFunc.getParent(transform, typeof(Canvas)), pos.rectTransform, angle + angleOffset);
                 if (controlArrowLayer) {
                     if (parentCharacter.archer.gameObject.layer == LayerMask.NameToLayer("StickmanA"))
                         foreach (var tr in newArrow.GetComponentsInChildren<Transform>())	// Arrow Layer per Character

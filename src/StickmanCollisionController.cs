@@ -48,7 +48,7 @@ public class StickmanCollisionController : MonoBehaviour {
         float angle_before_collision = UniversalFunc.vector2ToAngle(-UniGOFunc.collisionVelocity(collision));
         float angle_after_collision = UniversalFunc.vector2ToAngle(normalVector);
 
-        RectTransform bloodObject = Object.Instantiate(blood, UniGOFunc.getParent(transform, typeof(Canvas)), false) as RectTransform;
+        RectTransform bloodObject = Object.Instantiate(blood, UniGOFunc.getParent(transform, typeof(Canvas)), false);
         bloodObject.position = contactPoint;
         bloodObject.rotation = Quaternion.identity;
         BloodController bloodController = bloodObject.GetComponent<BloodController>();
