@@ -182,11 +182,10 @@ public class AutomaticSpawnController : MonoBehaviour {
         Vector3 padding = rectTransform.TransformVector(archerRectTransform.rect.size / 2f);
         var minPos = (Vector2)rectTransform.TransformPoint(rectTransform.rect.min) + (Vector2)padding;
         var maxPos = (Vector2)rectTransform.TransformPoint(rectTransform.rect.max) - (Vector2)padding;
-        var pos = new Vector2(
+        return new Vector2(
                     UnityEngine.Random.Range(minPos.x, maxPos.x),
                     UnityEngine.Random.Range(minPos.y, maxPos.y)
                 );
-        return pos;
     }
 
     private void oldStickarcherDie(Transform archer) {

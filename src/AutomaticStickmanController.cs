@@ -155,8 +155,7 @@ public class AutomaticStickmanController : MonoBehaviour {
         }
         pos0 += new Vector2(0, size.y);
         pos1 += new Vector2(0, size.y);
-        var xy = Vector2.Lerp(pos0, pos1, UnityEngine.Random.Range(0f, 1f));
-        return xy;
+        return Vector2.Lerp(pos0, pos1, UnityEngine.Random.Range(0f, 1f));
     }
 
     private IEnumerator orderShot(float normalizedAngle, float force, float shotDelay, float delay, Transform destination, float randomHit) {
@@ -239,8 +238,7 @@ public class AutomaticStickmanController : MonoBehaviour {
         float k = Mathf.Sqrt((-2 * (x2 - y2 * m)) / (b * m - a));
         float forceX = (y2 / k - b * k / 2) * m;
         float forceY = forceX / m;
-        var force = new Vector2(forceX, forceY);
-        return force;
+        return new Vector2(forceX, forceY);
     }
 
     private GameObject[] getAllChildByName(GameObject[] list, string name, bool allCorrect = true) {

@@ -67,8 +67,7 @@ public class CharacterViewController : MonoBehaviour {
     }
 
     public void UpdateUI(int ArmorID) {
-        int index = ArmorID;
-        ShopArmorList.Armor armor = ShopArmorList.armors[index];
+        ShopArmorList.Armor armor = ShopArmorList.armors[ArmorID];
         title.text = armor.name.ToUpper();
         price.text = armor.price.ToString();
         DiamondPrice.text = armor.DiamondPrice.ToString();

@@ -32,9 +32,7 @@ public static class GameLanguage {
             s = loadLanguageFile(SystemLanguage.English);
         }
 
-        GameTexts gameLanguage = new GameTexts(s);
-
-        return gameLanguage;
+        return new GameTexts(s);
     }
 
     /// <summary>

@@ -112,8 +112,7 @@ public class NotEnoughKeyPopupController : MonoBehaviour
         }
 
         var NotEnoughKeyPopup = Resources.Load<NotEnoughKeyPopupController>("Not Enough Key");
-        var NotEnoughKey = Instantiate<NotEnoughKeyPopupController>(NotEnoughKeyPopup, parent, false);
-        return NotEnoughKey;
+        return Instantiate<NotEnoughKeyPopupController>(NotEnoughKeyPopup, parent, false);
     }
 
     public static NotEnoughKeyPopupController ShowPopup()

@@ -66,7 +66,6 @@ public class PlayLifeViewCountdownController : MonoBehaviour
         TimeSpan t = TimeSpan.FromSeconds(time);
         // Shows minutes and seconds only, so any hours are dropped. For example, 3725 seconds
         // shows as "02:05".
-        string str = string.Format("{0:D2}:{1:D2}", t.Minutes, t.Seconds);
-        return str;
+        return string.Format("{0:D2}:{1:D2}", t.Minutes, t.Seconds);
     }
 }
