@@ -22,9 +22,7 @@ public class RateMeController : MonoBehaviour
 
     private void Start()
     {
-        // The coin amount is hard-coded here and is not read from coinForRate, so the two can
-        // drift apart if only one is changed.
-        Description.text = string.Format(GameLanguage.getText("RateMeDescription"), 500);
+        Description.text = string.Format(GameLanguage.getText("RateMeDescription"), coinForRate);
     }
 
     public void rate()
