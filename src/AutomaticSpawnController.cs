@@ -143,10 +143,10 @@ public class AutomaticSpawnController : MonoBehaviour {
         return rectTransforms.ToArray();
     }
 
-    public static RectTransform[] getChildrens(Transform gameObject) {
-        RectTransform[] children = new RectTransform[gameObject.transform.childCount];
-        for (int i = 0; i < gameObject.transform.childCount; i++) {
-            children[i] = gameObject.transform.GetChild(i).GetComponent<RectTransform>();
+    public static RectTransform[] getChildren(Transform parent) {
+        RectTransform[] children = new RectTransform[parent.transform.childCount];
+        for (int i = 0; i < parent.transform.childCount; i++) {
+            children[i] = parent.transform.GetChild(i).GetComponent<RectTransform>();
         }
         return children;
     }
