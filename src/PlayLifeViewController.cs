@@ -62,7 +62,7 @@ public class PlayLifeViewController : MonoBehaviour
         // Five or more lives shows the whole "n/5" in the highlight colour, for example "7/5".
         // Below five only the number is coloured.
         if (key >= 5) return "<color=\"#FDDF00\">" + key + "/5</color>";
-        else return "<color=\"#FDDF00\">" + (key >= 10000 ? string.Format("{0:N0}", key) : key.ToString()) + "</color>/5"; ;
+        else return "<color=\"#FDDF00\">" + (key >= 10000 ? string.Format("{0:N0}", key) : key.ToString()) + "</color>/5";
     }
 
     void applyView(int key)

@@ -356,7 +356,7 @@ public class StickmanArcherCharacter : MonoBehaviour
         this.destroyComponent(typeof(ShieldController));
         ShieldController newShield = UnityEngine.Object.Instantiate(shieldPrefab, this.transform, false);
         newShield.transform.rotation = Quaternion.identity;
-        newShield.transform.transform.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 0, 0);
+        newShield.transform.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 0, 0);
         newShield.duration = duration;
 
         if (showOnlineItem)
@@ -469,7 +469,7 @@ public class StickmanArcherCharacter : MonoBehaviour
             BloodController bloodController = rectTransform.GetComponent<BloodController>();
             // The blood effect is turned so that it follows the impact direction, with the sign
             // flipped by which way the archer is facing.
-            bloodController.transform.rotation = Quaternion.FromToRotation(new Vector2(1f, 0f), ((this.archer.transform.localScale.x < 0f) ? 1 : -1) * CollisionVector); ;
+            bloodController.transform.rotation = Quaternion.FromToRotation(new Vector2(1f, 0f), ((this.archer.transform.localScale.x < 0f) ? 1 : -1) * CollisionVector);
             // A slightly longer blood burst marks the hit that will bring health to zero or below;
             // the test uses health from before the damage is applied.
             bloodController.duration = ((this.health.currentHealth - healthDamage <= 0f) ? 0.13f : 0.12f);
@@ -536,7 +536,7 @@ public class StickmanArcherCharacter : MonoBehaviour
             rectTransform.position = coll.contacts[0].point;
             rectTransform.rotation = Quaternion.identity;
             BloodController bloodController = rectTransform.GetComponent<BloodController>();
-            bloodController.transform.rotation = Quaternion.FromToRotation(new Vector2(1f, 0f), ((this.archer.transform.localScale.x < 0f) ? 1 : -1) * -UniGOFunc.collisionVelocity(coll)); ;
+            bloodController.transform.rotation = Quaternion.FromToRotation(new Vector2(1f, 0f), ((this.archer.transform.localScale.x < 0f) ? 1 : -1) * -UniGOFunc.collisionVelocity(coll));
             bloodController.duration = ((this.health.currentHealth - healthDamage <= 0f) ? 0.13f : 0.12f);
             bloodController.rateOverTimeScale = 2f * healthDamage / 140f;
             UnityEngine.Object.Destroy(rectTransform.gameObject, bloodController.duration + bloodController.lifeTime);
