@@ -143,10 +143,10 @@ public class AutomaticSpawnController : MonoBehaviour {
         return rectTransforms.ToArray();
     }
 
-    public static RectTransform[] getChildrens(Transform gameObject) {
-        RectTransform[] children = new RectTransform[gameObject.transform.childCount];
-        for (int i = 0; i < gameObject.transform.childCount; i++) {
-            children[i] = gameObject.transform.GetChild(i).GetComponent<RectTransform>();
+    public static RectTransform[] getChildren(Transform parent) {
+        RectTransform[] children = new RectTransform[parent.transform.childCount];
+        for (int i = 0; i < parent.transform.childCount; i++) {
+            children[i] = parent.transform.GetChild(i).GetComponent<RectTransform>();
         }
         return children;
     }
@@ -182,11 +182,10 @@ public class AutomaticSpawnController : MonoBehaviour {
         Vector3 padding = rectTransform.TransformVector(archerRectTransform.rect.size / 2f);
         var minPos = (Vector2)rectTransform.TransformPoint(rectTransform.rect.min) + (Vector2)padding;
         var maxPos = (Vector2)rectTransform.TransformPoint(rectTransform.rect.max) - (Vector2)padding;
-        var pos = new Vector2(
+        return new Vector2(
                     UnityEngine.Random.Range(minPos.x, maxPos.x),
                     UnityEngine.Random.Range(minPos.y, maxPos.y)
                 );
-        return pos;
     }
 
     private void oldStickarcherDie(Transform archer) {

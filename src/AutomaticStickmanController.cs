@@ -27,7 +27,7 @@ public class AutomaticStickmanController : MonoBehaviour {
     public float minimumAngle = -50.1f;
     public float maximumAngle = 49.9f;
     private int rivalPerfectShotCount = 3;
-    private int currentRivalPerfaceShotCount = 1;
+    private int currentRivalPerfectShotCount = 1;
     [NonSerialized]
     public UnityEvent onDie = new UnityEvent();
 
@@ -105,14 +105,14 @@ public class AutomaticStickmanController : MonoBehaviour {
         // A fresh random threshold from 3 to 5 is drawn each shot; once the counter reaches it,
         // this shot aims at the centre (1) and the counter restarts. All other shots aim outside
         // (-1).
-        if (currentRivalPerfaceShotCount >= UnityEngine.Random.Range(perfectShotCountMin, perfectShotCountMax)) {
-            currentRivalPerfaceShotCount = 0;
+        if (currentRivalPerfectShotCount >= UnityEngine.Random.Range(perfectShotCountMin, perfectShotCountMax)) {
+            currentRivalPerfectShotCount = 0;
             rivalPerfectShotCount = UnityEngine.Random.Range(3, 6);
             randomHit = 1;
         } else {
             randomHit = -1;
         }
-        currentRivalPerfaceShotCount++;
+        currentRivalPerfectShotCount++;
         if (archer.name.Contains("Knife")) {
             normalizedAngle = UnityEngine.Random.Range(0.12f, 0.35f);
         }
@@ -155,8 +155,7 @@ public class AutomaticStickmanController : MonoBehaviour {
         }
         pos0 += new Vector2(0, size.y);
         pos1 += new Vector2(0, size.y);
-        var xy = Vector2.Lerp(pos0, pos1, UnityEngine.Random.Range(0f, 1f));
-        return xy;
+        return Vector2.Lerp(pos0, pos1, UnityEngine.Random.Range(0f, 1f));
     }
 
     private IEnumerator orderShot(float normalizedAngle, float force, float shotDelay, float delay, Transform destination, float randomHit) {
@@ -226,21 +225,20 @@ public class AutomaticStickmanController : MonoBehaviour {
 
     // input: dest = new Vector(x, y)
     //        acceleration = new Vector(x, y) (example: new Vector(1, -1))
-    //        ... posX / posY = accleration.x / accleration.y
+    //        ... posX / posY = acceleration.x / acceleration.y
     // output: speed = new Vector(x, y)
-    private Vector2 getForceByVector(Vector2 forceVector, Vector2 dest, Vector2 accleration) {
+    private Vector2 getForceByVector(Vector2 forceVector, Vector2 dest, Vector2 acceleration) {
         float x2 = dest.x;
         float y2 = dest.y;
         float m = forceVector.x / forceVector.y;
-        float a = accleration.x;
-        float b = accleration.y;
+        float a = acceleration.x;
+        float b = acceleration.y;
         // Gives NaN when the root argument is negative, that is, when the target cannot be reached
         // along this direction.
         float k = Mathf.Sqrt((-2 * (x2 - y2 * m)) / (b * m - a));
         float forceX = (y2 / k - b * k / 2) * m;
         float forceY = forceX / m;
-        var force = new Vector2(forceX, forceY);
-        return force;
+        return new Vector2(forceX, forceY);
     }
 
     private GameObject[] getAllChildByName(GameObject[] list, string name, bool allCorrect = true) {

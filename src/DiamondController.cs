@@ -49,7 +49,7 @@ public class DiamondController : MonoBehaviour
     {
         if (shopCoin == null)
         {
-            shopCoin = Instantiate<ShopCoinController>(Resources.Load<ShopCoinController>("ShopCoins"), UniGOFunc.uppderCanvas().transform, false);
+            shopCoin = Instantiate<ShopCoinController>(Resources.Load<ShopCoinController>("ShopCoins"), UniGOFunc.upperCanvas().transform, false);
         }
         shopCoin.show(1);
     }
@@ -58,7 +58,7 @@ public class DiamondController : MonoBehaviour
     {
         if (shopCoin == null)
         {
-            shopCoin = Instantiate<ShopCoinController>(Resources.Load<ShopCoinController>("ShopCoins"), UniGOFunc.uppderCanvas().transform, false);
+            shopCoin = Instantiate<ShopCoinController>(Resources.Load<ShopCoinController>("ShopCoins"), UniGOFunc.upperCanvas().transform, false);
         }
         shopCoin.show(0);
     }
@@ -67,7 +67,7 @@ public class DiamondController : MonoBehaviour
     {
         if (shopCoin == null)
         {
-            shopCoin = Instantiate<ShopCoinController>(Resources.Load<ShopCoinController>("ShopCoins"), UniGOFunc.uppderCanvas().transform, false);
+            shopCoin = Instantiate<ShopCoinController>(Resources.Load<ShopCoinController>("ShopCoins"), UniGOFunc.upperCanvas().transform, false);
         }
         // Panel 4 is the diamond shop.
         shopCoin.show(4);
@@ -106,17 +106,17 @@ public class DiamondController : MonoBehaviour
 
     public static void UpdateUIAll(float delay = 0, float duration = 0.6f)
     {
-        foreach (DiamondController coinController in FindObjectsOfType<DiamondController>())
+        foreach (DiamondController diamondController in FindObjectsOfType<DiamondController>())
         {
-            coinController.updateUI(delay, duration);
+            diamondController.updateUI(delay, duration);
         }
     }
 
     public static void NotEnoughDiamondAll()
     {
-        foreach (DiamondController coinController in FindObjectsOfType<DiamondController>())
+        foreach (DiamondController diamondController in FindObjectsOfType<DiamondController>())
         {
-            coinController.NotEnoughDiamond();
+            diamondController.NotEnoughDiamond();
         }
     }
 }

@@ -14,13 +14,12 @@ public class FlyStickmanController : MonoBehaviour
     private void Awake()
     {
         this.stickmanUpdater = this.GetComponentInChildren<StickmanUpdater>(true);
-        this.stickmanUpdater.onArrowHit.AddListener(
-            new UnityEngine.Events.UnityAction<float, ArrowController, Collision2D>(this.onArrowHit));
+        this.stickmanUpdater.onArrowHit.AddListener(this.onArrowHit);
         this.contactCollider = this.stickmanUpdater.transform.Find("Collider").GetComponent<Collider2D>();
         this.contactCollider.enabled = false;
         // Overlaps are tested against the layers that collide with PhysicsWorld.
-        this.mask = (LayerMask)Physics2D.GetLayerCollisionMask(LayerMask.NameToLayer("PhysicsWorld"));
-        this.stickmanUpdater.onDie.AddListener(new UnityEngine.Events.UnityAction(this.passengerDie));
+        this.mask = Physics2D.GetLayerCollisionMask(LayerMask.NameToLayer("PhysicsWorld"));
+        this.stickmanUpdater.onDie.AddListener(this.passengerDie);
     }
 
     /// <summary>
@@ -39,14 +38,14 @@ public class FlyStickmanController : MonoBehaviour
     {
         passenger.gameObject.SetActive(false);
         this.passenger = passenger;
-        HealthController componentInChildren1 =
+        HealthController flyerHealth =
             this.stickmanUpdater.GetComponentInChildren<HealthController>();
-        HealthController componentInChildren2 = passenger.GetComponentInChildren<HealthController>();
-        if ((Object)componentInChildren2 != (Object)null)
+        HealthController passengerHealth = passenger.GetComponentInChildren<HealthController>();
+        if (passengerHealth != null)
         {
-            componentInChildren1.maximumHealth = componentInChildren2.maximumHealth;
-            componentInChildren1.currentHealth = componentInChildren2.currentHealth;
-            componentInChildren1.updateUI();
+            flyerHealth.maximumHealth = passengerHealth.maximumHealth;
+            flyerHealth.currentHealth = passengerHealth.currentHealth;
+            flyerHealth.updateUI();
         }
 
         this.stickmanPassenger = passenger.GetComponentInChildren<StickmanUpdater>(true);
@@ -61,14 +60,14 @@ public class FlyStickmanController : MonoBehaviour
     /// </summary>
     private void passengerDie()
     {
-        if ((Object)this.stickmanPassenger == (Object)null)
+        if (this.stickmanPassenger == null)
         {
             return;
         }
 
         this.passenger.gameObject.SetActive(true);
         this.gameObject.SetActive(false);
-        if ((Object)this.stickmanPassenger.stickman == (Object)null)
+        if (this.stickmanPassenger.stickman == null)
             return;
         this.stickmanPassenger.stickman.die();
     }
@@ -81,20 +80,20 @@ public class FlyStickmanController : MonoBehaviour
     {
         // The flyer is moved to the hit point first so that the overlap test runs from there.
         this.stickmanUpdater.transform.position = arrow.transform.position;
-        Vector3 vector3 = (Vector3)this.contactDistance();
-        this.stickmanUpdater.transform.position = arrow.transform.position + vector3;
-        this.stickmanPassenger.transform.position = arrow.transform.position + vector3;
-        StickmanMover componentInChildren = this.passenger.GetComponentInChildren<StickmanMover>(true);
-        if ((Object)componentInChildren != (Object)null)
+        Vector3 distance = this.contactDistance();
+        this.stickmanUpdater.transform.position = arrow.transform.position + distance;
+        this.stickmanPassenger.transform.position = arrow.transform.position + distance;
+        StickmanMover mover = this.passenger.GetComponentInChildren<StickmanMover>(true);
+        if (mover != null)
         {
             // Resets the mover so it starts from the new position.
-            componentInChildren.resetPosition();
+            mover.resetPosition();
         }
 
         this.stickmanPassenger.setWatchRight(this.stickmanUpdater.watchRight);
         this.passenger.gameObject.SetActive(true);
         this.gameObject.SetActive(false);
-        Object.Destroy((Object)arrow.gameObject);
+        Object.Destroy(arrow.gameObject);
     }
 
     /// <summary>
@@ -102,7 +101,7 @@ public class FlyStickmanController : MonoBehaviour
     /// </summary>
     public void stopFlight()
     {
-        if ((Object)this.stickmanPassenger != (Object)null)
+        if (this.stickmanPassenger != null)
         {
             this.stickmanPassenger.setWatchRight(this.stickmanUpdater.watchRight);
             this.passenger.gameObject.SetActive(true);
@@ -119,23 +118,23 @@ public class FlyStickmanController : MonoBehaviour
     {
         this.contactCollider.enabled = true;
         Collider2D[] colliders = new Collider2D[20];
-        int collider2D = this.contactCollider.OverlapCollider(new ContactFilter2D()
+        int overlapCount = this.contactCollider.OverlapCollider(new ContactFilter2D()
         {
             useLayerMask = true, layerMask = this.mask
         }, colliders);
-        Vector2 vector2 = new Vector2(0.0f, 0.0f);
-        for (int index = 0; index < collider2D; ++index)
+        Vector2 distance = new Vector2(0.0f, 0.0f);
+        for (int index = 0; index < overlapCount; ++index)
         {
             Collider2D collider = colliders[index];
             ColliderDistance2D colliderDistance2D = collider.Distance(this.contactCollider);
-            if ((double)colliderDistance2D.distance < 0.0)
+            if (colliderDistance2D.distance < 0.0)
             {
-                Vector2 vector1 = colliderDistance2D.pointA - colliderDistance2D.pointB;
-                vector2 += vector1;
+                Vector2 offset = colliderDistance2D.pointA - colliderDistance2D.pointB;
+                distance += offset;
             }
         }
 
         this.contactCollider.enabled = false;
-        return vector2;
+        return distance;
     }
 }

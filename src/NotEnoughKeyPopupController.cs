@@ -112,12 +112,11 @@ public class NotEnoughKeyPopupController : MonoBehaviour
         }
 
         var NotEnoughKeyPopup = Resources.Load<NotEnoughKeyPopupController>("Not Enough Key");
-        var NotEnoughKey = Instantiate<NotEnoughKeyPopupController>(NotEnoughKeyPopup, parent, false);
-        return NotEnoughKey;
+        return Instantiate<NotEnoughKeyPopupController>(NotEnoughKeyPopup, parent, false);
     }
 
     public static NotEnoughKeyPopupController ShowPopup()
     {
-        return ShowPopup(UniGOFunc.uppderCanvas().transform);
+        return ShowPopup(UniGOFunc.upperCanvas().transform);
     }
 }

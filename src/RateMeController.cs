@@ -22,9 +22,7 @@ public class RateMeController : MonoBehaviour
 
     private void Start()
     {
-        // The coin amount is hard-coded here and is not read from coinForRate, so the two can
-        // drift apart if only one is changed.
-        Description.text = string.Format(GameLanguage.getText("RateMeDescription"), 500);
+        Description.text = string.Format(GameLanguage.getText("RateMeDescription"), coinForRate);
     }
 
     public void rate()
@@ -59,7 +57,7 @@ public class RateMeController : MonoBehaviour
         {
             // Adding the negative of the count sets it back to zero.
             addRateMeCount(-getRateMeCount());
-            RateMeController rater = Instantiate(Resources.Load<RateMeController>("Rate Me"), UniGOFunc.uppderCanvas().transform, false);
+            RateMeController rater = Instantiate(Resources.Load<RateMeController>("Rate Me"), UniGOFunc.upperCanvas().transform, false);
             return true;
         }
         else

@@ -62,7 +62,7 @@ public static class StartScreenNotificationController
             return;
         StartScreenNotificationController.initialized = true;
         GlobalFunction.requestStartScreenNotificationQueue(
-            (Action<int[]>)(queue => StartScreenNotificationController.SetNotificationQueue(queue)));
+            queue => StartScreenNotificationController.SetNotificationQueue(queue));
     }
 
     /// <summary>
@@ -81,7 +81,7 @@ public static class StartScreenNotificationController
     public static void SetNotificationQueue(int[] queue)
     {
         PlayerPrefs.SetString(StartScreenNotificationController.StartScreenNotificationKey + "queue",
-            JsonUtility.ToJson((object)new StartScreenNotificationController.QueueArray()
+            JsonUtility.ToJson(new StartScreenNotificationController.QueueArray()
             {
                 value = queue
             }));
@@ -95,32 +95,32 @@ public static class StartScreenNotificationController
     public static void ShowNotification()
     {
         int[] notificationQueue = StartScreenNotificationController.GetNotificationQueue();
-        StartScreenNotificationController.NotificationInfo[] array = ((IEnumerable<int>)notificationQueue)
-            .Select<int, StartScreenNotificationController.NotificationInfo>((Func<int, NotificationInfo>)(index =>
-                StartScreenNotificationController.Notifications[index])).ToArray<StartScreenNotificationController.NotificationInfo>();
+        StartScreenNotificationController.NotificationInfo[] queuedNotifications = notificationQueue
+            .Select(index =>
+                StartScreenNotificationController.Notifications[index]).ToArray();
         // Starting at 1 tries the slot shown last time only after every other one. On the first
         // call count is -1, so the search starts at slot 0.
-        for (int index = 1; index <= array.Length; ++index)
+        for (int index = 1; index <= queuedNotifications.Length; ++index)
         {
             // Example with 6 entries and count 4: index 1..6 visits slots 5, 0, 1, 2, 3, 4.
-            int index1 = (StartScreenNotificationController.count + index) % array.Length;
-            int num2 = array[index1].NotificationCount();
-            Debug.Log((object)("Show notification" + (object)StartScreenNotificationController.count + "_" +
-                               (object)num2));
-            if (num2 > 0)
+            int slot = (StartScreenNotificationController.count + index) % queuedNotifications.Length;
+            int notificationCount = queuedNotifications[slot].NotificationCount();
+            Debug.Log("Show notification" + StartScreenNotificationController.count + "_" +
+                               notificationCount);
+            if (notificationCount > 0)
             {
                 // The argument is a random index below the offer's count; the shown actions ignore
                 // it.
-                array[index1].ShowNotification(UnityEngine.Random.Range(0, num2));
+                queuedNotifications[slot].ShowNotification(UnityEngine.Random.Range(0, notificationCount));
                 // Remembers the shown slot so the next call rotates past it. This is static, so it
                 // resets each session.
-                StartScreenNotificationController.count = index1;
+                StartScreenNotificationController.count = slot;
                 return;
             }
         }
 
         // Reached when no slot has anything to show.
-        Debug.Log((object)"Show nothing");
+        Debug.Log("Show nothing");
     }
 
     [Serializable]

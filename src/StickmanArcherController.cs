@@ -323,9 +323,9 @@ public class StickmanArcherController : MonoBehaviour {
 			// listed scenes.
 			if (!parentCharacter.dieforCoin) {
 				if (sceneName.Equals("PlayingScene") || sceneName.Equals("PlayingSceneRight") || sceneName.Equals("TwoPlayer")) { //특수무기로 처치
-					int num = ArchievementList.instance.AchievementWeaponKillEnemy();
+					int achievementWeaponID = ArchievementList.instance.AchievementWeaponKillEnemy();
 
-					if (parentCharacter.weaponID == num) {
+					if (parentCharacter.weaponID == achievementWeaponID) {
 						ArchievementList.instance.addWeaponKillEnemyAchievement(1);
 					}
 
@@ -483,7 +483,7 @@ public class StickmanArcherController : MonoBehaviour {
 		}
 		
 		// Moving to the Canvas detaches the body from the character's hierarchy.
-		transform.SetParent(UniGOFunc.getParent(transform, (System.Type)typeof(Canvas)));
+		transform.SetParent(UniGOFunc.getParent(transform, typeof(Canvas)));
 
 		if (destroyDelay >= 0) {
 			// A negative destroyDelay keeps the body in the scene.
@@ -499,9 +499,9 @@ public class StickmanArcherController : MonoBehaviour {
 	public void addSuperArrow(int number) {
 		// The count never goes below 0, and the weapon is only rebuilt when the value changes.
 		// Example: 0 plus -1 stays 0 and nothing is updated.
-		int differ = Mathf.Max(superArrow + number, 0);
-		if (differ != superArrow) {
-			superArrow = differ;
+		int newCount = Mathf.Max(superArrow + number, 0);
+		if (newCount != superArrow) {
+			superArrow = newCount;
 			UpdateWeapon();
 		}
 	}
@@ -554,7 +554,7 @@ public class StickmanArcherController : MonoBehaviour {
                 // loaded until reloadArrow turns it back on.
                 pos.gameObject.SetActive(false);
                 float angleOffset = pos.angleOffset;
-                var newArrow = genNewArrow(pos.arrowPrefab, UniGOFunc.getParent(transform, (System.Type)typeof(Canvas)), pos.rectTransform, angle + angleOffset);
+                var newArrow = genNewArrow(pos.arrowPrefab, UniGOFunc.getParent(transform, typeof(Canvas)), pos.rectTransform, angle + angleOffset);
                 if (controlArrowLayer) {
                     if (parentCharacter.archer.gameObject.layer == LayerMask.NameToLayer("StickmanA"))
                         foreach (var tr in newArrow.GetComponentsInChildren<Transform>())	// Arrow Layer per Character
@@ -565,8 +565,8 @@ public class StickmanArcherController : MonoBehaviour {
                 }
                 ArrowController ac = newArrow.GetComponent<ArrowController>();
                 // if Nan consider as normal arrow
-                float VBalDF = ac.angleToSpeedToDestination(angle, dest);
-                ac.shot(float.IsNaN(VBalDF) ? speed : VBalDF);
+                float destinationSpeed = ac.angleToSpeedToDestination(angle, dest);
+                ac.shot(float.IsNaN(destinationSpeed) ? speed : destinationSpeed);
 
                 StartCoroutine(reloadArrow(arrowLoadingTime));
 
