@@ -358,7 +358,7 @@ public class OnlineCountdownSceneController : MonoBehaviour
     public void playerHealthChange(float currentHealth, float maximumHealth, StickmanArcherCharacter.HealthChangeType healthChangeType)
     {
         // Wire codes: damage 0, headshot 1, boom 2, buffHealth 3; any other type is sent as 0.
-        byte changeType = (byte)0;
+        byte changeType = 0;
         switch (healthChangeType)
         {
             case StickmanArcherCharacter.HealthChangeType.damage:

@@ -58,13 +58,13 @@ public class OnlineSurvivalGameOverController : MonoBehaviour
             title.text = GameLanguage.getText("OnlineSurvivalFinishNotificationWin");
             // A win pays back both stakes after tax, for example a 1000 stake becomes
             // taxedCoin(2000); a draw pays back the taxed stake alone, and a loss shows 0.
-            coinReward = (long)(OnlineLoadingCommunicate.taxedCoin(OnlineLoadingCommunicate.betCoin * 2));
+            coinReward = OnlineLoadingCommunicate.taxedCoin(OnlineLoadingCommunicate.betCoin * 2);
         }
         else if (gameOverInfo.gameOverType.Type == OnlineCommunicateGameplayController.GameOverType.draw)
         {
             notiticationText.text = GameLanguage.getText("OnlineSurvivalFinishNotificationDraw");
             title.text = GameLanguage.getText("OnlineSurvivalFinishNotificationDraw");
-            coinReward = (long)(OnlineLoadingCommunicate.taxedCoin(OnlineLoadingCommunicate.betCoin));
+            coinReward = OnlineLoadingCommunicate.taxedCoin(OnlineLoadingCommunicate.betCoin);
         }
         else
         {

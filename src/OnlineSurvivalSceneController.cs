@@ -59,7 +59,7 @@ public class OnlineSurvivalSceneController : MonoBehaviour {
 		}
 		// The clone is inserted at the prefab's sibling index so it draws in the same order as the
 		// template.
-		Transform no = (Transform)Instantiate(playerPrefab, playerPrefab.parent, false);
+		Transform no = Instantiate(playerPrefab, playerPrefab.parent, false);
 		no.SetSiblingIndex(playerPrefab.GetSiblingIndex());
 		StickmanUpdater sUpdate = no.GetComponentInChildren<StickmanUpdater> (true);
 		sUpdate.stickmanName = WeaponPref.getCurrentActiveWeapon ().resourceName;
@@ -420,7 +420,7 @@ public class OnlineSurvivalSceneController : MonoBehaviour {
 		AutomaticSpawnController spawner1 = cloneSpawner(spawner);
 		spawner1.transform.SetParent(twoStickman);
 
-		AutomaticSpawnController spawner2 = ((Transform)Instantiate(spawner1.transform, spawner1.transform.parent, false)).GetComponent<AutomaticSpawnController>();
+		AutomaticSpawnController spawner2 = Instantiate(spawner1.transform, spawner1.transform.parent, false).GetComponent<AutomaticSpawnController>();
 		RectTransform spawnPoint1 = twoStickman.GetChild(0).GetComponent<RectTransform>();
 		RectTransform spawnPoint2 = twoStickman.GetChild(1).GetComponent<RectTransform>();
 		updateSameSize(spawnPoint2, spawner1.transform);
@@ -439,8 +439,8 @@ public class OnlineSurvivalSceneController : MonoBehaviour {
 		go.name = spawner.name;
 		go.AddComponent<RectTransform>();
 
-		Transform newSpawnPoint = (Transform)Instantiate(spawner.transform.GetChild(0), go.transform, false);
-		Transform newStickboard = (Transform)Instantiate(spawner.transform.GetChild(1), go.transform, false);
+		Transform newSpawnPoint = Instantiate(spawner.transform.GetChild(0), go.transform, false);
+		Transform newStickboard = Instantiate(spawner.transform.GetChild(1), go.transform, false);
 		newSpawnPoint.name = spawner.transform.GetChild(0).name;
 		newStickboard.name = spawner.transform.GetChild(1).name;
 

@@ -57,7 +57,7 @@ public class OnlineTopPlayerArranger : MonoBehaviour {
 		items = new OnlineTopPlayerItemController[playArray.Length];
 		for(int i=0;i<playArray.Length;i++) {
 			OnlineTopPlayerItemController prefab = (i==playersInformation.playerIndex)?player:anotherPlayer;
-			OnlineTopPlayerItemController it = (OnlineTopPlayerItemController)Instantiate(prefab, prefab.transform.parent, false);
+			OnlineTopPlayerItemController it = Instantiate(prefab, prefab.transform.parent, false);
 			// Row i is centred at -(paddingTop + space/2 + space*i). With top padding 10 and space
 			// 100, row 2 sits at -260.
 			it.rectTransform.anchoredPosition = new Vector2(it.rectTransform.anchoredPosition.x, -(paddingTop + space/2 + space*i));
