@@ -390,7 +390,7 @@ public class OnlineCountdownSceneController : MonoBehaviour
 
         StartCoroutine(
             delayCoroutine(
-                new Action(delegate { if (playing) generatePlayer(); }),
+                delegate { if (playing) generatePlayer(); },
                 2f
                 ));
     }
@@ -557,7 +557,7 @@ public class OnlineCountdownSceneController : MonoBehaviour
         Transform distanceNew2 = Instantiate(spawner.transform.GetChild(1), newObject.transform, false);
         distanceNew1.name = spawner.transform.GetChild(0).name;
         distanceNew2.name = spawner.transform.GetChild(1).name;
-        return UniGOFunc.CopyComponent(spawner, newObject.gameObject);
+        return UniGOFunc.CopyComponent(spawner, newObject);
     }
 
     /// <summary>

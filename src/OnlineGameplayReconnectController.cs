@@ -12,7 +12,6 @@ public class OnlineGameplayReconnectController : MonoBehaviour
     /// </summary>
     public static OnlineGameplayReconnectController ShowPopup()
     {
-        OnlineGameplayReconnectController con = UniGOFunc.InstantiatePopup<OnlineGameplayReconnectController>("Reconnect Popup");
-        return con;
+        return UniGOFunc.InstantiatePopup<OnlineGameplayReconnectController>("Reconnect Popup");
     }
 }

@@ -16,8 +16,7 @@ public class ServerDisconnectedAlertController : MonoBehaviour
 
     public static ServerDisconnectedAlertController ShowPopup()
     {
-        var popup = UniGOFunc.InstantiatePopup<ServerDisconnectedAlertController>("Server Disconnected Alert");
-        return popup;
+        return UniGOFunc.InstantiatePopup<ServerDisconnectedAlertController>("Server Disconnected Alert");
     }
 
     public void ButtonClicked()
