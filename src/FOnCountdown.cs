@@ -48,8 +48,8 @@ public static class FOnCountdown {
         var receiveEnemyBeHit = new OCAction<double, byte>() { obj = receiveObject, action = (double health, byte damageType) => competitorHealth(new PlayerHealthInformation() { currentHealth = (float)health, healthChangeType = damageType }) };
         OnlineCommunicateGameplayController.i.onDoneBeHit.Add(receiveEnemyBeHit);
 
-        var receiveEnemeUseItem = new OCAction<byte, double>() { obj = receiveObject, action = (byte itemID, double health) => competitorItem(new PlayerItemInformation() { itemID = itemID, health = (float)health }) };
-        OnlineCommunicateGameplayController.i.onDoneUsingItemSupportEnemy.Add(receiveEnemeUseItem);
+        var receiveEnemyUseItem = new OCAction<byte, double>() { obj = receiveObject, action = (byte itemID, double health) => competitorItem(new PlayerItemInformation() { itemID = itemID, health = (float)health }) };
+        OnlineCommunicateGameplayController.i.onDoneUsingItemSupportEnemy.Add(receiveEnemyUseItem);
 
         var receiveFinish = new OCAction<OnlineCommunicateGameplayController.GameOverInformation>() { obj = receiveObject, action = (OnlineCommunicateGameplayController.GameOverInformation gameOverType) => onFinish(new CountdownFinishInformation() { gameOverType = gameOverType }) };
         OnlineCommunicateGameplayController.i.onGameOver.Add(receiveFinish);
@@ -57,7 +57,7 @@ public static class FOnCountdown {
         Action releaseConnection = () => {
             OnlineCommunicateGameplayController.i.onDoneGetScore.Remove(receiveScore);
             OnlineCommunicateGameplayController.i.onDoneBeHit.Remove(receiveEnemyBeHit);
-            OnlineCommunicateGameplayController.i.onDoneUsingItemSupportEnemy.Remove(receiveEnemeUseItem);
+            OnlineCommunicateGameplayController.i.onDoneUsingItemSupportEnemy.Remove(receiveEnemyUseItem);
             OnlineCommunicateGameplayController.i.onGameOver.Remove(receiveFinish);
         };
 
