@@ -26,7 +26,7 @@ public static class FOnFindCompetitor {
         Action<PairedInformation> success = (PairedInformation pairedInfo) => onPaired(pairedInfo);
 
         // Cancel tells the server to leave the queue but keeps the listener; release removes it.
-        cancelFind = () => OnlineCommunicateLoginController.i.leaveseachmatch(info.matchType);
+        cancelFind = () => OnlineCommunicateLoginController.i.leaveSearchMatch(info.matchType);
         release = () => OnlineCommunicateLoginController.i.onDoneSearchMatch.Remove(success);
 
         // Subscribes before joining so an early pairing reply is not missed.

@@ -69,7 +69,7 @@ public class OnlineCommunicateLoginController : MonoBehaviour, connectListener, 
         ShareNetWork.center.calljoinmatch(this, modeldevice, matchType, winrate, winstreak, coins, weaponid, hatid);
     }
 
-    public void leaveseachmatch(byte id) {
+    public void leaveSearchMatch(byte id) {
         ShareNetWork.center.callleavematch(modeldevice, id);
     }
 
