@@ -88,20 +88,20 @@ public class OnlineCommunicateGameplayController : MonoBehaviour, getscoreListen
         });
     }
 
-    public void doneusingitemsupportenemy(byte item, double heath) {
+    public void doneusingitemsupportenemy(byte item, double health) {
         OnlineCommunicateLoginController.Reconnected();
         lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() => {
             foreach (var i in onDoneUsingItemSupportEnemy.ToArray()) {
-                i.Invoke(item, heath);
+                i.Invoke(item, health);
             }
         });
     }
 
-    public void donebehit(double heath, byte iddamage) {
+    public void donebehit(double health, byte iddamage) {
         OnlineCommunicateLoginController.Reconnected();
         lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() => {
             foreach (var i in onDoneBeHit.ToArray()) {
-                i.Invoke(heath, iddamage);
+                i.Invoke(health, iddamage);
             }
         });
     }
