@@ -59,11 +59,11 @@ public class OnlineSurvivalSceneController : MonoBehaviour {
 		}
 		// The clone is inserted at the prefab's sibling index so it draws in the same order as the
 		// template.
-		Transform no = Instantiate(playerPrefab, playerPrefab.parent, false);
-		no.SetSiblingIndex(playerPrefab.GetSiblingIndex());
-		StickmanUpdater sUpdate = no.GetComponentInChildren<StickmanUpdater> (true);
+		Transform playerNew = Instantiate(playerPrefab, playerPrefab.parent, false);
+		playerNew.SetSiblingIndex(playerPrefab.GetSiblingIndex());
+		StickmanUpdater sUpdate = playerNew.GetComponentInChildren<StickmanUpdater> (true);
 		sUpdate.stickmanName = WeaponPref.getCurrentActiveWeapon ().resourceName;
-		no.GetComponentInChildren<DragConsoleController> (true).onDie.AddListener (onPlayerDie);
+		playerNew.GetComponentInChildren<DragConsoleController> (true).onDie.AddListener (onPlayerDie);
 		// Runs once the stickman is built; the previous archer's root (two levels up) and dead
 		// archers on the StickmanA layer are removed only then, so there is never a frame without
 		// a player.
@@ -92,8 +92,8 @@ public class OnlineSurvivalSceneController : MonoBehaviour {
 			},2));
 			firstPlayer = false;
 		});
-		no.gameObject.SetActive (true);
-		playingStickman = no;
+		playerNew.gameObject.SetActive (true);
+		playingStickman = playerNew;
 	}
 	/// <summary>
 	/// Applies the same 5 second shield four times, each about 0.1 s plus one frame apart.
