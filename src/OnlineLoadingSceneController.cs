@@ -366,14 +366,14 @@ public class OnlineLoadingSceneController : MonoBehaviour
     /// </summary>
     static void updateSameSize(Transform original, Transform newTransform)
     {
-        RectTransform re1 = original.GetComponent<RectTransform>();
-        RectTransform re2 = newTransform.GetComponent<RectTransform>();
-        if(re1 != null)
+        RectTransform rectOriginal = original.GetComponent<RectTransform>();
+        RectTransform rectNew = newTransform.GetComponent<RectTransform>();
+        if(rectOriginal != null)
         {
-            re2.offsetMax = re1.offsetMax;
-            re2.offsetMin = re1.offsetMin;
-            re2.anchorMin = re1.anchorMin;
-            re2.anchorMax = re1.anchorMax;
+            rectNew.offsetMax = rectOriginal.offsetMax;
+            rectNew.offsetMin = rectOriginal.offsetMin;
+            rectNew.anchorMin = rectOriginal.anchorMin;
+            rectNew.anchorMax = rectOriginal.anchorMax;
         }
         newTransform.position = original.position;
         newTransform.localRotation = original.localRotation;
