@@ -18,7 +18,7 @@ public class RemoveAdsPopupController : MonoBehaviour
 
     public void BuyButton()
     {
-        ShowAds.Instance.settimeshowad(Time.time);
+        ShowAds.Instance.setLastAdTime(Time.time);
         GlobalFunction.PurchaseRemoveAd((success) =>
         {
             if (success)

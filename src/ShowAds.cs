@@ -37,11 +37,11 @@ public class ShowAds : MonoBehaviour
     private InterstitialAd interstitial;
     private RewardBasedVideoAd rewardBasedVideo;
     public bool isremoveads = false;
-    private float timecallshowinter = 0;
+    private float lastAdTime = 0;
 
-    public void settimeshowad(float time)
+    public void setLastAdTime(float time)
     {
-        this.timecallshowinter = time;
+        this.lastAdTime = time;
     }
 
     void Awake()
@@ -61,7 +61,7 @@ public class ShowAds : MonoBehaviour
             DontDestroyOnLoad(this.gameObject);
             // Starting the cooldown at launch means no interstitial can show until
             // GlobalVariable.timerad seconds after startup.
-            timecallshowinter = Time.time;
+            lastAdTime = Time.time;
             // Initialize the Facebook SDK
             if (!FB.IsInitialized)
             {
@@ -331,7 +331,7 @@ public class ShowAds : MonoBehaviour
         // only the latest caller's callback fires.
         lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() =>
         {
-            timecallshowinter = Time.time;
+            lastAdTime = Time.time;
             if (onFinish != null)
             {
                 onFinish(true);
@@ -395,7 +395,7 @@ public class ShowAds : MonoBehaviour
     {
         lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() =>
         {
-            timecallshowinter = Time.time;
+            lastAdTime = Time.time;
             if (onFinish != null)
             {
                 onFinish(true);
@@ -545,15 +545,15 @@ public class ShowAds : MonoBehaviour
             return;
         }
         // Cooldown check. For example, with timerad 30 and the last show at 100s, a call at 120s
-        // returns, and one at 131s goes on. A negative timestamp passed to settimeshowad turns the
+        // returns, and one at 131s goes on. A negative timestamp passed to setLastAdTime turns the
         // check off.
-        if (timecallshowinter >= 0 && Time.time - timecallshowinter < GlobalVariable.timerad)
+        if (lastAdTime >= 0 && Time.time - lastAdTime < GlobalVariable.timerad)
         {
             return;
         }
         // The timestamp is set before it is known whether an ad is ready, so an attempt with
         // nothing loaded still restarts the cooldown.
-        timecallshowinter = Time.time;
+        lastAdTime = Time.time;
         if (this.interstitial.IsLoaded())
         {
             this.interstitial.Show();
