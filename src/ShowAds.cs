@@ -115,7 +115,7 @@ public class ShowAds : MonoBehaviour
         RequestRewardVideoAdsAdmob();
         RequestBanner();
     }
-    public void setupIronc() {
+    public void setupIronSource() {
         IronSource.Agent.setConsent(true);
         IronSourceConfig.Instance.setClientSideCallbacks(true);
         string advertisingId = IronSource.Agent.getAdvertiserId();
@@ -139,14 +139,14 @@ public class ShowAds : MonoBehaviour
         IronSourceEvents.onRewardedVideoAdEndedEvent += RewardedVideoAdEndedEvent;
         IronSourceEvents.onRewardedVideoAdRewardedEvent += RewardedVideoAdRewardedEvent;
         IronSourceEvents.onRewardedVideoAdShowFailedEvent += RewardedVideoAdShowFailedEvent;
-        this.RequestInterstitialIronc();
+        this.RequestInterstitialIronSource();
     }
 
     // Start is called before the first frame update
     void Start()
     {
         SetAdmobGoogle();
-        setupIronc();
+        setupIronSource();
     }
 
     /// <summary>
@@ -184,7 +184,7 @@ public class ShowAds : MonoBehaviour
         bannerView.LoadAd(request);
     }
 
-    public void RequestInterstitialIronc()
+    public void RequestInterstitialIronSource()
     {
         if (isremoveads)
         {
