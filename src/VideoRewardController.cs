@@ -27,12 +27,12 @@ public class VideoRewardController : MonoBehaviour
     {
         if (!GlobalFunction.checkreadyvideoads())
             return;
-        GlobalFunction.itemVideoRewardAds((Action)(() => { }), (Action<bool>)(success =>
+        GlobalFunction.itemVideoRewardAds(() => { }, success =>
         {
             if (!success)
                 return;
             VideoRewardController.showVideoReward();
-        }));
+        });
     }
 
     /// <summary>
@@ -40,7 +40,7 @@ public class VideoRewardController : MonoBehaviour
     /// </summary>
     public static void showVideoReward()
     {
-        if ((UnityEngine.Object)VideoRewardController.instance == (UnityEngine.Object)null)
+        if (VideoRewardController.instance == null)
         {
             VideoRewardController.instance = VideoRewardController.newVideoRewardView();
         }
@@ -56,7 +56,7 @@ public class VideoRewardController : MonoBehaviour
         VideoRewardController component = UnityEngine.Object.Instantiate<VideoRewardController>(original,
             UnityEngine.Object
                 .FindObjectsOfType<Canvas>()
-                .OrderBy<Canvas, int>((Func<Canvas, int>)(canvas => canvas.sortingOrder)).LastOrDefault<Canvas>()
+                .OrderBy(canvas => canvas.sortingOrder).LastOrDefault()
                 .transform, false);
         VideoRewardController.instance = component;
         return component;
@@ -77,15 +77,14 @@ public class VideoRewardController : MonoBehaviour
         // Prefers items the player holds fewer than 5 of, and falls back to all items when fewer
         // than two qualify.
         IEnumerable<VideoRewardController.ItemInfo> source =
-            ((IEnumerable<VideoRewardController.ItemInfo>)this.itemsInfo)
-            .Where<VideoRewardController.ItemInfo>
-            ((Func<VideoRewardController.ItemInfo, bool>)(itemInfo => itemInfo.paramCurrentItemNumber < 5));
-        if (source.Count<VideoRewardController.ItemInfo>() < 2)
-            source = (IEnumerable<VideoRewardController.ItemInfo>)this.itemsInfo;
+            this.itemsInfo
+            .Where(itemInfo => itemInfo.paramCurrentItemNumber < 5);
+        if (source.Count() < 2)
+            source = this.itemsInfo;
         // Sorting by a random subID shuffles the pool before the first two are taken.
         VideoRewardController.ItemInfo[] array = source
-            .OrderBy<VideoRewardController.ItemInfo, int>((Func<VideoRewardController.ItemInfo, int>)(item => item.subID))
-            .ToArray<VideoRewardController.ItemInfo>();
+            .OrderBy(item => item.subID)
+            .ToArray();
         // The shares sum to 1, and the multiplier of 1 to 2 spreads them further. Example: a share
         // of 0.5 times 1.5 gives Lerp 2.25, which rounds up to 3.
         float Value = UnityEngine.Random.Range(1f, 2f);
@@ -134,15 +133,15 @@ public class VideoRewardController : MonoBehaviour
         this.GetComponent<Popup>().hide();
         if (this.items == null)
             return;
-        if ((double)this.numberOfCoin > 0.0)
+        if (this.numberOfCoin > 0)
         {
-            GamePref.addCoin((long)this.numberOfCoin);
+            GamePref.addCoin(this.numberOfCoin);
             CoinController.UpdateUIAll(0.0f, 0.6f);
         }
 
         foreach (VideoRewardController.ItemInfo itemInfo in this.items)
             itemInfo.addItem();
-        this.items = (VideoRewardController.ItemInfo[])null;
+        this.items = null;
         this.numberOfCoin = 0;
     }
 
@@ -151,9 +150,9 @@ public class VideoRewardController : MonoBehaviour
     /// </summary>
     private void OnDestroy()
     {
-        if (!((UnityEngine.Object)VideoRewardController.instance == (UnityEngine.Object)this))
+        if (!(VideoRewardController.instance == this))
             return;
-        VideoRewardController.instance = (VideoRewardController)null;
+        VideoRewardController.instance = null;
     }
 
     [Serializable]
