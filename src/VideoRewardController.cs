@@ -51,20 +51,20 @@ public class VideoRewardController : MonoBehaviour
 
     private static VideoRewardController newVideoRewardView()
     {
-        VideoRewardController original = Resources.Load<VideoRewardController>("VideoReward");
+        VideoRewardController prefab = Resources.Load<VideoRewardController>("VideoReward");
         // Parents the popup to the canvas with the highest sorting order so that it draws on top.
-        VideoRewardController component = UnityEngine.Object.Instantiate<VideoRewardController>(original,
+        VideoRewardController view = UnityEngine.Object.Instantiate<VideoRewardController>(prefab,
             UnityEngine.Object
                 .FindObjectsOfType<Canvas>()
                 .OrderBy(canvas => canvas.sortingOrder).LastOrDefault()
                 .transform, false);
-        VideoRewardController.instance = component;
-        return component;
+        VideoRewardController.instance = view;
+        return view;
     }
 
     /// <summary>
     /// Picks two random items and a coin amount. This needs at least two entries in itemsInfo, or
-    /// indexing array[1] throws.
+    /// indexing shuffled[1] throws.
     /// </summary>
     public void UpdateContent()
     {
@@ -78,32 +78,32 @@ public class VideoRewardController : MonoBehaviour
         // than two qualify.
         IEnumerable<VideoRewardController.ItemInfo> source =
             this.itemsInfo
-            .Where(itemInfo => itemInfo.paramCurrentItemNumber < 5);
+            .Where(itemInfo => itemInfo.currentItemNumber < 5);
         if (source.Count() < 2)
             source = this.itemsInfo;
         // Sorting by a random subID shuffles the pool before the first two are taken.
-        VideoRewardController.ItemInfo[] array = source
+        VideoRewardController.ItemInfo[] shuffled = source
             .OrderBy(item => item.subID)
             .ToArray();
         // The shares sum to 1, and the multiplier of 1 to 2 spreads them further. Example: a share
         // of 0.5 times 1.5 gives Lerp 2.25, which rounds up to 3.
-        float Value = UnityEngine.Random.Range(1f, 2f);
-        VideoRewardController.ItemInfo obj1 = array[0];
-        VideoRewardController.ItemInfo obj2 = array[1];
-        float[] numArray = this.randomValue(3);
+        float multiplier = UnityEngine.Random.Range(1f, 2f);
+        VideoRewardController.ItemInfo firstItem = shuffled[0];
+        VideoRewardController.ItemInfo secondItem = shuffled[1];
+        float[] shares = this.randomValue(3);
         // Each item count falls in 1..3, because the Lerp lower bound of 0.001 rounds up to 1 and
         // the input is clamped at 3.
-        int num1 = Mathf.CeilToInt(Mathf.Lerp(0.001f, 3f, numArray[0] * Value));
-        int num2 = Mathf.CeilToInt(Mathf.Lerp(0.001f, 3f, numArray[1] * Value));
+        int firstCount = Mathf.CeilToInt(Mathf.Lerp(0.001f, 3f, shares[0] * multiplier));
+        int secondCount = Mathf.CeilToInt(Mathf.Lerp(0.001f, 3f, shares[1] * multiplier));
         // Coins are 100 or 200.
-        int num3 = Mathf.CeilToInt(Mathf.Lerp(0.001f, 2f, numArray[2] * Value)) * 100;
-        obj1.collectNumber = num1;
-        obj2.collectNumber = num2;
-        this.items = new VideoRewardController.ItemInfo[2] { obj1, obj2 };
-        this.numberOfCoin = num3;
+        int coins = Mathf.CeilToInt(Mathf.Lerp(0.001f, 2f, shares[2] * multiplier)) * 100;
+        firstItem.collectNumber = firstCount;
+        secondItem.collectNumber = secondCount;
+        this.items = new VideoRewardController.ItemInfo[2] { firstItem, secondItem };
+        this.numberOfCoin = coins;
         this.coinItem.setValue(this.numberOfCoin);
-        this.item1.setValue(obj1.collectNumber, obj1.sprite);
-        this.item2.setValue(obj2.collectNumber, obj2.sprite);
+        this.item1.setValue(firstItem.collectNumber, firstItem.sprite);
+        this.item2.setValue(secondItem.collectNumber, secondItem.sprite);
     }
 
     /// <summary>
@@ -112,17 +112,17 @@ public class VideoRewardController : MonoBehaviour
     /// </summary>
     private float[] randomValue(int length)
     {
-        float[] numArray = new float[length];
-        float num = 0.0f;
+        float[] values = new float[length];
+        float sum = 0.0f;
         for (int index = 0; index < length; ++index)
         {
-            numArray[index] = UnityEngine.Random.Range(0.0f, 1f);
-            num += numArray[index];
+            values[index] = UnityEngine.Random.Range(0.0f, 1f);
+            sum += values[index];
         }
 
         for (int index = 0; index < length; ++index)
-            numArray[index] /= num;
-        return numArray;
+            values[index] /= sum;
+        return values;
     }
 
     /// <summary>
@@ -162,7 +162,7 @@ public class VideoRewardController : MonoBehaviour
         public Sprite sprite;
         [NonSerialized] public int subID;
         [NonSerialized] public int collectNumber;
-        [NonSerialized] public int paramCurrentItemNumber;
+        [NonSerialized] public int currentItemNumber;
 
         /// <summary>
         /// Any name other than the three listed is credited as freeze. Afterwards, every visible
@@ -191,13 +191,13 @@ public class VideoRewardController : MonoBehaviour
         public void updateCurrentItemNumber()
         {
             if (this.name.Equals("health"))
-                this.paramCurrentItemNumber = ItemPref.getHealthItem();
+                this.currentItemNumber = ItemPref.getHealthItem();
             else if (this.name.Equals("super damage"))
-                this.paramCurrentItemNumber = ItemPref.getSuperDamageItem();
+                this.currentItemNumber = ItemPref.getSuperDamageItem();
             else if (this.name.Equals("shield"))
-                this.paramCurrentItemNumber = ItemPref.getShieldItem();
+                this.currentItemNumber = ItemPref.getShieldItem();
             else
-                this.paramCurrentItemNumber = ItemPref.getFreezeItem();
+                this.currentItemNumber = ItemPref.getFreezeItem();
         }
     }
 }
