@@ -140,9 +140,9 @@ public class FreeVideoBenefitController : MonoBehaviour
     public static bool isAvailable()
     {
         string currentDate = System.DateTime.Now.ToString("dd/MM/yyyy");
-        string retievedDate = PlayerPrefs.GetString(FreeVideoBenefitKey, string.Empty);
+        string retrievedDate = PlayerPrefs.GetString(FreeVideoBenefitKey, string.Empty);
 
-        if (!retievedDate.Equals(currentDate))
+        if (!retrievedDate.Equals(currentDate))
         {
             //Reset Video Watch Count
             SetVideoBenefitCount(0);

@@ -178,12 +178,12 @@ public static class ShopArmorList {
 					// The shown percentage is recomputed from the rounded price and snapped to a
 					// 5% step. Example: 6 / 9.99 is 60%, which shows as a 40% sale.
 					int HoldActualPercent = Mathf.RoundToInt (priceHoldValueFinal / IAPBase * 100);
-					int finalSalle = Mathf.RoundToInt (HoldActualPercent / 5f) * 5;
+					int finalSale = Mathf.RoundToInt (HoldActualPercent / 5f) * 5;
 					// Whole prices become .99 prices, e.g. 6 becomes 5.99.
 					if (priceHoldValueFinal % 1 == 0) {
 						priceHoldValueFinal -= 0.01f;
 					}
-					ResultToReturn = Mathf.Clamp (100 - finalSalle, 0, 100);
+					ResultToReturn = Mathf.Clamp (100 - finalSale, 0, 100);
 					ResultPrice = priceHoldValueFinal + "";
 				}
 				return new IAPSaleInfo {

@@ -59,8 +59,8 @@ public static class ShopPackageFunction {
 			oldPrice.setValue (price);
 		}
 
-		public void SetData (string OldPirce, string SaledPrice, int SalePercentage) {
-			oldPrice.setValue (OldPirce);
+		public void SetData (string OldPrice, string SaledPrice, int SalePercentage) {
+			oldPrice.setValue (OldPrice);
 			newPrice.setValue (SaledPrice);
 			sale.setValue (SalePercentage);
 		}
