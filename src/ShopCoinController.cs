@@ -50,8 +50,8 @@ public class ShopCoinController : MonoBehaviour
     public void TouchButton(Transform data)
     {
         lastTouchButton = data.transform;
-        UnityEvent buyeddd = new UnityEvent();
-        buyeddd.AddListener(delegate
+        UnityEvent onBought = new UnityEvent();
+        onBought.AddListener(delegate
         {
             // The first-purchase state is read before it is set below, so the bonus applies only
             // to the first purchase of each pack.
@@ -77,12 +77,12 @@ public class ShopCoinController : MonoBehaviour
 
             addCoin(numberOfCoin+numberFreeCoin);
         });
-        // buyeddd runs only when the purchase callback invokes it.
-        GlobalFunction.purchase(data.transform.GetSiblingIndex(), buyeddd);
+        // onBought runs only when the purchase callback invokes it.
+        GlobalFunction.purchase(data.transform.GetSiblingIndex(), onBought);
     }
-    public void addCoin(int numberOfCOin)
+    public void addCoin(int numberOfCoin)
     {
-        GamePref.addCoin(numberOfCOin);
+        GamePref.addCoin(numberOfCoin);
         var rs = ArchievementList.instance.addBuyCoinsAchievement(1);
         var coinController = FindObjectOfType(typeof(CoinController)) as CoinController;
         if (coinController != null)

@@ -25,10 +25,10 @@ public static class ShopDiamondPref {
     public static GlobalCoinFunction.ShopDiamondInformation getPriceInformation() {
         // An empty or missing pref gives an empty JSON string, which falls through to the default
         // list below.
-        var e = JsonUtility.FromJson<GlobalCoinFunction.ShopDiamondInformation>(PlayerPrefs.GetString(DiamondPriceKey, String.Empty));
+        var information = JsonUtility.FromJson<GlobalCoinFunction.ShopDiamondInformation>(PlayerPrefs.GetString(DiamondPriceKey, String.Empty));
         // Any stored list with no items is treated the same as nothing stored, so the shop always
         // has five packs to index by ItemID.
-        if (e == null || e.items == null || e.items.Length == 0) {
+        if (information == null || information.items == null || information.items.Length == 0) {
             return new GlobalCoinFunction.ShopDiamondInformation {
                 items = new GlobalCoinFunction.DiamondItem[] {
                     new GlobalCoinFunction.DiamondItem {
@@ -59,7 +59,7 @@ public static class ShopDiamondPref {
                 }
             };
         }
-        return e;
+        return information;
     }
 
     /// <summary>

@@ -45,12 +45,12 @@ public class VIPMemberPopupController : MonoBehaviour
         }
 
         var prefab = Resources.Load<VIPMemberPopupController>("VIP Member Popup");
-        var CrossPromotionObject = Instantiate<VIPMemberPopupController>(prefab, parent, false);
-        CrossPromotionObject.OnBought += () =>
+        var controller = Instantiate<VIPMemberPopupController>(prefab, parent, false);
+        controller.OnBought += () =>
         {
             onBought();
         };
-        return CrossPromotionObject;
+        return controller;
     }
 
     public static VIPMemberPopupController ShowPopup(Action onBought)
