@@ -40,7 +40,6 @@ public class GiftCodePopupController : MonoBehaviour {
 
     public static GiftCodePopupController ShowPopup()
     {
-        var popup = UniGOFunc.InstantiatePopupAdsSize<GiftCodePopupController>("Gift Code");
-        return popup;
+        return UniGOFunc.InstantiatePopupAdsSize<GiftCodePopupController>("Gift Code");
     }
 }

@@ -46,7 +46,6 @@ public class RemoveAdsPopupController : MonoBehaviour
 
     public static RemoveAdsPopupController ShowPopup()
     {
-        RemoveAdsPopupController Popup = UniGOFunc.InstantiatePopupAdsSize<RemoveAdsPopupController>("Remove Ads Popup");
-        return Popup;
+        return UniGOFunc.InstantiatePopupAdsSize<RemoveAdsPopupController>("Remove Ads Popup");
     }
 }
