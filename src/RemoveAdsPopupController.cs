@@ -18,7 +18,7 @@ public class RemoveAdsPopupController : MonoBehaviour
 
     public void BuyButton()
     {
-        ShowAds.Instance.settimeshowad(Time.time);
+        ShowAds.Instance.setLastAdTime(Time.time);
         GlobalFunction.PurchaseRemoveAd((success) =>
         {
             if (success)
@@ -46,7 +46,6 @@ public class RemoveAdsPopupController : MonoBehaviour
 
     public static RemoveAdsPopupController ShowPopup()
     {
-        RemoveAdsPopupController Popup = UniGOFunc.InstantiatePopupAdsSize<RemoveAdsPopupController>("Remove Ads Popup");
-        return Popup;
+        return UniGOFunc.InstantiatePopupAdsSize<RemoveAdsPopupController>("Remove Ads Popup");
     }
 }
